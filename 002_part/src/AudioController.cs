@@ -1,0 +1,90 @@
+using UnityEngine;
+using System.Collections;
+
+public class AudioController : MonoBehaviour
+{
+    private AudioSource myAudioSource;
+
+    private bool isVolumeUping;
+    private bool isVolumeDowning;
+
+    void Awake()
+    {
+        myAudioSource = GetComponent<AudioSource>();
+    }
+
+    public void VolumeUpToMax(float maxVolume)
+    {
+        if (isVolumeUping == false)
+        {
+            StartCoroutine(VolumeUpToMax2(maxVolume));
+        }
+    }
+
+    public void VolumeDownToMin(float minVolume, bool finishedToDestroy)
+    {
+        if (isVolumeDowning == false)
+        {
+            StartCoroutine(VolumeDownToMin2(minVolume, finishedToDestroy));
+        }
+    }
+
+    /// <summary>
+    /// Starting a fade-in stops a running fade-out, so the two never fight over the volume.
+    /// </summary>
+    IEnumerator VolumeUpToMax2(float maxVolume)
+    {
+        if (isVolumeDowning == true)
+        {
+            // StopCoroutine by name only stops coroutines started by name; these are started by
+            // IEnumerator.
+            StopCoroutine("VolumeDownToMin2");
+            isVolumeDowning = false;
+        }
+
+        float volume = myAudioSource.volume;
+        isVolumeUping = true;
+
+        while (volume < maxVolume)
+        {
+            // Changes by 1 per second, so going from 0 to 1 takes about one second.
+            volume += Time.deltaTime;
+            volume = volume > maxVolume ? maxVolume : volume;
+            myAudioSource.volume = volume;
+
+            yield return null;
+        }
+
+        isVolumeUping = false;
+    }
+
+    IEnumerator VolumeDownToMin2(float minVolume, bool finishedToDestroy)
+    {
+        if (isVolumeUping == true)
+        {
+            StopCoroutine("VolumeUpToMax2");
+            isVolumeUping = false;
+        }
+
+        float volume = myAudioSource.volume;
+        isVolumeDowning = true;
+
+        // Stops at zero even when minVolume is negative.
+        while (volume > 0 && volume > minVolume)
+        {
+            volume -= Time.deltaTime;
+            volume = volume < minVolume ? minVolume : volume;
+            myAudioSource.volume = volume;
+
+            yield return null;
+        }
+
+        isVolumeDowning = false;
+
+        if (finishedToDestroy)
+        {
+            // With finishedToDestroy set, the whole object is removed once the fade ends.
+            Destroy(gameObject);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class CharactorCostumeChange : MonoBehaviour
+{
+	void Start ()
+	{
+
+	}
+	
+	void Update ()
+	{
+
+	}
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class HumanIndividuality : MonoBehaviour {
+    public GameObject[] characters;
+
+    public GameObject[] parachutes;
+
+    public GameObject[] pets;
+
+    /// <summary>
+    /// num must be a valid index into characters. The local position and rotation are reset, so the
+    /// model sits at the parent's origin.
+    /// </summary>
+    public void InstantiateCharacter(int num,Transform parent)
+    {
+        GameObject go = Instantiate(characters[num], Vector3.zero, Quaternion.identity, parent);
+        go.transform.localPosition = Vector3.zero;
+        go.transform.localEulerAngles = Vector3.zero;
+    }
+
+    public void InstantiateParachute(int num, Transform parent)
+    {
+        GameObject go = Instantiate(parachutes[num], Vector3.zero, Quaternion.identity, parent);
+        go.transform.localPosition = Vector3.zero;
+        go.transform.localEulerAngles = Vector3.zero;
+    }
+
+    /// <summary>
+    /// -1 means no pet. The pet is not parented; it spawns here and PetFollow is given the parent
+    /// to follow.
+    /// </summary>
+    public void InstantiatePet(int num, Transform parent,Human human)
+    {
+        if (num != -1)
+        {
+            GameObject go = Instantiate(pets[num], transform.position, Quaternion.identity);
+            go.GetComponent<PetFollow>().Initialized(parent,human);
+        }
+    }
+}
