@@ -54,7 +54,7 @@ public class AirDropSystem : MonoBehaviour {
 
 		// Larger matches start drops at earlier poison-gas steps. Random.Range with ints excludes
 		// the upper bound, so (1, 5) gives 1 to 4 and (4, 5) always gives 4.
-		if( GameManager.gameMode == EnumV2.GameMode.FreedomBattle ) {
+		if( GameManager.gameMode == GameMode.BattleRoyaleMode ) {
 			if( PlayerInformation.StartGamePlayersCount >= 40 ) {
 				AddAirDropInfo( 1 );
 				AddAirDropInfo( 3 );

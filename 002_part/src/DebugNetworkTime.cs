@@ -1,7 +1,7 @@
 using UnityEngine;
 using Photon;
 
-public class DebugNetworkTime : MonoBehaviour {
+public class DebugNetworkTime : UnityEngine.MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {

@@ -330,10 +330,10 @@ public class GameItemButtonCenter : MonoBehaviour {
                 isDragOverOnTrash = false;
                 gameCamera.SniperRifleMode_Close();
                 if (buttonIndex < 4) {
-                    humanPlayerControl.backpack.UnloadWeapon(buttonIndex);
+                    humanPlayerControl.backpack.UnloadWeapon(buttonIndex, false, 0, false);
                 }
                 else {
-                    humanPlayerControl.backpack.UnloadHeal(buttonIndex - 4);
+                    humanPlayerControl.backpack.UnloadHeal(buttonIndex - 4, false, 0, false);
                 }
             }
             else if (isDragOverOnReload) {
@@ -575,7 +575,7 @@ public class GameItemButtonCenter : MonoBehaviour {
 #endregion
 
     public void UnloadEquipment(int equipmentBackpackIndex) {
-        humanPlayerControl.backpack.UnloadEquipment(equipmentBackpackIndex);
+        humanPlayerControl.backpack.UnloadEquipment(equipmentBackpackIndex, 0, false);
     }
 
     /// <summary>

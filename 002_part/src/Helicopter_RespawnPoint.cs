@@ -7,7 +7,7 @@ using Photon;
 /// Drops the local player from a transport in one of two team colors, runs the forced-jump timer
 /// and shows chat bubbles around the craft.
 /// </summary>
-public class Helicopter_RespawnPoint : MonoBehaviour {
+public class Helicopter_RespawnPoint : UnityEngine.MonoBehaviour {
 
 	private bool active;
 	private bool isInitialized;

@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 
+// TargetInfo.cs holds the one TargetInfo (it also has targetType and targetRootPhotonView, which Human reads).
+#if false
 public struct TargetInfo
 {
     public Transform coreTrigger;
@@ -32,6 +34,7 @@ public struct TargetInfo
         aimLockSize = _aimLockSize;
     }
 }
+#endif
 
 public class HumanFireControlSystem : Photon.PunBehaviour
 {

@@ -6,7 +6,7 @@ using ExitGames.Client.Photon;
 /// Drives one character's overhead health bar (taken from the scene's HpUIManager) and its chat
 /// bubble; every hpUI call is a no-op until InstantiateHpUI has run or after RecycleHpUI.
 /// </summary>
-public class HumanUIs : MonoBehaviour
+public class HumanUIs : UnityEngine.MonoBehaviour
 {
     HpUIManager hpUIManager;
     [HideInInspector]

@@ -203,7 +203,7 @@ public class IxvatixInternalADAndNotice : MonoBehaviour
 
     private bool CheckGameState()
     {
-        if (GameManager.gameState == GameManager.GameState.MainMenu)
+        if (GameManager.gameState == GameState.Menu)
         {
             return true;
         }

@@ -1,0 +1,6 @@
+/// <summary>
+/// Names a car paint; CarChangeColor only stores and compares it.
+/// </summary>
+public enum CarColor
+{
+}

@@ -1,0 +1,5 @@
+public enum MatchMode
+{
+    OnePlayerPerTeam,
+    FourPlayerPerTeam
+}

@@ -1,0 +1,8 @@
+public enum OccupyState
+{
+    Pause,
+    BlueGoUp,
+    BlueGoDown,
+    RedGoUp,
+    RedGoDown
+}

@@ -1,0 +1,11 @@
+public enum ParticleType
+{
+    Tree,
+    BulletSmoke,
+    Spark,
+    Explosion,
+    RocketSmoke,
+    SprayOfWater,
+    ItemBeHitParticle,
+    BombingParticle
+}

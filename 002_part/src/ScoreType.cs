@@ -1,0 +1,8 @@
+public enum ScoreType
+{
+    KillEnemy,
+    KnockoutEmeny,
+    DamageEnemy,
+    HealTeammate,
+    DestroyVehicle
+}

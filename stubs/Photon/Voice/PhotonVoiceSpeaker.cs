@@ -1,0 +1,8 @@
+// Stand-in for Photon Voice's PhotonVoiceSpeaker: never plays anything.
+public class PhotonVoiceSpeaker : UnityEngine.MonoBehaviour
+{
+    public bool IsPlaying
+    {
+        get { return false; }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for Unity's RenderSettings: holds the scene's ambient light.
+namespace UnityEngine
+{
+    public static class RenderSettings
+    {
+        public static Color ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f);
+    }
+}
