@@ -46,6 +46,10 @@ namespace Host
             Server.LimitID = int.MaxValue;
             Server.GameVersions = serverVersions != null && serverVersions.Length > 0 ? serverVersions : new[] { GameVersion };
             SetSetting("ServerIPs", "127.0.0.1|" + Server.Port + "|" + Server.Address);
+            GameNetwork.DatabaseURL = Server.Address;
+            // The server region is chosen as on a device that picked "cn" before: "us" posts to a fixed address.
+            SetSetting("NowServer", "cn");
+            PlayerPrefs.SetInt("SetServerOnce", 1);
         }
 
         /// <summary>Loads a scene from the host's list and runs the frame that builds it (Awake done, Start next frame).</summary>

@@ -6,9 +6,10 @@ namespace Host
     /// What the scene and prefab files would hold. A scene is a list of root entries and settings:
     /// "Type" a root object named and tagged "Type" holding that component; "!Type" the same, starting inactive
     /// (a closed menu); "Name:TypeA,TypeB" a root named and tagged "Name" holding those components (none for a plain
-    /// object); "Type.field!" the child made for that field starts inactive; "Type.field[N]" the array or list gets
+    /// object); "Type.field+" a field of a game class the scene does not list gets a new child holding one (other
+    /// such fields stay empty, as runtime references); "Type.field!" the child made for that field starts inactive; "Type.field[N]" the array or list gets
     /// N elements; "Type.field=value" sets the field (text, number, enum, true/false; "@TypeA,TypeB" a prefab holding
-    /// those components; "null" leaves it empty). Names whose type is not in the build are skipped.
+    /// those components; "+TypeA,TypeB" a new child holding them; "null" leaves it empty). Names whose type is not in the build are skipped.
     /// </summary>
     internal static class SceneLists
     {
@@ -96,10 +97,9 @@ namespace Host
                     "LoginMenu",
                     "ChooseServer",
                     "UploadPlayerDataSystem",
-                    "GameTeamMatchSystem",
                     "CharactersManager",
                     "PetsManager",
-                    "ShareSystem",
+                    "ShareSystem:ShareSystem,cn.sharesdk.unity3d.ShareSDK",
                     "!GameShopMenu",
                     "!GameDiamondShopMenu",
                     "!CharactersShopMenu",
@@ -124,6 +124,27 @@ namespace Host
                     "GameMainMenu.warnningMenu!",
                     "GameMainMenu.sharePlatformWindow!",
                     "MainMenuSceneInitialied.kingOfSurvival_EN!",
+                    "GameNetwork.freeGiftTimer+",
+                    "GameNetworkInitialized.chatMenu+",
+                    "GameNetworkInitialized.myTeammateInfoUI+",
+                    "GameNetworkInitialized.networkProgressBarUI+",
+                    "GameMainMenu.battlefieldModeRoomStateInfoUI+",
+                    "GameDiamondShopMenu.paySystem+",
+                    "FriendsListMenu.uiCullContent+",
+                    "GameLeaderboardMenu.uiCullContent_TodayChiJi+",
+                    "GameLeaderboardMenu.uiCullContent_MonthChiJi+",
+                    "GameLeaderboardMenu.uiCullContent_TotalScore+",
+                    "GameOptionsMenu.gameBGM+",
+                    "GameOptionsMenu.gameFrameSetting+",
+                    "GameOptionsMenu.bgm_UIButtonEffect=+UIButtonEffect,UIButton,UISprite",
+                    "GameOptionsMenu.sound_UIButtonEffect=+UIButtonEffect,UIButton,UISprite",
+                    "GameOptionsMenu.language_UIButtonEffect=+UIButtonEffect,UIButton,UISprite",
+                    "GameOptionsMenu.quality_UIButtonEffect=+UIButtonEffect,UIButton,UISprite",
+                    "GameOptionsMenu.shadow_UIButtonEffect=+UIButtonEffect,UIButton,UISprite",
+                    "GameOptionsMenu.frameRate_UIButtonEffect=+UIButtonEffect,UIButton,UISprite",
+                    "UIButtonEffect.uiSprite_OnTheButton=+UISprite,UILabel",
+                    "ChatMenu.chatWindow+",
+                    "CharactersManager.characters[19]",
                 }
             },
             {

@@ -24,9 +24,11 @@ public class GameNetwork : MonoBehaviour
         }
     }
 
+    public static string DatabaseURL = "http://203.0.113.20/carsbattle2test.php";
+
     private string GetDatabaseURL( )
     {
-        return "http://203.0.113.20/carsbattle2test.php";
+        return DatabaseURL;
     }
 
     public IEnumerator GetNetworkTime( Action<string> action )
