@@ -20,34 +20,66 @@ namespace Host
         /// <summary>The version the scenes give GameCommonProperties, which the server reports as supported.</summary>
         public const string GameVersion = "1";
 
-        /// <summary>The GameServer stand-in, started by the first Start and kept for the process.</summary>
+        /// <summary>
+        /// The GameServer stand-in, started by the first Start or Resume and kept for the process; it keeps its
+        /// players in a file beside the saved data.
+        /// </summary>
         public static GameServer.Server Server { get; private set; }
 
         /// <summary>
-        /// Resets the engine, the saved data (a fresh device, as the server's players are kept in memory only)
-        /// and the server's players, registers the scene and prefab lists and sets
-        /// PlayerInformation.ServerIPs to the server ("host|port|url"). The server supports the given versions,
-        /// or <see cref="GameVersion"/> when none are given.
+        /// A fresh device: resets the engine, the saved data and the server's players, registers the scene and
+        /// prefab lists and sets PlayerInformation.ServerIPs to the server ("host|port|url"). The server supports
+        /// the given versions, or <see cref="GameVersion"/> when none are given.
         /// </summary>
         public static void Start(params string[] serverVersions)
         {
             Engine.Reset();
             PlayerPrefs.DeleteAll();
             PlayerPrefs.Save();
-            SceneBuilder.Reset();
-            SceneManager.SceneLoader = SceneBuilder.LoadScene;
-            Resources.Loader = SceneBuilder.LoadPrefab;
+            StartServer();
+            Server.Clear();
+            Prepare(serverVersions);
+        }
+
+        /// <summary>
+        /// The program's start on this device: like <see cref="Start"/>, but the saved data and the server's
+        /// players (kept in a file beside the saved data, as the server's database keeps them) stay from the
+        /// runs before.
+        /// </summary>
+        public static void Resume(params string[] serverVersions)
+        {
+            Engine.Reset();
+            StartServer();
+            Prepare(serverVersions);
+        }
+
+        private static string ServerDataFile
+        {
+            get { return Path.Combine(Application.persistentDataPath, "GameServer.json"); }
+        }
+
+        private static void StartServer()
+        {
             if (Server == null)
             {
                 Server = new GameServer.Server();
                 Server.Start();
+                Server.KeepIn(ServerDataFile);
             }
-            Server.Clear();
+        }
+
+        private static void Prepare(string[] serverVersions)
+        {
+            SceneBuilder.Reset();
+            SceneManager.SceneLoader = SceneBuilder.LoadScene;
+            Resources.Loader = SceneBuilder.LoadPrefab;
             Server.LimitID = int.MaxValue;
             Server.GameVersions = serverVersions != null && serverVersions.Length > 0 ? serverVersions : new[] { GameVersion };
             SetSetting("ServerIPs", "127.0.0.1|" + Server.Port + "|" + Server.Address);
             GameNetwork.DatabaseURL = Server.Address;
-            // The server region is chosen as on a device that picked "cn" before: "us" posts to a fixed address.
+            // The device is one that picked "cn" (ChooseServer's first-launch choice for a Chinese system
+            // language), set here rather than by changing the machine's language, which would also change the
+            // game's language; "us" posts to a fixed address in the code, so no run may choose it.
             SetSetting("NowServer", "cn");
             PlayerPrefs.SetInt("SetServerOnce", 1);
         }
@@ -95,8 +127,8 @@ namespace Host
         }
 
         /// <summary>
-        /// What a tap on a button does: calls the public method of the active component of that type, with the
-        /// argument as text or converted to the method's parameter type.
+        /// What a tap on a button does: calls the public method of the active component of that type (or, when none
+        /// is active, of the scene's closed one), with the argument as text or converted to the method's parameter type.
         /// </summary>
         public static void Press(string typeName, string method, string argument = null)
         {
@@ -105,10 +137,11 @@ namespace Host
             {
                 throw new InvalidOperationException("no type " + typeName);
             }
-            Component target = Find(typeName);
+            // A button may call a closed menu's method (OpenMenu), as a scene's button delegates do.
+            Component target = Find(typeName) ?? SceneBuilder.FindInScene(type);
             if (target == null)
             {
-                throw new InvalidOperationException("no active " + typeName);
+                throw new InvalidOperationException("no " + typeName + " in the scene");
             }
             MethodInfo[] methods = type.GetMethods(BindingFlags.Public | BindingFlags.Instance).Where(m => m.Name == method).ToArray();
             MethodInfo chosen = methods.FirstOrDefault(m => m.GetParameters().Length == (argument == null ? 0 : 1))
@@ -148,12 +181,12 @@ namespace Host
         }
 
         /// <summary>
-        /// Starts, loads "Login", runs a second of frames, then reads typed lines until "quit" or the end of input:
+        /// Starts with the saved data of the runs before (<see cref="Resume"/>), loads "Login", runs a second of frames, then reads typed lines until "quit" or the end of input:
         /// "press Type.Method [argument]" (then one frame runs), "wait N", "screen", "quit".
         /// </summary>
         public static void Run(TextReader input, TextWriter output)
         {
-            Start();
+            Resume();
             LoadScene("Login");
             Wait(1f);
             string line;

@@ -166,7 +166,7 @@ public class ChatHandler : MonoBehaviour, IChatClientListener
         }
     }
 
-    //----------好友----------
+    //----------Friends----------
 
     public List<Friend> GetFriendList()
     {
@@ -290,7 +290,7 @@ public class ChatHandler : MonoBehaviour, IChatClientListener
         return 2;
     }
 
-    //----------聊天回调----------
+    //----------Chat callbacks----------
 
     public void DebugReturn(DebugLevel level, string message)
     {
@@ -396,7 +396,7 @@ public class ChatHandler : MonoBehaviour, IChatClientListener
         }
     }
 
-    //----------消息分发----------
+    //----------Routing----------
 
     void HandleMessage(string sender, string message, string channelName, bool isPrivate)
     {

@@ -211,12 +211,12 @@ public class GameItemButtonCenter : MonoBehaviour {
     }
 
     /// <summary>
-    /// HumanMode jumps from the airplane. BattlefieldMode jumps from the Helicopter_RespawnPoint
+    /// BattleRoyaleMode jumps from the airplane. BattlefieldMode jumps from the Helicopter_RespawnPoint
     /// the human is parented under, so the human must sit under one in that mode. In both cases the
     /// camera then switches and the human starts parachuting.
     /// </summary>
     public void Parachuting() {
-        if (GameManager.gameMode == GameMode.HumanMode) {
+        if (GameManager.gameMode == GameMode.BattleRoyaleMode) {
             airplane.Jump();
         }
         else if (GameManager.gameMode == GameMode.BattlefieldMode) {

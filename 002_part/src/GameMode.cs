@@ -8,8 +8,5 @@ public enum GameMode
     CaptureMode,
     BattlefieldMode,
     Tutorial,
-    SurvivalMode,
-    TeamMode,
-    HumanMode,
-    WinnerMode
+    TeamMode
 }

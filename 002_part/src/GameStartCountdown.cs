@@ -217,7 +217,7 @@ public class GameStartCountdown : Photon.PunBehaviour
             loadingScene = true;
 
 
-            if(GameManager.gameMode == GameMode.WinnerMode)
+            if(GameManager.gameMode == GameMode.BattleRoyaleMode)
             { 
                 if (UnityEngine.Random.Range(0, 2) == 0)
                 {

@@ -39,7 +39,7 @@ public class GameSyncTimer : Photon.PunBehaviour
         }
 
         //调整大地图所有资源的时间，做到大部分时间等效与人多情况下的资源
-        if (GameManager.gameMode == GameMode.WinnerMode)
+        if (GameManager.gameMode == GameMode.BattleRoyaleMode)
         {
             if (PlayerInformation.StartGamePlayersCount >= 40)
             {

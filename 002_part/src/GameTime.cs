@@ -35,7 +35,7 @@ public class GameTime : MonoBehaviour
 
     public void Initialized()
     {
-        if (GameManager.gameState == GameState.Login)
+        if (GameManager.gameState == GameState.Menu)
         {
             CallBack = null;
             CancelInvoke("IsOverADay");
@@ -48,7 +48,7 @@ public class GameTime : MonoBehaviour
     }
     public void Initialized(System.Action _CallBack)
     {
-        if (GameManager.gameState == GameState.Login)
+        if (GameManager.gameState == GameState.Menu)
         {
             CallBack = _CallBack;
             CancelInvoke("IsOverADay");
@@ -102,7 +102,7 @@ public class GameTime : MonoBehaviour
 
     void IsOverADay()
     {
-        if(GameManager.gameState == GameState.Login)
+        if(GameManager.gameState == GameState.Menu)
         {
             if (isSyncNetworkTime)
             {
@@ -118,7 +118,7 @@ public class GameTime : MonoBehaviour
         }
         else
         {
-            // Leaving the login state stops the check for good until Initialized is called again.
+            // Leaving the menu state stops the check for good until Initialized is called again.
             CancelInvoke("IsOverADay");
         }
     }

@@ -283,7 +283,7 @@ public class Human : Photon.PunBehaviour
             CheckVisible();
         }
         
-        if (GameManager.gameState == GameState.Playing && GameManager.gameMode == GameMode.SurvivalMode)
+        if (GameManager.gameState == GameState.Playing && GameManager.gameMode == GameMode.BattleRoyaleMode)
         {
             GetOnPlane();
             CloseBodyRenderer();
@@ -291,7 +291,7 @@ public class Human : Photon.PunBehaviour
 
         if (GameManager.gameState == GameState.Playing)
         {
-            if (GameManager.gameMode == GameMode.SurvivalMode || GameManager.gameMode == GameMode.BattlefieldMode)
+            if (GameManager.gameMode == GameMode.BattleRoyaleMode || GameManager.gameMode == GameMode.BattlefieldMode)
             {
                 InvokeRepeating("CheckIsEnterPoisonGas", 1, 1);
                 poisonGas = GameObject.FindWithTag("PoisonGas").GetComponent<PoisonGas>();
@@ -454,7 +454,7 @@ public class Human : Photon.PunBehaviour
             humanProperty.AddMoveSpeedExtra(3);
         }
 
-        if (GameManager.gameState == GameState.Playing && (GameManager.gameMode == GameMode.SurvivalMode || GameManager.gameMode == GameMode.BattlefieldMode))
+        if (GameManager.gameState == GameState.Playing && (GameManager.gameMode == GameMode.BattleRoyaleMode || GameManager.gameMode == GameMode.BattlefieldMode))
         {
             humanIndividuality.InstantiateParachute(usingParachute, parachuteInstantiatePoint.transform);
             if (usingParachute == 2)
@@ -3447,7 +3447,7 @@ public class Human : Photon.PunBehaviour
 
         if (parachuteInstantiatePoint)
         {
-            if(GameManager.gameMode == GameMode.SurvivalMode)
+            if(GameManager.gameMode == GameMode.BattleRoyaleMode)
             {
                 Destroy(parachuteInstantiatePoint);
             }
@@ -3488,7 +3488,7 @@ public class Human : Photon.PunBehaviour
                     parachuteInstantiatePoint.GetComponentInChildren<Apollo>().Ground(pos,ea);
                 }
             }
-            if (GameManager.gameMode == GameMode.SurvivalMode)
+            if (GameManager.gameMode == GameMode.BattleRoyaleMode)
             {
                 Destroy(parachuteInstantiatePoint);
             }            

@@ -1,4 +1,5 @@
-// Stand-in for the game's PHP server: answers the methods GameNetwork posts, from players kept in memory.
+// Stand-in for the game's PHP server: answers the methods GameNetwork posts, from players kept in memory
+// (and, when given a file, kept there between runs as the server's database keeps them).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -7,6 +8,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.Json;
 using System.Threading;
 
 namespace GameServer
@@ -43,7 +45,20 @@ namespace GameServer
             public int Score;
         }
 
+        /// <summary>What the file holds between runs.</summary>
+        private sealed class Saved
+        {
+            public Dictionary<string, Player> Players;
+            public Dictionary<string, Rank> Ranks;
+            public int LastID;
+        }
+
+        private static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions { IncludeFields = true };
+
         private const int RankListLength = 100;
+
+        /// <summary>The methods that change nothing the server keeps.</summary>
+        private static readonly HashSet<string> Asks = new HashSet<string> { "GetTime", "GetServerVersion", "GetServerVersionAndLimitID", "GetTop10" };
 
         private readonly object gate = new object();
         private readonly Dictionary<string, Player> players = new Dictionary<string, Player>();
@@ -52,6 +67,7 @@ namespace GameServer
         private Thread thread;
         private int lastID;
         private string[] gameVersions;
+        private string dataFile;
 
         public Server(params string[] gameVersions)
         {
@@ -114,6 +130,41 @@ namespace GameServer
                 players.Clear();
                 ranks.Clear();
                 lastID = 0;
+                Write();
+            }
+        }
+
+        /// <summary>Keeps the players and ranks in the file from now on, starting from what it holds.</summary>
+        public void KeepIn(string path)
+        {
+            lock (gate)
+            {
+                dataFile = path;
+                players.Clear();
+                ranks.Clear();
+                lastID = 0;
+                if (File.Exists(path))
+                {
+                    Saved saved = JsonSerializer.Deserialize<Saved>(File.ReadAllText(path), JsonOptions);
+                    foreach (var pair in saved.Players)
+                    {
+                        players[pair.Key] = pair.Value;
+                    }
+                    foreach (var pair in saved.Ranks)
+                    {
+                        ranks[pair.Key] = pair.Value;
+                    }
+                    lastID = saved.LastID;
+                }
+            }
+        }
+
+        private void Write()
+        {
+            if (dataFile != null)
+            {
+                var saved = new Saved { Players = players, Ranks = ranks, LastID = lastID };
+                File.WriteAllText(dataFile, JsonSerializer.Serialize(saved, JsonOptions));
             }
         }
 
@@ -152,6 +203,10 @@ namespace GameServer
                     lock (gate)
                     {
                         answer = Answer(form);
+                        if (!Asks.Contains(Field(form, "method")))
+                        {
+                            Write();
+                        }
                     }
                     byte[] bytes = Encoding.UTF8.GetBytes(answer);
                     context.Response.ContentType = "text/plain; charset=utf-8";

@@ -133,7 +133,8 @@ namespace UnityEngine
                 {
                     if (entry.Value <= Time.s_time + 0.0001)
                     {
-                        s_destroyQueue.Remove(entry);
+                        // By reference: a destroyed object's Equals is false, so Remove would leave a second entry for it.
+                        s_destroyQueue.RemoveAt(s_destroyQueue.FindIndex(e => ReferenceEquals(e.Key, entry.Key) && e.Value == entry.Value));
                         DestroyNow(entry.Key);
                         any = true;
                     }

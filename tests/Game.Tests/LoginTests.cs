@@ -1,0 +1,110 @@
+using System.IO;
+using System.Linq;
+using Host;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace GameTests
+{
+    public class LoginTests
+    {
+        private const string Phone = "13800000000";
+
+        private static GameLoginMenu OpenLogin()
+        {
+            GameHost.LoadScene("Login");
+            GameHost.Wait(1f);
+            return (GameLoginMenu)GameHost.Find("GameLoginMenu");
+        }
+
+        private static void LogIn(string phone)
+        {
+            GameHost.Press("LoginSystem", "MobileRegisterOrLogin", phone);
+            GameHost.Wait(5f);
+        }
+
+        /// <summary>The main menu shows the money and diamonds on the diamond shop page, opened from the shop.</summary>
+        private static string[] ShopBalances()
+        {
+            GameHost.Press("GameShopMenu", "OpenMenu");
+            GameHost.Press("GameShopMenu", "OpenDiamondShopMenu");
+            GameHost.RunFrames(1);
+            return GameHost.Screen().Where(l => l.StartsWith("GameDiamondShopMenu/my")).ToArray();
+        }
+
+        [Fact]
+        public void NewPlayerRegistersAndReachesTheMainMenu()
+        {
+            GameHost.Start();
+            GameLoginMenu menu = OpenLogin();
+            Assert.True(menu.loginButtons.activeSelf);
+            Assert.Contains("GameLoginMenu/gameVersion_UILabel: V" + GameHost.GameVersion, GameHost.Screen());
+
+            LogIn(Phone);
+
+            Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+            Assert.Equal(Phone, PlayerInformation.PhoneNumber);
+            string id = PlayerInformation.GetPlayerNetworkID();
+            Assert.NotEqual(string.Empty, id);
+            Assert.Contains("myTeammateInfoUI/name_UILabel: " + id, GameHost.Screen());
+            Assert.True(PhotonNetwork.connected);
+            Assert.True(ChatHandler.Instance.IsConnected());
+            Assert.Equal(new[] { "GameDiamondShopMenu/myMoney_UILabel: 0", "GameDiamondShopMenu/myDiamond_UILabel: 0" }, ShopBalances());
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
+        public void KnownPhoneNumberGetsItsDataBackOnANewDevice()
+        {
+            GameHost.Start();
+            OpenLogin();
+            LogIn(Phone);
+            string id = PlayerInformation.GetPlayerNetworkID();
+            PlayerInformation.Money = 500;
+            PlayerInformation.Diamond = 30;
+            GameHost.Wait(4f);
+
+            PlayerPrefs.DeleteAll();
+            PlayerPrefs.Save();
+            GameHost.Resume();
+            OpenLogin();
+            LogIn(Phone);
+
+            Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+            Assert.Equal(id, PlayerInformation.GetPlayerNetworkID());
+            Assert.Contains("myTeammateInfoUI/name_UILabel: " + id, GameHost.Screen());
+            Assert.Equal(new[] { "GameDiamondShopMenu/myMoney_UILabel: 500", "GameDiamondShopMenu/myDiamond_UILabel: 30" }, ShopBalances());
+        }
+
+        [Fact]
+        public void SecondRunWithTheSavedDataGoesStraightToTheMainMenu()
+        {
+            GameHost.Start();
+            GameHost.Run(new StringReader("press LoginSystem.MobileRegisterOrLogin " + Phone + "\nwait 5\nquit\n"), new StringWriter());
+            string id = PlayerInformation.GetPlayerNetworkID();
+
+            var output = new StringWriter();
+            GameHost.Run(new StringReader("wait 5\nscreen\nquit\nscreen\n"), output);
+
+            string[] lines = output.ToString().Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
+            Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+            Assert.Equal(1, lines.Count(l => l == "myTeammateInfoUI/name_UILabel: " + id));
+            Assert.DoesNotContain(lines, l => l.StartsWith("GameLoginMenu/"));
+        }
+
+        [Fact]
+        public void LoginAsksForAnUpdateWhenTheServerDropsThisVersion()
+        {
+            GameHost.Start("0");
+            PlayerInformation.PhoneNumber = Phone;
+
+            GameLoginMenu menu = OpenLogin();
+            GameHost.Wait(8f);
+
+            Assert.True(menu.pleaseUpdateGame.activeSelf);
+            Assert.False(menu.loginButtons.activeSelf);
+            Assert.Equal("Login", SceneManager.GetActiveScene().name);
+        }
+    }
+}

@@ -1,0 +1,184 @@
+using System;
+using Billing;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests
+{
+    public class ShopTests
+    {
+        /// <summary>Registers a new player through the login scene, which loads the main menu, then sets the saved balances.</summary>
+        private static void StartAtMainMenu(int money, int diamond)
+        {
+            GameHost.Start();
+            GameHost.LoadScene("Login");
+            GameHost.Wait(1f);
+            GameHost.Press("LoginSystem", "MobileRegisterOrLogin", "13800000000");
+            GameHost.Wait(5f);
+            Assert.Equal("MainMenu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            PlayerInformation.Money = money;
+            PlayerInformation.Diamond = diamond;
+            Engine.LastException = null;
+        }
+
+        private static string Record(string owned, int num)
+        {
+            return owned.Split('/')[num];
+        }
+
+        [Fact]
+        public void CharacterBoughtForeverWithMoneyIsOwnedAndUsed()
+        {
+            StartAtMainMenu(7000, 0);
+
+            GameHost.Press("GameShopMenu", "OpenMenu");
+            GameHost.Press("ShopCharacterInfo", "UpdateUI");
+            Assert.Contains("CharactersShopMenu/money_Forever_UILabel: 6888", GameHost.Screen());
+            GameHost.Press("CharactersShopMenu", "MoneyBuyForever");
+            GameHost.Press("CharactersShopMenu", "Use");
+            GameHost.RunFrames(1);
+
+            Assert.Equal(112, PlayerInformation.Money);
+            Assert.StartsWith("3|", Record(PlayerInformation.GetOwnCharacters(), 1));
+            Assert.Equal(1, PlayerInformation.UsingCharacter);
+            Assert.Contains("CharactersShopMenu/myMoney_UILabel: 112", GameHost.Screen());
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
+        public void TooLittleMoneyOrDiamondsBuysNothingAndDiamondsOpenTheDiamondShop()
+        {
+            StartAtMainMenu(6887, 299);
+            GameHost.Press("GameShopMenu", "OpenMenu");
+            GameHost.Press("ShopCharacterInfo", "UpdateUI");
+
+            GameHost.Press("CharactersShopMenu", "MoneyBuyForever");
+            Assert.Equal(6887, PlayerInformation.Money);
+            Assert.True(GameHost.Find("CharactersShopMenu") != null);
+
+            GameHost.Press("CharactersShopMenu", "DiamondBuyForever");
+            Assert.Equal(299, PlayerInformation.Diamond);
+            Assert.StartsWith("0|", Record(PlayerInformation.GetOwnCharacters(), 1));
+            Assert.True(GameHost.Find("GameDiamondShopMenu") != null);
+            Assert.True(GameHost.Find("GameShopMenu") == null);
+            Assert.Contains("GameDiamondShopMenu/myDiamond_UILabel: 299", GameHost.Screen());
+        }
+
+        [Fact]
+        public void ParachuteRentedForSevenDaysShowsItsTimeLeft()
+        {
+            StartAtMainMenu(5000, 0);
+
+            GameHost.Press("GameShopMenu", "OpenMenu");
+            GameHost.Press("GameShopMenu", "OpenParachutesShopMenu");
+            GameHost.Press("ShopParachuteInfo", "UpdateUI");
+            Assert.Contains("ParachutesShopMenu/money_7Day_UILabel: 1000", GameHost.Screen());
+            Assert.Contains("ParachutesShopMenu/money_30Day_UILabel: 3000", GameHost.Screen());
+            GameHost.Press("ParachutesShopMenu", "MoneyBuy7Day");
+            GameHost.Press("ParachutesShopMenu", "Use");
+
+            Assert.Equal(4000, PlayerInformation.Money);
+            Assert.StartsWith("1|", Record(PlayerInformation.GetOwnParachutes(), 1));
+            Assert.Equal(1, PlayerInformation.UsingParachute);
+            Assert.Contains("ParachutesShopMenu/getCondition_UILabel: Left 7 days can be used", GameHost.Screen());
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
+        public void RentalPastItsSevenDaysIsTakenBackWhenTheShopOpens()
+        {
+            StartAtMainMenu(0, 0);
+            string eightDaysAgo = GameTime.Instance.NowTime().AddDays(-8).ToString("yyyy-M-d HH:mm:ss");
+            PlayerInformation.SetOwnParachutes(1, "1", eightDaysAgo, "0");
+            PlayerInformation.UsingParachute = 1;
+
+            GameHost.Press("GameShopMenu", "OpenMenu");
+            GameHost.Press("GameShopMenu", "OpenParachutesShopMenu");
+
+            Assert.StartsWith("0|", Record(PlayerInformation.GetOwnParachutes(), 1));
+            Assert.Equal(0, PlayerInformation.UsingParachute);
+            Assert.Contains("ParachutesShopMenu/money_7Day_UILabel: 1000", GameHost.Screen());
+        }
+
+        [Fact]
+        public void PetBoughtWithDiamondsIsOwnedAndUsed()
+        {
+            StartAtMainMenu(0, 700);
+
+            GameHost.Press("GameShopMenu", "OpenMenu");
+            GameHost.Press("GameShopMenu", "OpenPetsShopMenu");
+            GameHost.Press("ShopPetInfo", "UpdateUI");
+            Assert.Contains("PetsShopMenu/diamond_Forever_UILabel: 600", GameHost.Screen());
+            GameHost.Press("PetsShopMenu", "DiamondBuyForever");
+            GameHost.Press("PetsShopMenu", "Use");
+
+            Assert.Equal(100, PlayerInformation.Diamond);
+            Assert.StartsWith("3|", Record(PlayerInformation.GetOwnPets(), 0));
+            Assert.Equal(0, PlayerInformation.UsingPet);
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
+        public void DiscountShopShowsThePackAndWhatOwnedItemsReturn()
+        {
+            StartAtMainMenu(0, 0);
+            PlayerInformation.SetOwnCharacters(12, "3", string.Empty, "0");
+
+            GameHost.Press("GameShopMenu_Discount", "OpenMenu");
+            GameHost.RunFrames(1);
+
+            Assert.Contains("GameShopMenu_Discount/cash_UILabel: [ffffff][s]1280[/s]\\n[00FF21FF]980", GameHost.Screen());
+            Assert.Contains("GameShopMenu_Discount/returnMondyAndDiamond_UILabel: Return coins of owned items：0\\nReturn diamonds of owned items：200", GameHost.Screen());
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
+        public void TempShopBuysTheShownCharacterForMoney()
+        {
+            StartAtMainMenu(7000, 0);
+
+            GameHost.Press("GameShopMenu_Temp", "OpenMenu");
+            GameHost.Press("GameShopMenu_Temp", "Buy");
+            GameHost.RunFrames(1);
+
+            Assert.Equal(112, PlayerInformation.Money);
+            Assert.StartsWith("1|", Record(PlayerInformation.GetOwnCharacters(), 0));
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
+        public void UnpaidDiamondPurchaseCreditsNothing()
+        {
+            StartAtMainMenu(0, 0);
+            GameHost.Press("GameShopMenu", "OpenMenu");
+            GameHost.Press("GameShopMenu", "OpenDiamondShopMenu");
+
+            GameHost.Press("GameDiamondShopMenu", "Buy60Diamonds");
+
+            Assert.Equal(0, PlayerInformation.Diamond);
+            Assert.Equal(0, PlayerInformation.TotalPaymentAmount);
+            Assert.Equal(0, PlayerInformation.VipLv);
+            Assert.Contains("GameDiamondShopMenu/myDiamond_UILabel: 0", GameHost.Screen());
+        }
+
+        [Fact]
+        public void PaidDiamondPurchaseCreditsDiamondsAndVipOnce()
+        {
+            StartAtMainMenu(0, 0);
+            GameHost.Press("GameShopMenu", "OpenMenu");
+            GameHost.Press("GameShopMenu", "OpenDiamondShopMenu");
+            Assert.Contains("GameDiamondShopMenu/cash_68_UILabel: $9.99", GameHost.Screen());
+
+            Store.MakeNextPurchasePaid();
+            GameHost.Press("GameDiamondShopMenu", "Buy680Diamonds");
+            GameHost.Press("GameDiamondShopMenu", "Buy680Diamonds");
+
+            Assert.Equal(680, PlayerInformation.Diamond);
+            Assert.Equal(68, PlayerInformation.TotalPaymentAmount);
+            Assert.Equal(2, PlayerInformation.VipLv);
+            Assert.Contains("GameDiamondShopMenu/myDiamond_UILabel: 680", GameHost.Screen());
+            Assert.Contains(GameHost.Screen(), l => l.EndsWith(": Purchase Succeed", StringComparison.Ordinal));
+        }
+    }
+}
