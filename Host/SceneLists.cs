@@ -10,6 +10,12 @@ namespace Host
     /// such fields stay empty, as runtime references); "Type.field!" the child made for that field starts inactive; "Type.field[N]" the array or list gets
     /// N elements; "Type.field=value" sets the field (text, number, enum, true/false; "@TypeA,TypeB" a prefab holding
     /// those components; "+TypeA,TypeB" a new child holding them; "null" leaves it empty). Names whose type is not in the build are skipped.
+    /// Also: "Type.field=a,b,c" an array or list of those values (a Vector3 is "(x;y;z)"; ObscuredInt/Float/Double
+    /// take the plain number); "Type.field=new" a new asset (a Material or Texture stays empty otherwise);
+    /// "Type.field[N]=@TypeA,TypeB" N prefabs holding those ("+..." N children, "new" N assets);
+    /// "Type.field[i].member=value" and "Type.field[*].member=value" set a member of element i / of every element.
+    /// Loading builds every object first, then runs the Awakes in list order. An object holding a Photon behaviour gets
+    /// a PhotonView (scene view ids 1..999) unless one is listed.
     /// </summary>
     internal static class SceneLists
     {
@@ -37,19 +43,68 @@ namespace Host
             "GameNetwork",
             "GameManager:GameManager,PhotonView",
             "GameCamera",
+            "GameCamera.cloud+",
+            "GameCamera.cloud!",
             "NGUICamera:UICamera",
             "CreateManager",
             "WeaponsAndItemsDepot",
+            // 0-2 food, 3-11 weapons (7 and 8 the secondary ones), 12-28 supplies, as WeaponsAndItemsDepot picks them.
+            "WeaponsAndItemsDepot.virtualGameItems[29]=@GameItem,ItemDescription,Equipment",
+            "ItemDescription.itemDescriptionUI=@ItemDescriptionUI",
+            "WeaponsAndItemsDepot.virtualGameItems[0].gameItemName=Medkit", "WeaponsAndItemsDepot.virtualGameItems[1].gameItemName=Bandage", "WeaponsAndItemsDepot.virtualGameItems[2].gameItemName=EnergyDrink", "WeaponsAndItemsDepot.virtualGameItems[3].gameItemName=Pistol",
+            "WeaponsAndItemsDepot.virtualGameItems[4].gameItemName=Revolver", "WeaponsAndItemsDepot.virtualGameItems[5].gameItemName=SawnOffShotgun", "WeaponsAndItemsDepot.virtualGameItems[6].gameItemName=Shotgun", "WeaponsAndItemsDepot.virtualGameItems[7].gameItemName=AK47",
+            "WeaponsAndItemsDepot.virtualGameItems[8].gameItemName=GatlingGun", "WeaponsAndItemsDepot.virtualGameItems[9].gameItemName=SniperRifle", "WeaponsAndItemsDepot.virtualGameItems[10].gameItemName=SniperRifle2", "WeaponsAndItemsDepot.virtualGameItems[11].gameItemName=Molotov",
+            "WeaponsAndItemsDepot.virtualGameItems[12].gameItemName=Lv1_Cap", "WeaponsAndItemsDepot.virtualGameItems[13].gameItemName=Lv2_Cap", "WeaponsAndItemsDepot.virtualGameItems[14].gameItemName=Lv3_Cap", "WeaponsAndItemsDepot.virtualGameItems[15].gameItemName=Lv1_Clothing",
+            "WeaponsAndItemsDepot.virtualGameItems[16].gameItemName=Lv2_Clothing", "WeaponsAndItemsDepot.virtualGameItems[17].gameItemName=Lv3_Clothing", "WeaponsAndItemsDepot.virtualGameItems[18].gameItemName=Lv1_Shoes", "WeaponsAndItemsDepot.virtualGameItems[19].gameItemName=Lv2_Shoes",
+            "WeaponsAndItemsDepot.virtualGameItems[20].gameItemName=Lv3_Shoes", "WeaponsAndItemsDepot.virtualGameItems[21].gameItemName=ArmourPiercingBullets", "WeaponsAndItemsDepot.virtualGameItems[22].gameItemName=ElectricShockBullets", "WeaponsAndItemsDepot.virtualGameItems[23].gameItemName=MercuryBullets",
+            "WeaponsAndItemsDepot.virtualGameItems[24].gameItemName=GunGrip", "WeaponsAndItemsDepot.virtualGameItems[25].gameItemName=GunSight", "WeaponsAndItemsDepot.virtualGameItems[26].gameItemName=GunStock", "WeaponsAndItemsDepot.virtualGameItems[27].gameItemName=TacticalGloves",
+            "WeaponsAndItemsDepot.virtualGameItems[28].gameItemName=Telescope",
+            "WeaponsAndItemsDepot.pistolWeapon=@Weapon,WeaponAudio",
+            "WeaponsAndItemsDepot.shotgunWeapon=@Weapon,WeaponAudio",
+            "WeaponsAndItemsDepot.machineGunWeapon=@Weapon,WeaponAudio",
+            "WeaponsAndItemsDepot.rpgWeapon=@Weapon,WeaponAudio",
+            "WeaponsAndItemsDepot.grenadeWeapon=@Weapon,WeaponAudio",
+            "WeaponsAndItemsDepot.ak47Weapon=@Weapon,WeaponAudio",
+            "WeaponsAndItemsDepot.sniperRifleWeapon=@Weapon,WeaponAudio",
+            "WeaponsAndItemsDepot.sniperRifle2Weapon=@Weapon,WeaponAudio",
+            "WeaponsAndItemsDepot.revolverWeapon=@Weapon,WeaponAudio",
+            "WeaponsAndItemsDepot.sawnOffShotgunWeapon=@Weapon,WeaponAudio",
+            "Weapon.shotInterval=0.5", "Weapon.reloadingTime=2", "Weapon.damage=20", "Weapon.ammunitionQuantityPerBandolier=12",
+            "Weapon.range=30",
+            "CloudSystem.cloudPrefabs[1]=@Cloud",
+            "GamePool",
+            // In GamePool's order: bullet, spark, bullet smoke, explosion, HP bar, flag, tree, rocket, rocket smoke, spray of
+            // water, HP change text, bombing, xianYu, fire, chat bubble, bullet shell, score message, falcon hit.
+            "GamePool.gameObjectPools[18]=+GameObjectPool",
+            "GamePool.gameObjectPools[0].objPrefab=@Bullet", "GamePool.gameObjectPools[1].objPrefab=@ParticleControl", "GamePool.gameObjectPools[2].objPrefab=@ParticleControl",
+            "GamePool.gameObjectPools[3].objPrefab=@ParticleControl", "GamePool.gameObjectPools[4].objPrefab=@HpUI", "GamePool.gameObjectPools[5].objPrefab=@FlagUI",
+            "GamePool.gameObjectPools[6].objPrefab=@ParticleControl", "GamePool.gameObjectPools[7].objPrefab=@Rocket", "GamePool.gameObjectPools[8].objPrefab=@ParticleControl",
+            "GamePool.gameObjectPools[9].objPrefab=@ParticleControl", "GamePool.gameObjectPools[10].objPrefab=@HpChangeValueText", "GamePool.gameObjectPools[11].objPrefab=@ParticleControl",
+            "GamePool.gameObjectPools[12].objPrefab=@ParticleControl", "GamePool.gameObjectPools[13].objPrefab=@Fire", "GamePool.gameObjectPools[14].objPrefab=@ChatBubble",
+            "GamePool.gameObjectPools[15].objPrefab=@Rigidbody", "GamePool.gameObjectPools[16].objPrefab=@UILabel", "GamePool.gameObjectPools[17].objPrefab=@FalconBeHitEffect",
             "CarsManager",
+            "CarsManager.carInfo[4]=@CarInfo,Car,CarAudio,Rigidbody,SimpleCarController,EasySuspension,NetworkCar,CarUIs,ItemDescription,CarStatus,CarRigidbodyIsKinematicControl",
+            "Car.maxHp=300", "Car.nowHp=300", "Car.areaDamage=+AreaDamage", "Car.carSeatAndTurrets[1]",
+            "CarsManager.carInfo[0].carNum=2", "CarsManager.carInfo[1].carNum=18", "CarsManager.carInfo[2].carNum=25", "CarsManager.carInfo[3].carNum=26",
             "GamePlayingMenu",
+            "GamePlayingMenu.warning_LeaveThePoisonGas_UILabelOutLineColor+",
+            "GamePlayingMenu.healing_ProgressBarUI+",
+            "GamePlayingMenu.rescuing_ProgressBarUI+",
             "BroadcastSystem",
             "ScoreBroadcastSystem",
             "GameSyncTimer:GameSyncTimer,PhotonView",
             "SycManager",
             "TeammateManager",
             "GameButtonCenter:GameItemButtonCenter",
+            "GameItemButtonCenter.gameItemButtons[4]",
+            "GameItemButtonCenter.getOnCarButton+", "GameItemButtonCenter.getOffCarButton+", "GameItemButtonCenter.carWasFullButton+", "GameItemButtonCenter.pickItemButton+",
+            "GameItemButtonCenter.rescueButton+", "GameItemButtonCenter.parachuteButton+", "GameItemButtonCenter.trash_Button+", "GameItemButtonCenter.reload_Button+",
+            "GameItemButtonCenter.carTurbo+", "GameItemButtonCenter.carJump+",
             "PhotonVoiceManager",
             "MiniMapSystem",
+            "MiniMapSystem.miniMap_Sign_Player_Prefab=@MiniMap_Sign",
+            "MiniMapSystem.miniMap_Sign_Teammate_Prefab=@MiniMap_Sign",
+            "MiniMapSystem.miniMap_Sign_MyArmyGroup_Prefab=@MiniMap_Sign",
             "ItemDescriptionRoot:",
             "UpdateSystem",
             "!PoisonGas",
@@ -64,11 +119,20 @@ namespace Host
             "BackgroundManager",
             "ArmyGroupManager",
             "!GameOverMenu",
+            "GameOverMenu.survivor_UILabel=+UILabel,TweenScale", "GameOverMenu.kill_UILabel=+UILabel,TweenScale",
+            "GameOverMenu.getMoney_UILabel=+UILabel,TweenScale", "GameOverMenu.damage_UILabel=+UILabel,TweenScale",
+            "GameOverMenu.score_UILabel=+UILabel,TweenScale",
+            "GameOverMenu.rateWindow+",
+            "GameOverMenu.rateWindow!",
             "!GameWinMenu",
             "!GameOverMenu_BattlefieldMode",
             "!BattlefielModeVictoryOrDefeatMenu",
             "!GameTestPassMenu",
             "!GetBoxWindows",
+            "!GameObserverMenu",
+            "!Helicopter",
+            "!EquipmentBackpackMenu",
+            "ADSystem",
             "GameManager.gameResumeMenu!",
             "GameManager.tryingToReconnect_UILabel!",
         };
@@ -89,6 +153,24 @@ namespace Host
             "MapsManager",
             "InstantiateScene_BigWorld.networkProgressBarUI+",
             "AmbientSystem.ambientlLights[4]",
+            "PoisonGas.myMaterial=new",
+            "PoisonGas.textureScale=25",
+            "PoisonGas.centerPosition=(2000;0;2000)",
+            "PoisonGas.sizeOfStep=20,14,9,5,2,1",
+            "PoisonGas.damagePercentOfStep=0.01,0.02,0.03,0.05,0.08,0.1",
+            "PoisonGas.pauseTimeOfStep=60,60,45,45,30,30",
+            "PoisonGas.toMinimumSizeUsedTime_Minute=8",
+            "PoisonGas.safePoint+",
+            "PoisonGas.poisonGasTextures_Poison+",
+            "PoisonGas.poisonGasTextures_Safe+",
+            "PoisonGas.poisonGasTimeRemainingMessageUI_CN+",
+            "PoisonGas.poisonGasTimeRemainingMessageUI_EN+",
+            "Airplane.mapCenterPoint=(2000;200;2000)",
+            "Airplane.moveSpeed=56",
+            "AirDropSystem.mapCenterPoint=(2000;0;2000)",
+            "AirDropSystem.airDropZones[1]",
+            "AirDropSystem.airDropZones[0].rangeX=(0;4000)",
+            "AirDropSystem.airDropZones[0].rangeZ=(0;4000)",
             "InstantiateScene_BigWorld",
             "GameManager:GameManager,PhotonView",
         };
@@ -225,7 +307,7 @@ namespace Host
             { "BigWorld1", Concat(System.Array.FindAll(Match, e => !e.StartsWith("GameManager:")), BigWorld) },
             { "BigWorld2", Concat(System.Array.FindAll(Match, e => !e.StartsWith("GameManager:")), BigWorld) },
             {
-                "CaptureMode", Concat(System.Array.FindAll(Match, e => e != "ArmyGroupManager"), new[]
+                "CaptureMode", Concat(System.Array.FindAll(Match, e => e != "ArmyGroupManager" && !e.StartsWith("GameManager:")), new[]
                 {
                     "RespawnSystem_CaptureMode",
                     "ArmyGroupManager:ArmyGroupManager,PhotonView",
@@ -236,13 +318,18 @@ namespace Host
                     "InstantiateScene_CaptureMode.networkProgressBarUI+",
                     "RespawnSystem_CaptureMode.occupyPoints[3]",
                     "OccupyPoint.radius=10",
+                    "MapsManager.map2DArray[1]",
+                    "Map2DArray.maps[1]",
                     "AmbientSystem.ambientlLights[4]",
                     "GameCamera.player=null",
+                    "GameManager.respawnCountDownUI+",
+                    "GameManager.respawnCountDownUI!",
                     "CloudSystem",
+                    "GameManager:GameManager,PhotonView",
                 })
             },
             {
-                "BattlefieldMode", Concat(System.Array.FindAll(Match, e => e != "ArmyGroupManager"), new[]
+                "BattlefieldMode", Concat(System.Array.FindAll(Match, e => e != "ArmyGroupManager" && !e.StartsWith("GameManager:")), new[]
                 {
                     "RespawnSystem_BattlefieldMode",
                     "ArmyGroupManager:ArmyGroupManager,PhotonView",
@@ -255,10 +342,23 @@ namespace Host
                     "InstantiateScene_BattlefieldMode",
                     "InstantiateScene_BattlefieldMode.networkProgressBarUI+",
                     "InstantiateScene_BattlefieldMode.battleAreas[2]",
+                    "PoisonGas.myMaterial=new",
+                    "PoisonGas.textureScale=25",
+                    "PoisonGas.toMinimumSizeUsedTime_Minute=8",
+                    "Airship.airDropZones[1]",
+                    "Airship.airDropZones[0].rangeX=(-500;500)",
+                    "Airship.airDropZones[0].rangeZ=(-500;500)",
+                    "MapsManager.map2DArray[1]",
+                    "Map2DArray.maps[1]",
                     "InstantiateScene_BattlefieldMode.helicopter_RespawnPoint_Blue=+Helicopter_RespawnPoint",
                     "InstantiateScene_BattlefieldMode.helicopter_RespawnPoint_Red=+Helicopter_RespawnPoint",
                     "AmbientSystem.ambientlLights[4]",
                     "GameCamera.player=null",
+                    "GameManager.respawnCountDownUI+",
+                    "GameManager.respawnCountDownUI!",
+                    "GameManager.forceJumpCountDownUI+",
+                    "GameManager.forceJumpCountDownUI!",
+                    "GameManager:GameManager,PhotonView",
                 })
             },
             {
@@ -288,9 +388,21 @@ namespace Host
             {
                 "Human", new[]
                 {
-                    "PhotonView", "Human", "HumanFireControlSystem", "HumanControl", "Backpack", "HumanProperty", "HumanStatus",
-                    "HumanAudio", "HumanAnimation", "HumanEffect", "HumanActionTrigger", "NetworkHuman", "HumanIndividuality",
-                    "HumanUIs",
+                    "PhotonView", "Human", "HumanControl", "Backpack", "HumanProperty", "HumanStatus", "HumanEffect",
+                    "NetworkHuman", "HumanIndividuality", "HumanUIs", "CharacterController", "Rigidbody",
+                    // The owner judges its own damage (BackgroundManager turns that off only while the app is paused).
+                    "Human.selfJudgmentDamage=true",
+                    // Fire control and the action trigger are children; the model (HumanAnimation, HumanAudio) is a
+                    // character made under the bodys child.
+                    "Human.humanFireControlSystem=+HumanFireControlSystem",
+                    "Human.humanActionTrigger=+HumanActionTrigger",
+                    "HumanIndividuality.characters[19]=@HumanAnimation,HumanAudio,Animator",
+                    "HumanIndividuality.parachutes[1]=@Animation",
+                    "HumanFireControlSystem.weaponAimRay=+WeaponAimRay",
+                    "WeaponAimRay.lineRenderers[1]",
+                    "HumanFireControlSystem.parabola=+Parabola",
+                    "HumanFireControlSystem.aimTorusProjector=+AimTorusProjector",
+                    "HumanIndividuality.pets[2]=@PetFollow",
                 }
             },
             { "MolotovFire", new[] { "PhotonView", "MolotovFire" } },

@@ -561,7 +561,7 @@ public class Human : Photon.PunBehaviour
             if (_teamID != string.Empty)
             {
 
-                if (GameManager.gameMode == GameMode.BattlefieldMode)
+                if (GameManager.gameMode == GameMode.BattlefieldMode || GameManager.gameMode == GameMode.CaptureMode)
                 {
                     teamID = _teamID;
                     armyGroupID = _armyGroupID;
@@ -601,7 +601,7 @@ public class Human : Photon.PunBehaviour
         }
         else
         {
-            if (GameManager.gameMode == GameMode.BattlefieldMode)
+            if (GameManager.gameMode == GameMode.BattlefieldMode || GameManager.gameMode == GameMode.CaptureMode)
             {
                 teamID = _teamID;
                 armyGroupID = _armyGroupID;

@@ -107,7 +107,8 @@ public class TeammateManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Null for a player that is neither in my team's list nor logged in here.
+    /// The callers ask only for players of my team (by team ID). One that is neither in my team's
+    /// list nor logged in yet, such as myself in the waiting room, takes the next login place.
     /// </summary>
     public HumanIdNameColor FindHumanIdNameColorByID(string id)
     {
@@ -143,7 +144,7 @@ public class TeammateManager : MonoBehaviour
 
         if (colorIndex < 0)
         {
-            return null;
+            colorIndex = teammates.Count;
         }
         Color color = teammateColors[colorIndex % teammateColors.Length];
         HumanIdNameColor humanIdNameColor = new HumanIdNameColor();

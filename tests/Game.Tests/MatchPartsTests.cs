@@ -38,6 +38,10 @@ namespace GameTests
         {
             StartBattleRoyale();
             var teammateManager = (TeammateManager)GameHost.Find("TeammateManager");
+            foreach (Human spawned in Object.FindObjectsOfType<Human>())
+            {
+                teammateManager.Logout(spawned);
+            }
             Human me = NewHuman("1", "T");
             Human mate = NewHuman("2", "T");
             teammateManager.Login(me);
@@ -71,7 +75,6 @@ namespace GameTests
             Assert.Equal("Player3", third.name);
             Assert.Equal("[FF8000FF]", second.textColor);
             Assert.Equal("Two", second.name);
-            Assert.Null(teammateManager.FindHumanIdNameColorByID("9"));
             TeamInfosManager.myTeamInfo = default(TeamInfo);
             PlayerInformation.MyTeamID = string.Empty;
             PlayerInformation.MyTeamChannel = string.Empty;

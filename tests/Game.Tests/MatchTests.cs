@@ -1,4 +1,3 @@
-using System.Linq;
 using Host;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -16,8 +15,102 @@ namespace GameTests
             GameHost.Wait(5f);
         }
 
+        /// <summary>Runs frames until the player's Human is on the airplane up in the air (at most 30 s).</summary>
+        private static void WaitForTheMatch()
+        {
+            for (int frame = 0; frame < 900; frame++)
+            {
+                Component human = GameHost.Find("Human");
+                if (human != null && human.transform.position.y >= 100f)
+                {
+                    return;
+                }
+                GameHost.RunFrames(1);
+            }
+        }
+
+        /// <summary>
+        /// From the main menu: the quick match force-starts for one player, who is on the airplane. The waiting room
+        /// has no Human (PlayerCreater looks for ground the stand-in physics never hits), so its faults are cleared.
+        /// </summary>
+        private static Human EnterBattleRoyale()
+        {
+            GameHost.Press("GameMainMenu", "FastMatch_BattleRoyaleMode_OnePlayerPerTeam");
+            GameHost.Wait(300f);
+            WaitForTheMatch();
+            Engine.LastException = null;
+            return (Human)GameHost.Find("Human");
+        }
+
+        /// <summary>
+        /// Jumps, steers the parachute to the spot and lands there. The stand-in physics has no ground, so the
+        /// ground contact is reported here.
+        /// </summary>
+        private static void JumpAndLandAt(Human human, Vector3 spot)
+        {
+            GameHost.Press("GameItemButtonCenter", "Parachuting");
+            human.transform.position = new Vector3(spot.x, human.transform.position.y, spot.z);
+            GameHost.Wait(10f);
+            human.GetComponent<CharacterController>().isGrounded = true;
+            GameHost.RunFrames(2);
+            human.transform.position = spot;
+        }
+
+        private static Human LandInTheLastSafeCircle()
+        {
+            StartAtMainMenu();
+            Human human = EnterBattleRoyale();
+            JumpAndLandAt(human, LastSafeSpot());
+            return human;
+        }
+
+        private static PoisonGas Gas()
+        {
+            return Object.FindObjectOfType<PoisonGas>();
+        }
+
+        /// <summary>The centre of the gas's last safe circle, which lies inside every circle before it.</summary>
+        private static Vector3 LastSafeSpot()
+        {
+            Vector3 spot = Gas().targetPositionOfStep[Gas().targetPositionOfStep.Length - 1];
+            return new Vector3(spot.x, 0f, spot.z);
+        }
+
+        private static Vector3 FarOutsideTheGas()
+        {
+            return Gas().transform.position + new Vector3(3000f, -Gas().transform.position.y, 0f);
+        }
+
+        private static float MatchTime()
+        {
+            return (float)Object.FindObjectOfType<GameSyncTimer>().totalPassTime;
+        }
+
+        /// <summary>
+        /// Runs the seconds with the human standing at the spot, put back on the ground each second: the stand-in
+        /// physics has no ground to stop a slow fall.
+        /// </summary>
+        private static void StandFor(Human human, Vector3 spot, float seconds)
+        {
+            for (float left = seconds; left > 0f && !human.dead; left -= 1f)
+            {
+                human.transform.position = spot;
+                GameHost.Wait(Mathf.Min(1f, left));
+            }
+        }
+
+        private static void StandUntilMatchTime(Human human, Vector3 spot, float seconds)
+        {
+            StandFor(human, spot, seconds - MatchTime());
+        }
+
+        private static T Private<T>(object target, string field)
+        {
+            return (T)target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(target);
+        }
+
         [Fact]
-        public void BattleRoyaleQuickMatchForceStartsTheMatchForOnePlayer()
+        public void BattleRoyaleMatchRunsFromTheMainMenuToGameOverAndBack()
         {
             StartAtMainMenu();
 
@@ -29,12 +122,162 @@ namespace GameTests
             Assert.Contains("GameStartCountdown/time_UILabel: Players not enough(at least 2 players)", GameHost.Screen());
 
             GameHost.Wait(300f);
+            WaitForTheMatch();
 
             Assert.StartsWith("BigWorld", SceneManager.GetActiveScene().name);
             Assert.Equal(GameState.Playing, GameManager.gameState);
             Assert.Equal(GameMode.BattleRoyaleMode, GameManager.gameMode);
             Assert.Equal(1, PlayerInformation.StartGamePlayersCount);
             Assert.Equal(1, PlayerInformation.TotalPlayCount);
+            // The waiting room has no Human (PlayerCreater looks for ground the stand-in physics never hits).
+            Engine.LastException = null;
+            Human human = (Human)GameHost.Find("Human");
+            Assert.True(human.onPlane);
+
+            GameHost.Press("GameItemButtonCenter", "Parachuting");
+            Assert.False(human.onPlane);
+            Assert.True(human.isParachuting);
+            // Steered over the safe circle.
+            human.transform.position = new Vector3(LastSafeSpot().x, human.transform.position.y, LastSafeSpot().z);
+            GameHost.Wait(10f);
+            human.GetComponent<CharacterController>().isGrounded = true;
+            GameHost.RunFrames(2);
+            Assert.False(human.isParachuting);
+            Assert.Equal(100, (int)human.humanProperty.nowHp);
+
+            StandFor(human, FarOutsideTheGas(), 200f);
+            GameHost.Wait(3f);
+            Assert.True(human.dead);
+            Assert.Equal(GameState.End, GameManager.gameState);
+            Assert.True(MatchTime() < 300f);
+            Assert.Null(GameHost.Find("GetBoxWindows"));
+            var screen = GameHost.Screen();
+            Assert.Contains("GameOverMenu/survivor_UILabel: 1th", screen);
+            Assert.Contains("GameOverMenu/encourage_UILabel: Good luck next time", screen);
+            Assert.Contains("GameOverMenu/score_UILabel: Score:  0", screen);
+
+            GameHost.Press("GameManager", "LeaveRoom");
+            GameHost.Wait(3f);
+
+            Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+            Assert.Null(Engine.LastException);
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void AMatchOfFiveMinutesEndsWithABoxOfferedForAnAdWhenOneIsReady(bool adReady)
+        {
+            Human human = LandInTheLastSafeCircle();
+            if (adReady)
+            {
+                Ads.AdNetwork.LoadTestAd();
+            }
+            StandUntilMatchTime(human, LastSafeSpot(), 300f);
+            StandFor(human, FarOutsideTheGas(), 120f);
+            GameHost.Wait(1f);
+
+            Assert.True(human.dead);
+            Assert.NotNull(GameHost.Find("GetBoxWindows"));
+            Assert.Null(GameHost.Find("GameOverMenu"));
+            Assert.Equal(adReady, GameObject.Find("watchADGetBox") != null);
+            Assert.Equal(!adReady, GameObject.Find("shareGameGetBox") != null);
+
+            GameHost.Press("GetBoxWindows", adReady ? "Yes" : "No");
+            GameHost.Wait(1f);
+
+            Assert.Null(GameHost.Find("GetBoxWindows"));
+            Assert.NotNull(GameHost.Find("GameOverMenu"));
+            Assert.Equal(adReady, BoxesSystem.GetBoxesData().StartsWith("2|"));
+            Assert.False(Ads.AdNetwork.IsReady());
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
+        public void PoisonGasHurtsOnlyThoseOnTheGroundOutsideTheSafeCircle()
+        {
+            StartAtMainMenu();
+            Human human = EnterBattleRoyale();
+            human.transform.position = FarOutsideTheGas() + Vector3.up * 200f;
+            GameHost.Wait(5f);
+            Assert.Equal(100, (int)human.humanProperty.nowHp);
+
+            JumpAndLandAt(human, LastSafeSpot());
+            StandUntilMatchTime(human, LastSafeSpot(), 120f);
+            Assert.Equal(100, (int)human.humanProperty.nowHp);
+
+            int damage = Mathf.RoundToInt(100 * Gas().GetNowStepDamage());
+            StandFor(human, FarOutsideTheGas(), 10.5f);
+            Assert.InRange((int)human.humanProperty.nowHp, 100 - 10 * damage, 100 - 9 * damage);
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
+        public void BombsHitWhoStandsWhereTheyFallUntilTheBombingKills()
+        {
+            Human human = LandInTheLastSafeCircle();
+            var bombing = Object.FindObjectOfType<BombingSystem>();
+            // A small match runs its plan extraPassTime ahead; the next zone to come is nowZone.
+            int zone = Private<int>(bombing, "nowZone");
+            float start = Private<float[]>(bombing, "zoneStartTimes")[zone] - Object.FindObjectOfType<GameSyncTimer>().extraPassTime;
+            StandUntilMatchTime(human, LastSafeSpot(), start - 1f);
+            Assert.Equal(100, (int)human.humanProperty.nowHp);
+
+            // Every client draws the zone's bomb points from the zone's shared seed, in order.
+            var points = new System.Random(Private<int[]>(bombing, "zoneSeeds")[zone]);
+            Vector3 center = Private<Vector3[]>(bombing, "zoneCenters")[zone];
+            float zoneRadius = Private<float>(bombing, "zoneRadius");
+            for (int bomb = 0; bomb < 40 && !human.dead; bomb++)
+            {
+                float angle = (float)(points.NextDouble() * 2.0 * Mathf.PI);
+                float distance = (float)(points.NextDouble() * zoneRadius);
+                human.transform.position = center + new Vector3(Mathf.Cos(angle), 0f, Mathf.Sin(angle)) * distance;
+                while (Private<int>(bombing, "nowBomb") <= bomb)
+                {
+                    GameHost.RunFrames(1);
+                }
+                if (bomb == 0)
+                {
+                    Assert.Equal(60, (int)human.humanProperty.nowHp);
+                }
+            }
+
+            Assert.True(human.dead);
+            Assert.Equal(DeathCauses.Bombing, Private<DeathCauses>(human, "lastDeathCauses"));
+            Assert.Equal(GameState.End, GameManager.gameState);
+            Assert.Null(Engine.LastException);
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TheScoreTakenAtTheStartComesBackOnlyWhenTheMatchIsPlayedToItsEnd(bool leaveEarly)
+        {
+            StartAtMainMenu();
+            PlayerInformation.TotalScore = 650;
+            Human human = EnterBattleRoyale();
+
+            Assert.Equal(4, PlayerInformation.Level);
+            Assert.Equal(644, PlayerInformation.TotalScore);
+
+            JumpAndLandAt(human, LastSafeSpot());
+            if (leaveEarly)
+            {
+                GameHost.Press("GameManager", "LeaveRoom");
+                GameHost.Wait(2f);
+            }
+            else
+            {
+                StandFor(human, FarOutsideTheGas(), 200f);
+                GameHost.Wait(3f);
+            }
+
+            Assert.Equal(GameState.End, GameManager.gameState);
+            Assert.Equal(leaveEarly ? 644 : 650, PlayerInformation.TotalScore);
+            var screen = GameHost.Screen();
+            // One who leaves still counts among the survivors.
+            Assert.Contains("GameOverMenu/survivor_UILabel: " + (leaveEarly ? "2th" : "1th"), screen);
+            Assert.Contains("GameOverMenu/score_UILabel: Score:  " + (leaveEarly ? -6 : 0), screen);
         }
 
         [Fact]

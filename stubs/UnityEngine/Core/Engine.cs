@@ -52,6 +52,26 @@ namespace UnityEngine
             }
         }
 
+        // Makes the objects active together, then runs Awake and OnEnable of each object's tree in order, as a scene
+        // load does: every object of the scene is there to be found before the first Awake.
+        public static void ActivateTogether(IList<GameObject> objects)
+        {
+            foreach (GameObject go in objects)
+            {
+                if (!go.m_destroyed)
+                {
+                    go.m_activeSelf = true;
+                }
+            }
+            foreach (GameObject go in objects)
+            {
+                if (!go.m_destroyed)
+                {
+                    LifeCycle.Refresh(go);
+                }
+            }
+        }
+
         // Destroys every object and clears the clock, invokes, coroutines, input and PlayerPrefs in memory.
         public static void Reset()
         {
@@ -235,7 +255,7 @@ namespace UnityEngine
         {
             c.m_destroyed = true;
             Behaviour b = c as Behaviour;
-            if (b != null)
+            if ((object)b != null)
             {
                 s_behaviours.Remove(b);
                 s_startQueue.Remove(b);
