@@ -13,7 +13,7 @@ namespace Host
     /// Also: "Type.field=a,b,c" an array or list of those values (a Vector3 is "(x;y;z)"; ObscuredInt/Float/Double
     /// take the plain number); "Type.field=new" a new asset (a Material or Texture stays empty otherwise);
     /// "Type.field[N]=@TypeA,TypeB" N prefabs holding those ("+..." N children, "new" N assets);
-    /// "Type.field[i].member=value" and "Type.field[*].member=value" set a member of element i / of every element.
+    /// "Type.field[i].member=value" and "Type.field[*].member=value" set a member of element i / of every element ("member.member" reaches into a member).
     /// Loading builds every object first, then runs the Awakes in list order. An object holding a Photon behaviour gets
     /// a PhotonView (scene view ids 1..999) unless one is listed.
     /// </summary>
@@ -59,6 +59,20 @@ namespace Host
             "WeaponsAndItemsDepot.virtualGameItems[20].gameItemName=Lv3_Shoes", "WeaponsAndItemsDepot.virtualGameItems[21].gameItemName=ArmourPiercingBullets", "WeaponsAndItemsDepot.virtualGameItems[22].gameItemName=ElectricShockBullets", "WeaponsAndItemsDepot.virtualGameItems[23].gameItemName=MercuryBullets",
             "WeaponsAndItemsDepot.virtualGameItems[24].gameItemName=GunGrip", "WeaponsAndItemsDepot.virtualGameItems[25].gameItemName=GunSight", "WeaponsAndItemsDepot.virtualGameItems[26].gameItemName=GunStock", "WeaponsAndItemsDepot.virtualGameItems[27].gameItemName=TacticalGloves",
             "WeaponsAndItemsDepot.virtualGameItems[28].gameItemName=Telescope",
+            // What a pick-up puts in the backpack: food and weapons carry their name, one item or round each.
+            "WeaponsAndItemsDepot.virtualGameItems[*].gameBackpackItemInfo.itemCountOrAmmo=1",
+            "WeaponsAndItemsDepot.virtualGameItems[0].gameBackpackItemInfo.gameItemName=Medkit",
+            "WeaponsAndItemsDepot.virtualGameItems[1].gameBackpackItemInfo.gameItemName=Bandage",
+            "WeaponsAndItemsDepot.virtualGameItems[2].gameBackpackItemInfo.gameItemName=EnergyDrink",
+            "WeaponsAndItemsDepot.virtualGameItems[3].gameBackpackItemInfo.gameItemName=Pistol",
+            "WeaponsAndItemsDepot.virtualGameItems[4].gameBackpackItemInfo.gameItemName=Revolver",
+            "WeaponsAndItemsDepot.virtualGameItems[5].gameBackpackItemInfo.gameItemName=SawnOffShotgun",
+            "WeaponsAndItemsDepot.virtualGameItems[6].gameBackpackItemInfo.gameItemName=Shotgun",
+            "WeaponsAndItemsDepot.virtualGameItems[7].gameBackpackItemInfo.gameItemName=AK47",
+            "WeaponsAndItemsDepot.virtualGameItems[8].gameBackpackItemInfo.gameItemName=GatlingGun",
+            "WeaponsAndItemsDepot.virtualGameItems[9].gameBackpackItemInfo.gameItemName=SniperRifle",
+            "WeaponsAndItemsDepot.virtualGameItems[10].gameBackpackItemInfo.gameItemName=SniperRifle2",
+            "WeaponsAndItemsDepot.virtualGameItems[11].gameBackpackItemInfo.gameItemName=Molotov",
             "WeaponsAndItemsDepot.pistolWeapon=@Weapon,WeaponAudio",
             "WeaponsAndItemsDepot.shotgunWeapon=@Weapon,WeaponAudio",
             "WeaponsAndItemsDepot.machineGunWeapon=@Weapon,WeaponAudio",
@@ -96,7 +110,7 @@ namespace Host
             "SycManager",
             "TeammateManager",
             "GameButtonCenter:GameItemButtonCenter",
-            "GameItemButtonCenter.gameItemButtons[4]",
+            "GameItemButtonCenter.gameItemButtons[7]",
             "GameItemButtonCenter.getOnCarButton+", "GameItemButtonCenter.getOffCarButton+", "GameItemButtonCenter.carWasFullButton+", "GameItemButtonCenter.pickItemButton+",
             "GameItemButtonCenter.rescueButton+", "GameItemButtonCenter.parachuteButton+", "GameItemButtonCenter.trash_Button+", "GameItemButtonCenter.reload_Button+",
             "GameItemButtonCenter.carTurbo+", "GameItemButtonCenter.carJump+",
@@ -132,7 +146,20 @@ namespace Host
             "!GameObserverMenu",
             "!Helicopter",
             "!EquipmentBackpackMenu",
+            "EquipmentBackpackMenu.equipmentBackpackUIs[6]",
             "ADSystem",
+            "ShareSystem:ShareSystem,cn.sharesdk.unity3d.ShareSDK",
+            // The chat panel, its shortcut messages (as many as PlayerInformation's defaults) and the reply list.
+            "ChatSystem",
+            "ChatSystem.chatWindow+",
+            "!ShortcutChatMenu",
+            "ShortcutChatMenu.shortcutChatButtons[8]",
+            "ShortcutChatButton.reviseButton=+BoxCollider",
+            "ReplyPlayersManager",
+            "ReplyPlayersManager.uiLabels[5]",
+            "ReplyPlayersManager.replyButtons!",
+            "!PlayerBattleScoreLeaderboardMenu",
+            "CrownSystem",
             "GameManager.gameResumeMenu!",
             "GameManager.tryingToReconnect_UILabel!",
         };
@@ -198,6 +225,7 @@ namespace Host
                     "GameMainMenu",
                     "LoginMenu",
                     "ChooseServer",
+                    "ChooseSystemLanguage",
                     "UploadPlayerDataSystem",
                     "CharactersManager",
                     "PetsManager",
@@ -216,6 +244,7 @@ namespace Host
                     "RequestsWindowsManager",
                     "!LastTeammateMenu",
                     "!GameLeaderboardMenu",
+                    "!Leaderboard",
                     "!GameOptionsMenu",
                     "!ShareGameMenu",
                     "!GameGiftMenu",
@@ -238,6 +267,14 @@ namespace Host
                     "GameLeaderboardMenu.uiCullContent_TodayChiJi+",
                     "GameLeaderboardMenu.uiCullContent_MonthChiJi+",
                     "GameLeaderboardMenu.uiCullContent_TotalScore+",
+                    "Leaderboard.leaderboardPlayerInfo_Prefab=@LeaderboardPlayerInfo",
+                    "Leaderboard.myLeaderboardPlayerInfo+",
+                    "Leaderboard.connecting_UILabel=+UILabel,UILocalize",
+                    "LeaderboardPlayerInfo.label_UILabel=+UILabel,UILocalize",
+                    // The gift menu's coin sound is played by a GameManager the menu holds on an inactive object.
+                    "GameGiftMenu.gameManager+",
+                    "GameGiftMenu.gameManager!",
+                    "GameGiftMenu.gameMoney_UILabel=+UILabel,TweenScale",
                     "GameOptionsMenu.gameBGM=+GameBGM,AudioSource",
                     "GameOptionsMenu.gameFrameSetting+",
                     "GameOptionsMenu.bgm_UIButtonEffect=+UIButtonEffect,UIButton,UISprite",
@@ -352,6 +389,15 @@ namespace Host
                     "Map2DArray.maps[1]",
                     "InstantiateScene_BattlefieldMode.helicopter_RespawnPoint_Blue=+Helicopter_RespawnPoint",
                     "InstantiateScene_BattlefieldMode.helicopter_RespawnPoint_Red=+Helicopter_RespawnPoint",
+                    "ForceKillsSystem.forceKillsUIs+",
+                    "ForceKillsSystem.forceKillsUIs!",
+                    "Airship.dottedLine_Material=new",
+                    "BattlefielModeVictoryOrDefeatMenu.VICTORY_CN!",
+                    "BattlefielModeVictoryOrDefeatMenu.VICTORY_EN!",
+                    "BattlefielModeVictoryOrDefeatMenu.GOODLUCKNEXTTIME_CN!",
+                    "BattlefielModeVictoryOrDefeatMenu.GOODLUCKNEXTTIME_EN!",
+                    "BattlefielModeVictoryOrDefeatMenu.particleCamera!",
+                    "BattlefielModeVictoryOrDefeatMenu.buttons!",
                     "AmbientSystem.ambientlLights[4]",
                     "GameCamera.player=null",
                     "GameManager.respawnCountDownUI+",
@@ -406,6 +452,11 @@ namespace Host
                 }
             },
             { "MolotovFire", new[] { "PhotonView", "MolotovFire" } },
+            // The cars CarsManager makes by PhotonNetwork.Instantiate under its carInfo prefabs' names.
+            { "carInfo0", new[] { "PhotonView", "CarInfo", "Car", "CarAudio", "Rigidbody", "SimpleCarController", "EasySuspension", "NetworkCar", "CarUIs", "ItemDescription", "CarStatus", "CarRigidbodyIsKinematicControl", "Car.maxHp=300", "Car.nowHp=300", "Car.areaDamage=+AreaDamage", "Car.carSeatAndTurrets[1]", "ItemDescription.itemDescriptionUI=@ItemDescriptionUI", "CarInfo.carNum=2" } },
+            { "carInfo1", new[] { "PhotonView", "CarInfo", "Car", "CarAudio", "Rigidbody", "SimpleCarController", "EasySuspension", "NetworkCar", "CarUIs", "ItemDescription", "CarStatus", "CarRigidbodyIsKinematicControl", "Car.maxHp=300", "Car.nowHp=300", "Car.areaDamage=+AreaDamage", "Car.carSeatAndTurrets[1]", "ItemDescription.itemDescriptionUI=@ItemDescriptionUI", "CarInfo.carNum=18" } },
+            { "carInfo2", new[] { "PhotonView", "CarInfo", "Car", "CarAudio", "Rigidbody", "SimpleCarController", "EasySuspension", "NetworkCar", "CarUIs", "ItemDescription", "CarStatus", "CarRigidbodyIsKinematicControl", "Car.maxHp=300", "Car.nowHp=300", "Car.areaDamage=+AreaDamage", "Car.carSeatAndTurrets[1]", "ItemDescription.itemDescriptionUI=@ItemDescriptionUI", "CarInfo.carNum=25" } },
+            { "carInfo3", new[] { "PhotonView", "CarInfo", "Car", "CarAudio", "Rigidbody", "SimpleCarController", "EasySuspension", "NetworkCar", "CarUIs", "ItemDescription", "CarStatus", "CarRigidbodyIsKinematicControl", "Car.maxHp=300", "Car.nowHp=300", "Car.areaDamage=+AreaDamage", "Car.carSeatAndTurrets[1]", "ItemDescription.itemDescriptionUI=@ItemDescriptionUI", "CarInfo.carNum=26" } },
             { "HumanPhotonVoice", new[] { "PhotonView", "HumanPhotonVoice" } },
         };
 

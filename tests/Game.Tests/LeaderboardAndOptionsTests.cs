@@ -196,5 +196,49 @@ namespace GameTests
             Assert.Empty(Object.FindObjectsOfType<RoomInfoUI>());
             Assert.Null(Engine.LastException);
         }
+
+        [Fact]
+        public void SurvivalLeaderboardPanelRanksThePlayerAmongTheServersPlayers()
+        {
+            EnterMainMenu();
+            var form = new WWWForm();
+            form.AddField("method", "UpdateSurvivedTimesRank");
+            form.AddField("id", "77");
+            form.AddField("survivedTimes", "9");
+            Assert.Null(new WWW(GameHost.Server.Address, form).error);
+            PlayerInformation.TotalChiJiCount = 3;
+
+            GameHost.Press("Leaderboard", "Open");
+            GameHost.Wait(1f);
+
+            List<string> screen = GameHost.Screen();
+            Assert.Contains("myLeaderboardPlayerInfo/label_UILabel: You rank", screen);
+            Assert.Contains("myLeaderboardPlayerInfo/count_UILabel: 3", screen);
+            Assert.Equal(2, Object.FindObjectOfType<Leaderboard>().GetComponentsInChildren<LeaderboardPlayerInfo>().Length - 1);
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
+        public void BattlefieldScoreLeaderboardListsThePlayerOnItsSide()
+        {
+            GameHost.Start();
+            GameHost.LoadScene("MainMenu");
+            GameHost.Wait(3f);
+            GameHost.Press("GameMainMenu", "FastMatch_BattlefieldMode");
+            GameHost.Wait(8f);
+            // What the second player's client does when it joins: marks the room started.
+            PhotonNetwork.room.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { "IsStart", true }, { "CanJoin", true } });
+            GameHost.Wait(4f);
+            Assert.Equal("BattlefieldMode", SceneManager.GetActiveScene().name);
+            Engine.LastException = null;
+
+            GameHost.Press("PlayerBattleDataSystem", "OpenPlayerBattleScoreLeaderboardMenu");
+
+            List<string> screen = GameHost.Screen();
+            Assert.Contains("playerBattleDataUI_Prefab(Clone)/playerName_UILabel: " + PlayerInformation.MyName, screen);
+            Assert.Contains("playerBattleDataUI_Prefab(Clone)/pos_UILabel: 1", screen);
+            Assert.Equal("friendldForceRoot", Object.FindObjectOfType<PlayerBattleDataUI>().transform.parent.name);
+            Assert.Null(Engine.LastException);
+        }
     }
 }

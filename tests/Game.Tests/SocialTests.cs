@@ -223,8 +223,8 @@ namespace GameTests
             Assert.Null(Engine.LastException);
         }
 
-        [Fact]
-        public void WaitingRoomChatReplacesABlockedWordAndKeepsItOutOfTheSavedShortcuts()
+        /// <summary>A party's own room: the waiting room colours the team's own lines.</summary>
+        private static void EnterPartyWaitingRoom()
         {
             var friends = new List<string>();
             for (int i = 0; i < 5; i++)
@@ -232,7 +232,6 @@ namespace GameTests
                 friends.Add((100 + i) + "|P" + i);
             }
             EnterMainMenu(string.Join(";", friends));
-            // A party's room: the waiting room colours the team's own lines.
             GameHost.Press("FriendsListMenu", "OpenMenu");
             GameHost.RunFrames(1);
             GameHost.Press("FriendInfoUI", "InviteParty");
@@ -241,19 +240,41 @@ namespace GameTests
             GameHost.Press("CreateRoomMenu", "CreateRoom");
             GameHost.Wait(2f);
             Assert.Equal("WaittingRoom", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-            // The waiting room's list holds no chat panel yet, so the test puts one there.
-            GameObject chat = GameHost.CreateObject("ChatSystem", typeof(ChatSystem), typeof(ChatWindow), typeof(ShortcutChatMenu));
+        }
+
+        private static string ChatShown()
+        {
+            return GameHost.Find("ChatWindow").transform.Find("chatMessage_UILabel").GetComponent<UILabel>().text;
+        }
+
+        [Fact]
+        public void WaitingRoomChatReplacesABlockedWordAndKeepsItOutOfTheSavedShortcuts()
+        {
+            EnterPartyWaitingRoom();
+            GameHost.Press("ShortcutChatMenu", "OpenMenu");
             string saved = PlayerInformation.ShortcutChatMessages;
 
-            chat.GetComponent<ShortcutChatMenu>().UpdateShortcutChat(0, "s h i t");
+            ((ShortcutChatMenu)GameHost.Find("ShortcutChatMenu")).UpdateShortcutChat(0, "s h i t");
             GameHost.Press("ShortcutChatMenu", "SendChat", "f u c k");
             GameHost.Press("ShortcutChatMenu", "SendChat", "again");
             GameHost.RunFrames(2);
 
             Assert.Equal(saved, PlayerInformation.ShortcutChatMessages);
-            string shown = chat.GetComponent<ChatWindow>().transform.Find("chatMessage_UILabel").GetComponent<UILabel>().text;
+            string shown = ChatShown();
             Assert.EndsWith(PlayerInformation.MyName + "：[ffffff]HAHA", shown);
             Assert.DoesNotContain("again", shown);
+        }
+
+        [Fact]
+        public void WaitingRoomReplyChatSendsToTheTeamUntilAPlayerIsChosen()
+        {
+            EnterPartyWaitingRoom();
+
+            GameHost.Press("ReplyPlayersManager", "SendChat", "hello team");
+            GameHost.RunFrames(2);
+
+            Assert.EndsWith(PlayerInformation.MyName + "：[ffffff]hello team", ChatShown());
+            Assert.Contains("ReplyPlayersManager/nowReply_UILabel: Team", GameHost.Screen());
         }
     }
 }

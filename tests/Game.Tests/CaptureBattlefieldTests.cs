@@ -1,0 +1,206 @@
+using Host;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace GameTests
+{
+    public class CaptureBattlefieldTests
+    {
+        /// <summary>A fresh device in the main menu, connected to Photon with the network time synced.</summary>
+        private static void StartInMainMenu()
+        {
+            GameHost.Start();
+            GameHost.LoadScene("MainMenu");
+            GameHost.Wait(3f);
+            Engine.LastException = null;
+        }
+
+        private static Human MyHuman()
+        {
+            foreach (Human human in Object.FindObjectsOfType<Human>())
+            {
+                if (human.isMine)
+                {
+                    return human;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Quick-matches a capture game (the menu waits 0 to 5 s before it makes the room) and runs 10 s. The host builds no terrain, so the player's controller is told
+        /// it stands on ground as soon as the player exists, as the scene's ground under the start points would.
+        /// </summary>
+        private static Human JoinCaptureMatch()
+        {
+            GameHost.Press("GameMainMenu", "FastMatch_CaptureMode");
+            float waited = 0f;
+            while (MyHuman() == null && waited < 10f)
+            {
+                GameHost.RunFrames(1);
+                waited += Engine.FrameTime;
+            }
+            Human human = MyHuman();
+            Assert.NotNull(human);
+            human.GetComponent<CharacterController>().isGrounded = true;
+            // The host places every occupy point at the origin; the map spreads them away from the start points.
+            OccupyPoint[] points = ((RespawnSystem_CaptureMode)GameHost.Find("RespawnSystem_CaptureMode")).occupyPoints;
+            for (int i = 0; i < points.Length; i++)
+            {
+                points[i].transform.position = human.transform.position + new Vector3(100 * (i + 1), 0, 0);
+            }
+            GameHost.Wait(10f - waited);
+            return human;
+        }
+
+        /// <summary>Quick-matches a battlefield game and, as the second player's client does when it joins, starts it.</summary>
+        private static Human JoinBattlefieldMatch()
+        {
+            GameHost.Press("GameMainMenu", "FastMatch_BattlefieldMode");
+            GameHost.Wait(8f);
+            PhotonNetwork.room.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { "IsStart", true }, { "CanJoin", true } });
+            GameHost.Wait(4f);
+            return MyHuman();
+        }
+
+        private static Transform Child(Component owner, string name)
+        {
+            return owner.transform.Find(name);
+        }
+
+        [Fact]
+        public void CaptureQuickMatchPutsThePlayerAtItsSideStartPoint()
+        {
+            StartInMainMenu();
+
+            Human human = JoinCaptureMatch();
+
+            Assert.Equal("CaptureMode", SceneManager.GetActiveScene().name);
+            Assert.Equal(GameMode.CaptureMode, GameManager.gameMode);
+            Assert.Equal("Blue", PlayerInformation.MyArmyGroupID);
+            Assert.Equal("Blue", human.armyGroupID);
+            Transform start = Child(GameHost.Find("InstantiateScene_CaptureMode"), "blueStartPoint");
+            // Placed on the start point; without terrain, gravity then moves it only downwards.
+            Assert.Equal(start.position.x, human.transform.position.x);
+            Assert.Equal(start.position.z, human.transform.position.z);
+            Assert.Contains("ArmyGroupManager/uiLabel: [0088ff]蓝队：1人[-]     [ff3300]红队：0人[-]", GameHost.Screen());
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
+        public void BattlefieldMatchPutsThePlayerOnItsSideHelicopterAndJumpsItAfterTenSeconds()
+        {
+            StartInMainMenu();
+
+            Human human = JoinBattlefieldMatch();
+
+            Assert.Equal("BattlefieldMode", SceneManager.GetActiveScene().name);
+            Assert.Equal(GameMode.BattlefieldMode, GameManager.gameMode);
+            Assert.Equal("Blue", PlayerInformation.MyArmyGroupID);
+            Assert.NotNull(human);
+            Assert.Same(Child(GameHost.Find("InstantiateScene_BattlefieldMode"), "helicopter_RespawnPoint_Blue"), human.transform.parent);
+            Assert.False(human.isParachuting);
+
+            GameHost.Wait(10f);
+
+            Assert.True(human.isParachuting);
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
+        public void BattlefieldSideReachingTheKillTargetWinsTheMatch()
+        {
+            StartInMainMenu();
+            JoinBattlefieldMatch();
+            var forceKills = (ForceKillsSystem)GameHost.Find("ForceKillsSystem");
+
+            // Up to 8 players the target is 12 kills.
+            for (int i = 0; i < 11; i++)
+            {
+                forceKills.BlueForceKill();
+            }
+            forceKills.RedForceKill();
+            Assert.Equal(GameState.Playing, GameManager.gameState);
+            forceKills.BlueForceKill();
+            GameHost.Wait(3f);
+
+            Assert.Equal(GameState.End, GameManager.gameState);
+            var menu = (BattlefielModeVictoryOrDefeatMenu)GameHost.Find("BattlefielModeVictoryOrDefeatMenu");
+            Assert.NotNull(menu);
+            Assert.True(Child(menu, "VICTORY_EN").gameObject.activeSelf);
+            Assert.False(Child(menu, "GOODLUCKNEXTTIME_EN").gameObject.activeSelf);
+            Assert.Contains("BattlefielModeVictoryOrDefeatMenu/blueForceScore_UILabel: [1474F7FF]12", GameHost.Screen());
+            Assert.Contains("BattlefielModeVictoryOrDefeatMenu/redForceScore_UILabel: [FB1647FF]1", GameHost.Screen());
+            Assert.False(PhotonNetwork.room.IsOpen);
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
+        public void BattlefieldQuickMatchAloneWaitsInTheMenuForASecondPlayer()
+        {
+            StartInMainMenu();
+
+            GameHost.Press("GameMainMenu", "FastMatch_BattlefieldMode");
+            GameHost.Wait(10f);
+
+            Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+            Assert.Equal("BattlefieldMode", (string)PhotonNetwork.room.CustomProperties["GameMode"]);
+            Assert.False((bool)PhotonNetwork.room.CustomProperties["IsStart"]);
+            Assert.True(GameHost.Find("BattlefieldModeRoomStateInfoUI") != null);
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
+        public void CaptureRespawnIsTheLastPointTheSideHoldsFromItsEnd()
+        {
+            StartInMainMenu();
+            JoinCaptureMatch();
+            var respawn = (RespawnSystem_CaptureMode)GameHost.Find("RespawnSystem_CaptureMode");
+            OccupyPoint[] points = respawn.occupyPoints;
+            for (int i = 0; i < points.Length; i++)
+            {
+                Child(points[i], "armyGroup_Blue_BornPoint").position = new Vector3(i + 1, 0, 0);
+                Child(points[i], "armyGroup_Red_BornPoint").position = new Vector3(0, 0, i + 1);
+            }
+
+            points[0].owner = BaseOwner.Blue;
+            points[1].owner = BaseOwner.Blue;
+            points[2].owner = BaseOwner.Red;
+            PlayerInformation.MyArmyGroupID = "Blue";
+            Assert.Equal(new Vector3(2, 0, 0), respawn.Respawn());
+            PlayerInformation.MyArmyGroupID = "Red";
+            Assert.Equal(new Vector3(0, 0, 3), respawn.Respawn());
+
+            points[0].owner = BaseOwner.Red;
+            points[2].owner = 0;
+            PlayerInformation.MyArmyGroupID = "Blue";
+            Assert.Equal(new Vector3(1, 0, 0), respawn.Respawn());
+            PlayerInformation.MyArmyGroupID = "Red";
+            Assert.Equal(new Vector3(0, 0, 3), respawn.Respawn());
+
+            points[0].owner = BaseOwner.Blue;
+            points[2].owner = BaseOwner.Blue;
+            PlayerInformation.MyArmyGroupID = "Blue";
+            Assert.Equal(Vector3.zero, respawn.Respawn());
+        }
+
+        [Fact]
+        public void OccupyPointTurnsToTheSideThatStandsInItForTenSeconds()
+        {
+            StartInMainMenu();
+            Human human = JoinCaptureMatch();
+            OccupyPoint point = ((RespawnSystem_CaptureMode)GameHost.Find("RespawnSystem_CaptureMode")).occupyPoints[1];
+            point.transform.position = human.transform.position + new Vector3(3, 0, 0);
+            Engine.LastException = null;
+
+            GameHost.Wait(6f);
+            Assert.Equal(0, point.owner);
+            GameHost.Wait(6f);
+
+            Assert.Equal(BaseOwner.Blue, point.owner);
+            Assert.True(PlayerInformation.Honor >= 50);
+            Assert.Null(Engine.LastException);
+        }
+    }
+}
