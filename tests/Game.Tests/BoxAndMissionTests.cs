@@ -8,18 +8,6 @@ namespace GameTests
 {
     public class BoxAndMissionTests
     {
-        /// <summary>Registers a new player through the login scene, which loads the main menu.</summary>
-        private static void StartAtMainMenu()
-        {
-            GameHost.Start();
-            GameHost.LoadScene("Login");
-            GameHost.Wait(1f);
-            GameHost.Press("LoginSystem", "MobileRegisterOrLogin", "13800000000");
-            GameHost.Wait(5f);
-            Assert.Equal("MainMenu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-            Engine.LastException = null;
-        }
-
         private static bool Shown(string typeName, string child)
         {
             return GameHost.Find(typeName).transform.Find(child).gameObject.activeInHierarchy;
@@ -28,7 +16,7 @@ namespace GameTests
         [Fact]
         public void WaitingBoxOpensAtOnceForDiamonds()
         {
-            StartAtMainMenu();
+            MainMenuStart.ByRegistering();
             BoxesSystem.GetNewBox(2);
             PlayerInformation.Diamond = 20;
 
@@ -49,7 +37,7 @@ namespace GameTests
         [Fact]
         public void BoxRulesWaitPriceAndFreeOpening()
         {
-            StartAtMainMenu();
+            MainMenuStart.ByRegistering();
             string now = GameTime.Instance.NowTime().ToString("yyyy-M-d HH:mm:ss");
             string fourHoursAgo = GameTime.Instance.NowTime().AddHours(-4).ToString("yyyy-M-d HH:mm:ss");
             // Slot 1: a level-2 box past its three hours; slot 2: a level-4 box that just arrived.
@@ -80,7 +68,7 @@ namespace GameTests
         [Fact]
         public void ActivityChestIsClaimedOnceAtItsPoints()
         {
-            StartAtMainMenu();
+            MainMenuStart.ByRegistering();
             PlayerActiveValueInformation.TodayActiveValue = 30;
 
             GameHost.Press("ActiveValueMenu", "OpenMenu");
@@ -102,7 +90,7 @@ namespace GameTests
         [Fact]
         public void ChestBelowItsPointsOffersNoClaim()
         {
-            StartAtMainMenu();
+            MainMenuStart.ByRegistering();
             PlayerActiveValueInformation.TodayActiveValue = 29;
 
             GameHost.Press("ActiveValueMenu", "OpenMenu");
@@ -114,7 +102,7 @@ namespace GameTests
         [Fact]
         public void SharingTheGameSetsTheShareMissionOnlyWhenTheShareSucceeds()
         {
-            StartAtMainMenu();
+            MainMenuStart.ByRegistering();
             GameHost.Press("ShareGameMenu", "OpenMenu");
 
             GameHost.Press("ShareGameMenu", "ShareGame_Wechat");
@@ -131,7 +119,7 @@ namespace GameTests
         [Fact]
         public void FreeGiftIsReadyForANewPlayerAndCreditsCoins()
         {
-            StartAtMainMenu();
+            MainMenuStart.ByRegistering();
             GameHost.Wait(2f);
             Assert.True(((FreeGiftTimer)GameHost.Find("FreeGiftTimer")).canGetGift);
 
@@ -161,7 +149,7 @@ namespace GameTests
         [Fact]
         public void GiftCodeCreditsCoinsDiamondsAndASkin()
         {
-            StartAtMainMenu();
+            MainMenuStart.ByRegistering();
             var gifts = GameHost.CreateObject("GiftSystem", typeof(GiftSystem)).GetComponent<GiftSystem>();
 
             gifts.GetGift("SkinNum:2:1|Money:34|Diamond:50|XianYu:2");

@@ -9,18 +9,6 @@ namespace GameTests
     /// <summary>Leaderboards, options, personal data and custom rooms of the main menu.</summary>
     public class LeaderboardAndOptionsTests
     {
-        /// <summary>A fresh device on the main menu, with these friends saved, once Photon, chat and the clock are ready.</summary>
-        private static void EnterMainMenu(string friendList = "")
-        {
-            GameHost.Start();
-            PlayerPrefs.SetString("FriendList", friendList);
-            GameHost.LoadScene("MainMenu");
-            GameHost.Wait(4f);
-            Assert.True(PhotonNetwork.connected);
-            Assert.True(GameTime.Instance.isSyncNetworkTime);
-            Engine.LastException = null;
-        }
-
         /// <summary>Another device posts its total score, as its leaderboard menu does.</summary>
         private static void PostScore(string id, string name, int score)
         {
@@ -61,7 +49,7 @@ namespace GameTests
         [Fact]
         public void TotalScoreLeaderboardListsPlayersFromTheServerBestFirst()
         {
-            EnterMainMenu();
+            MainMenuStart.WithFriends();
             string me = PlayerInformation.GetPlayerNetworkID();
             PlayerInformation.TotalScore = 500;
             PostScore("77", "Zed", 900);
@@ -78,7 +66,7 @@ namespace GameTests
         [Fact]
         public void LeaderboardRefreshesAtMostEveryThirtySeconds()
         {
-            EnterMainMenu();
+            MainMenuStart.WithFriends();
             PostScore("77", "Zed", 900);
             GameHost.Press("GameLeaderboardMenu", "OpenMenu");
             GameHost.Press("GameLeaderboardMenu", "OpenTotalScore");
@@ -99,7 +87,7 @@ namespace GameTests
         [Fact]
         public void OptionsAreSavedAndAppliedAgainWhenTheMenuLoads()
         {
-            EnterMainMenu();
+            MainMenuStart.WithFriends();
             GameHost.Press("GameOptionsMenu", "OpenMenu");
             GameHost.Press("GameOptionsMenu", "ShadowButton");
             GameHost.Press("GameOptionsMenu", "FrameButton");
@@ -124,7 +112,7 @@ namespace GameTests
         [Fact]
         public void PersonalDataShowsTheSavedRecord()
         {
-            EnterMainMenu();
+            MainMenuStart.WithFriends();
             PlayerInformation.TotalScore = 650;
             PlayerInformation.TotalPlayCount = 8;
             PlayerInformation.TotalChiJiCount = 3;
@@ -146,7 +134,7 @@ namespace GameTests
         [Fact]
         public void CreatingACustomRoomTakesThePlayerToTheWaitingRoom()
         {
-            EnterMainMenu(FriendList(5));
+            MainMenuStart.WithFriends(FriendList(5));
 
             GameHost.Press("CreateRoomMenu", "OpenMenu");
             Assert.NotNull(GameHost.Find("CreateRoomMenu"));
@@ -172,7 +160,7 @@ namespace GameTests
         public void RoomRules()
         {
             // Rooms unlock at five friends.
-            EnterMainMenu(FriendList(4));
+            MainMenuStart.WithFriends(FriendList(4));
             GameHost.Press("CreateRoomMenu", "OpenMenu");
             Assert.Null(GameHost.Find("CreateRoomMenu"));
             Assert.Contains("MessageWindow/message_UILabel: 好友达到3个或以上解锁房间功能", GameHost.Screen());
@@ -200,7 +188,7 @@ namespace GameTests
         [Fact]
         public void SurvivalLeaderboardPanelRanksThePlayerAmongTheServersPlayers()
         {
-            EnterMainMenu();
+            MainMenuStart.WithFriends();
             var form = new WWWForm();
             form.AddField("method", "UpdateSurvivedTimesRank");
             form.AddField("id", "77");

@@ -8,18 +8,12 @@ namespace GameTests
 {
     public class ShopTests
     {
-        /// <summary>Registers a new player through the login scene, which loads the main menu, then sets the saved balances.</summary>
+        /// <summary>A new player registered into the main menu, with these saved balances.</summary>
         private static void StartAtMainMenu(int money, int diamond)
         {
-            GameHost.Start();
-            GameHost.LoadScene("Login");
-            GameHost.Wait(1f);
-            GameHost.Press("LoginSystem", "MobileRegisterOrLogin", "13800000000");
-            GameHost.Wait(5f);
-            Assert.Equal("MainMenu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            MainMenuStart.ByRegistering();
             PlayerInformation.Money = money;
             PlayerInformation.Diamond = diamond;
-            Engine.LastException = null;
         }
 
         private static string Record(string owned, int num)

@@ -11,19 +11,6 @@ namespace GameTests
     /// </summary>
     public class SocialTests
     {
-        /// <summary>A fresh device on the main menu, with these friends saved, once Photon and chat are connected.</summary>
-        private static List<string> EnterMainMenu(string friendList = "")
-        {
-            GameHost.Start();
-            PlayerPrefs.SetString("FriendList", friendList);
-            GameHost.LoadScene("MainMenu");
-            GameHost.Wait(4f);
-            Assert.True(PhotonNetwork.connected);
-            Assert.True(ChatHandler.Instance.IsConnected());
-            Engine.LastException = null;
-            return GameHost.Screen();
-        }
-
         private static void PrivateFrom(string sender, string message)
         {
             ChatHandler.Instance.OnPrivateMessage(sender, message, PlayerInformation.GetPlayerNetworkID() + ":" + sender);
@@ -38,7 +25,7 @@ namespace GameTests
         [Fact]
         public void SearchingAPlayerAndSendingARequestAddsThemWhenTheyAccept()
         {
-            EnterMainMenu();
+            MainMenuStart.WithFriends();
 
             GameHost.Press("AddFriendMenu", "OpenMenu");
             GameHost.Press("AddFriendMenu", "Search", "Bo");
@@ -67,7 +54,7 @@ namespace GameTests
         [Fact]
         public void AcceptingAnIncomingRequestSavesTheFriendAndDeletingRemovesThem()
         {
-            EnterMainMenu();
+            MainMenuStart.WithFriends();
 
             PrivateFrom("31", "#FriendRequest/31/Cat");
             Assert.Contains("friendRequestsWindow_Prefab(Clone)/name_UILabel: Cat", GameHost.Screen());
@@ -127,7 +114,7 @@ namespace GameTests
             {
                 friends.Add((100 + i) + "|P" + i);
             }
-            EnterMainMenu(string.Join(";", friends));
+            MainMenuStart.WithFriends(string.Join(";", friends));
 
             // A request to a friend, or a second one within a second, is refused with a message.
             GameHost.Press("AddFriendMenu", "FriendRequests", "100");
@@ -159,7 +146,7 @@ namespace GameTests
         [Fact]
         public void InvitingAFriendMakesAPartyThatCanGetReady()
         {
-            EnterMainMenu("22|Bob");
+            MainMenuStart.WithFriends("22|Bob");
             GameHost.Press("FriendsListMenu", "OpenMenu");
             GameHost.RunFrames(1);
 
@@ -185,7 +172,7 @@ namespace GameTests
         [Fact]
         public void AcceptingAPartyInvitationJoinsTheLeadersTeam()
         {
-            EnterMainMenu();
+            MainMenuStart.WithFriends();
             string me = PlayerInformation.GetPlayerNetworkID();
 
             PrivateFrom("33", "#InviteParty_Request/33/Cat/33/33");
@@ -209,7 +196,7 @@ namespace GameTests
         [Fact]
         public void ChatPanelShowsAFriendsWhisperAndTheTeamsMessages()
         {
-            EnterMainMenu("22|Bob");
+            MainMenuStart.WithFriends("22|Bob");
             GameHost.Press("FriendsListMenu", "OpenMenu");
             GameHost.RunFrames(1);
             GameHost.Press("FriendInfoUI", "InviteParty");
@@ -231,7 +218,7 @@ namespace GameTests
             {
                 friends.Add((100 + i) + "|P" + i);
             }
-            EnterMainMenu(string.Join(";", friends));
+            MainMenuStart.WithFriends(string.Join(";", friends));
             GameHost.Press("FriendsListMenu", "OpenMenu");
             GameHost.RunFrames(1);
             GameHost.Press("FriendInfoUI", "InviteParty");
