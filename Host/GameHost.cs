@@ -75,12 +75,12 @@ namespace Host
             Resources.Loader = SceneBuilder.LoadPrefab;
             Server.LimitID = int.MaxValue;
             Server.GameVersions = serverVersions != null && serverVersions.Length > 0 ? serverVersions : new[] { GameVersion };
-            SetSetting("ServerIPs", "127.0.0.1|" + Server.Port + "|" + Server.Address);
+            PlayerInformation.ServerIPs = "127.0.0.1|" + Server.Port + "|" + Server.Address;
             GameNetwork.DatabaseURL = Server.Address;
             // The device is one that picked "cn" (ChooseServer's first-launch choice for a Chinese system
             // language), set here rather than by changing the machine's language, which would also change the
             // game's language; "us" posts to a fixed address in the code, so no run may choose it.
-            SetSetting("NowServer", "cn");
+            PlayerInformation.NowServer = "cn";
             PlayerPrefs.SetInt("SetServerOnce", 1);
         }
 
@@ -255,27 +255,6 @@ namespace Host
                 return Enum.Parse(type, text, true);
             }
             return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
-        }
-
-        /// <summary>Sets a static setting of PlayerInformation, found by reflection so the host builds without it.</summary>
-        private static void SetSetting(string name, string value)
-        {
-            Type settings = SceneBuilder.FindType("PlayerInformation");
-            if (settings == null)
-            {
-                return;
-            }
-            PropertyInfo property = settings.GetProperty(name, BindingFlags.Public | BindingFlags.Static);
-            if (property != null)
-            {
-                property.SetValue(null, value);
-                return;
-            }
-            FieldInfo field = settings.GetField(name, BindingFlags.Public | BindingFlags.Static);
-            if (field != null)
-            {
-                field.SetValue(null, value);
-            }
         }
     }
 }
