@@ -438,6 +438,9 @@ namespace Host
                     "NetworkHuman", "HumanIndividuality", "HumanUIs", "CharacterController", "Rigidbody",
                     // The owner judges its own damage (BackgroundManager turns that off only while the app is paused).
                     "Human.selfJudgmentDamage=true",
+                    // What the action trigger is near is found at run time.
+                    "HumanActionTrigger.nearestItem=null",
+                    "HumanActionTrigger.nearestTeammate=null",
                     // Fire control and the action trigger are children; the model (HumanAnimation, HumanAudio) is a
                     // character made under the bodys child.
                     "Human.humanFireControlSystem=+HumanFireControlSystem",

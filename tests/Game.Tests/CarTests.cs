@@ -1,0 +1,124 @@
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests
+{
+    public class CarTests
+    {
+        /// <summary>
+        /// From the main menu into a quick match, jumped and landed at the last safe circle's centre, as MatchTests
+        /// does (the waiting room's faults are cleared; the stand-in physics has no ground, so the contact is reported).
+        /// </summary>
+        private static Human LandInTheMatch()
+        {
+            GameHost.Start();
+            GameHost.LoadScene("MainMenu");
+            GameHost.Wait(5f);
+            GameHost.Press("GameMainMenu", "FastMatch_BattleRoyaleMode_OnePlayerPerTeam");
+            GameHost.Wait(300f);
+            for (int frame = 0; frame < 900 && (GameHost.Find("Human") == null || GameHost.Find("Human").transform.position.y < 100f); frame++)
+            {
+                GameHost.RunFrames(1);
+            }
+            Engine.LastException = null;
+            var human = (Human)GameHost.Find("Human");
+            Vector3 safe = Gas().targetPositionOfStep[Gas().targetPositionOfStep.Length - 1];
+            GameHost.Press("GameItemButtonCenter", "Parachuting");
+            human.transform.position = new Vector3(safe.x, human.transform.position.y, safe.z);
+            GameHost.Wait(10f);
+            human.GetComponent<CharacterController>().isGrounded = true;
+            GameHost.RunFrames(2);
+            human.transform.position = new Vector3(safe.x, 0f, safe.z);
+            return human;
+        }
+
+        private static PoisonGas Gas()
+        {
+            return Object.FindObjectOfType<PoisonGas>();
+        }
+
+        /// <summary>
+        /// A car made beside the player as the match makes its cars, and the player in its driver's seat. The
+        /// stand-in physics reports no trigger, so the player's walking into the car's body is reported here.
+        /// </summary>
+        private static Car GetIntoACarBeside(Human human)
+        {
+            Car car = ((CreateManager)GameHost.Find("CreateManager")).InstantiateCar(2, human.transform.position + Vector3.right * 3f, Quaternion.identity);
+            var body = new GameObject("body");
+            body.tag = "CarBody";
+            body.transform.SetParent(car.transform, false);
+            GameHost.RunFrames(1);
+            human.GetComponentInChildren<HumanActionTrigger>().SendMessage("OnTriggerEnter", body.AddComponent<BoxCollider>());
+            GameHost.RunFrames(1);
+            Assert.True(((GameItemButtonCenter)GameHost.Find("GameItemButtonCenter")).getOnCarButton.isShow);
+            GameHost.Press("GameItemButtonCenter", "GetOnCar");
+            GameHost.RunFrames(1);
+            return car;
+        }
+
+        [Fact]
+        public void APlayerGetsIntoACarDrivesItAndGetsOut()
+        {
+            Human human = LandInTheMatch();
+            Car car = GetIntoACarBeside(human);
+            Vector3 parked = car.transform.position;
+
+            Assert.Same(car, human.nowCar);
+            Assert.True(car.hasDriver);
+
+            GameHost.Press("MobileController", "ButtonDown_Up");
+            GameHost.Wait(3f);
+            GameHost.Press("MobileController", "ButtonUp_Up");
+            GameHost.Wait(1f);
+
+            Vector3 driven = car.transform.position - parked;
+            Assert.InRange(Vector3.Dot(driven, Vector3.forward), 20f, 60f);
+            Assert.Equal(car.transform.position, human.transform.position);
+
+            GameHost.Press("GameItemButtonCenter", "GetOffCar");
+            GameHost.RunFrames(1);
+            Assert.Null(human.nowCar);
+            Assert.False(car.hasDriver);
+            Assert.Null(human.transform.parent);
+
+            // Left alone, the car coasts to a stop and no longer follows the controls.
+            GameHost.Wait(6f);
+            Vector3 left = car.transform.position;
+            GameHost.Press("MobileController", "ButtonDown_Up");
+            GameHost.Wait(2f);
+            GameHost.Press("MobileController", "ButtonUp_Up");
+            Assert.Equal(left, car.transform.position);
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
+        public void ACarInThePoisonGasTakesTheDamageUntilItExplodesAndThrowsItsDriverOut()
+        {
+            Human human = LandInTheMatch();
+            Car car = GetIntoACarBeside(human);
+            int damage = Mathf.RoundToInt((int)car.maxHp * Gas().GetNowStepDamage());
+
+            car.transform.position = Gas().transform.position + new Vector3(3000f, -Gas().transform.position.y, 0f);
+            GameHost.Wait(10.5f);
+            Assert.InRange((int)car.nowHp, 300 - 10 * damage, 300 - 9 * damage);
+            Assert.Equal(100, (int)human.humanProperty.nowHp);
+
+            for (int second = 0; second < 600 && !car.beDestroy; second++)
+            {
+                GameHost.Wait(1f);
+            }
+            Assert.True(car.beDestroy);
+            Assert.Null(human.nowCar);
+            Assert.Null(human.transform.parent);
+            Assert.False(car.hasDriver);
+            Assert.Equal(100, (int)human.humanProperty.nowHp);
+
+            // Out of the car, the gas reaches the player; the wreck is gone after ten seconds.
+            GameHost.Wait(10.5f);
+            Assert.True(human.humanProperty.nowHp < 100);
+            Assert.True(car == null);
+            Assert.Null(Engine.LastException);
+        }
+    }
+}
