@@ -71,6 +71,12 @@ namespace Host
         private static void Prepare(string[] serverVersions)
         {
             SceneBuilder.Reset();
+            // The project's layer collision matrix: the fire control's search sphere (layer 10) meets only the core
+            // triggers (24); a human's action trigger (13) only the ground and items (0), car bodies (11) and core
+            // triggers; bullets, rockets and grenades (14) only the ground, car bodies and human bodies (23).
+            MeetOnly(10, 24);
+            MeetOnly(13, 0, 11, 24);
+            MeetOnly(14, 0, 11, 23);
             SceneManager.SceneLoader = SceneBuilder.LoadScene;
             Resources.Loader = SceneBuilder.LoadPrefab;
             Server.LimitID = int.MaxValue;
@@ -82,6 +88,14 @@ namespace Host
             // game's language; "us" posts to a fixed address in the code, so no run may choose it.
             PlayerInformation.NowServer = "cn";
             PlayerPrefs.SetInt("SetServerOnce", 1);
+        }
+
+        private static void MeetOnly(int layer, params int[] others)
+        {
+            for (int other = 0; other < 32; other++)
+            {
+                Physics.IgnoreLayerCollision(layer, other, Array.IndexOf(others, other) < 0);
+            }
         }
 
         /// <summary>Loads a scene from the host's list and runs the frame that builds it (Awake done, Start next frame).</summary>

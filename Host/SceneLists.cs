@@ -10,10 +10,15 @@ namespace Host
     /// such fields stay empty, as runtime references); "Type.field!" the child made for that field starts inactive; "Type.field[N]" the array or list gets
     /// N elements; "Type.field=value" sets the field (text, number, enum, true/false; "@TypeA,TypeB" a prefab holding
     /// those components; "+TypeA,TypeB" a new child holding them; "null" leaves it empty). Names whose type is not in the build are skipped.
-    /// Also: "Type.field=a,b,c" an array or list of those values (a Vector3 is "(x;y;z)"; ObscuredInt/Float/Double
+    /// Also: "Type.field=a,b,c" an array or list of those values (a Vector3 is "(x;y;z)"; "$name" the prefab listed under that name; ObscuredInt/Float/Double
     /// take the plain number); "Type.field=new" a new asset (a Material or Texture stays empty otherwise);
     /// "Type.field[N]=@TypeA,TypeB" N prefabs holding those ("+..." N children, "new" N assets);
     /// "Type.field[i].member=value" and "Type.field[*].member=value" set a member of element i / of every element ("member.member" reaches into a member).
+    /// "Name/Type.member=value" sets a field or property of that component (engine parts too; "GameObject" the object,
+    /// "Transform" its transform) on the objects so named ("" a prefab's root, "@TypeA" the objects holding a TypeA,
+    /// "name*" names that start so); "#Name" as a value is the object of that name. In a prefab's list, "Name:TypeA,TypeB"
+    /// is a child named and tagged Name holding those ("Outer>Name" a child of the child Outer). A field of an engine
+    /// type gets the component of that type on its own object where that object holds one.
     /// Loading builds every object first, then runs the Awakes in list order. An object holding a Photon behaviour gets
     /// a PhotonView (scene view ids 1..999) unless one is listed.
     /// </summary>
@@ -40,6 +45,11 @@ namespace Host
         /// <summary>Shared by the match scenes: the objects the match scripts find by tag.</summary>
         private static readonly string[] Match =
         {
+            // The ground: a lawn the spawners' casts find (layer 0, tagged as PlayerCreater accepts), its top at y 0.
+            "Lawn1:BoxCollider",
+            "Lawn1/BoxCollider.size=(10000;20;10000)",
+            "Lawn1/Transform.position=(2000;-10;2000)",
+            "PlayerCreater.layer=1",
             "GameNetwork",
             "GameManager:GameManager,PhotonView",
             "GameCamera",
@@ -49,7 +59,9 @@ namespace Host
             "CreateManager",
             "WeaponsAndItemsDepot",
             // 0-2 food, 3-11 weapons (7 and 8 the secondary ones), 12-28 supplies, as WeaponsAndItemsDepot picks them.
-            "WeaponsAndItemsDepot.virtualGameItems[29]=@GameItem,ItemDescription,Equipment",
+            "WeaponsAndItemsDepot.virtualGameItems[29]=@GameItem,ItemDescription,Equipment,BoxCollider",
+            "virtualGameItems*/GameObject.tag=Item",
+            "virtualGameItems*/BoxCollider.isTrigger=true",
             "ItemDescription.itemDescriptionUI=@ItemDescriptionUI",
             "WeaponsAndItemsDepot.virtualGameItems[0].gameItemName=Medkit", "WeaponsAndItemsDepot.virtualGameItems[1].gameItemName=Bandage", "WeaponsAndItemsDepot.virtualGameItems[2].gameItemName=EnergyDrink", "WeaponsAndItemsDepot.virtualGameItems[3].gameItemName=Pistol",
             "WeaponsAndItemsDepot.virtualGameItems[4].gameItemName=Revolver", "WeaponsAndItemsDepot.virtualGameItems[5].gameItemName=SawnOffShotgun", "WeaponsAndItemsDepot.virtualGameItems[6].gameItemName=Shotgun", "WeaponsAndItemsDepot.virtualGameItems[7].gameItemName=AK47",
@@ -90,16 +102,18 @@ namespace Host
             // In GamePool's order: bullet, spark, bullet smoke, explosion, HP bar, flag, tree, rocket, rocket smoke, spray of
             // water, HP change text, bombing, xianYu, fire, chat bubble, bullet shell, score message, falcon hit.
             "GamePool.gameObjectPools[18]=+GameObjectPool",
-            "GamePool.gameObjectPools[0].objPrefab=@Bullet", "GamePool.gameObjectPools[1].objPrefab=@ParticleControl", "GamePool.gameObjectPools[2].objPrefab=@ParticleControl",
+            "GamePool.gameObjectPools[0].objPrefab=@Bullet,Rigidbody,SphereCollider", "GamePool.gameObjectPools[1].objPrefab=@ParticleControl", "GamePool.gameObjectPools[2].objPrefab=@ParticleControl",
             "GamePool.gameObjectPools[3].objPrefab=@ParticleControl", "GamePool.gameObjectPools[4].objPrefab=@HpUI", "GamePool.gameObjectPools[5].objPrefab=@FlagUI",
-            "GamePool.gameObjectPools[6].objPrefab=@ParticleControl", "GamePool.gameObjectPools[7].objPrefab=@Rocket", "GamePool.gameObjectPools[8].objPrefab=@ParticleControl",
+            "GamePool.gameObjectPools[6].objPrefab=@ParticleControl", "GamePool.gameObjectPools[7].objPrefab=@Rocket,Rigidbody,SphereCollider", "GamePool.gameObjectPools[8].objPrefab=@ParticleControl",
             "GamePool.gameObjectPools[9].objPrefab=@ParticleControl", "GamePool.gameObjectPools[10].objPrefab=@HpChangeValueText", "GamePool.gameObjectPools[11].objPrefab=@ParticleControl",
             "GamePool.gameObjectPools[12].objPrefab=@ParticleControl", "GamePool.gameObjectPools[13].objPrefab=@Fire", "GamePool.gameObjectPools[14].objPrefab=@ChatBubble",
             "GamePool.gameObjectPools[15].objPrefab=@Rigidbody", "GamePool.gameObjectPools[16].objPrefab=@UILabel", "GamePool.gameObjectPools[17].objPrefab=@FalconBeHitEffect",
+            // Bullets and rockets fly straight, as triggers on the projectiles' layer (14).
+            "@Bullet/Rigidbody.useGravity=false", "@Bullet/SphereCollider.isTrigger=true", "@Bullet/GameObject.layer=14",
+            "@Rocket/Rigidbody.useGravity=false", "@Rocket/SphereCollider.isTrigger=true", "@Rocket/GameObject.layer=14",
             "CarsManager",
-            "CarsManager.carInfo[4]=@CarInfo,Car,CarAudio,Rigidbody,SimpleCarController,EasySuspension,NetworkCar,CarUIs,ItemDescription,CarStatus,CarRigidbodyIsKinematicControl",
-            "Car.maxHp=300", "Car.nowHp=300", "Car.areaDamage=+AreaDamage", "Car.carSeatAndTurrets[1]",
-            "CarsManager.carInfo[0].carNum=2", "CarsManager.carInfo[1].carNum=18", "CarsManager.carInfo[2].carNum=25", "CarsManager.carInfo[3].carNum=26",
+            // The car prefabs, the same ones that Photon loads by name.
+            "CarsManager.carInfo=$carInfo0,$carInfo1,$carInfo2,$carInfo3",
             "GamePlayingMenu",
             "GamePlayingMenu.warning_LeaveThePoisonGas_UILabelOutLineColor+",
             "GamePlayingMenu.healing_ProgressBarUI+",
@@ -337,6 +351,7 @@ namespace Host
                     "CloudSystem",
                     "AmbientSystem.ambientlLights[4]",
                     "CreateManager.poisonGas=null",
+                    "GameCamera.player=null",
                     "InstantiateScene_WaittingRoom",
                     "GameManager:GameManager,PhotonView",
                 })
@@ -389,6 +404,9 @@ namespace Host
                     "Map2DArray.maps[1]",
                     "InstantiateScene_BattlefieldMode.helicopter_RespawnPoint_Blue=+Helicopter_RespawnPoint",
                     "InstantiateScene_BattlefieldMode.helicopter_RespawnPoint_Red=+Helicopter_RespawnPoint",
+                    // Each side's helicopter hovers above its end of the battle area.
+                    "blue/Transform.localPosition=(-300;150;0)",
+                    "red/Transform.localPosition=(300;150;0)",
                     "ForceKillsSystem.forceKillsUIs+",
                     "ForceKillsSystem.forceKillsUIs!",
                     "Airship.dottedLine_Material=new",
@@ -419,6 +437,7 @@ namespace Host
                     "GameTutorial.tutorials_en[3]",
                     "GameTutorial.tutorials_cn!",
                     "GameTutorial.tutorials_en!",
+                    "GameCamera.player=null",
                     "InstantiateScene_Tutorial",
                     "GameManager:GameManager,PhotonView",
                 })
@@ -436,6 +455,17 @@ namespace Host
                 {
                     "PhotonView", "Human", "HumanControl", "Backpack", "HumanProperty", "HumanStatus", "HumanEffect",
                     "NetworkHuman", "HumanIndividuality", "HumanUIs", "CharacterController", "Rigidbody",
+                    // The body stands on its feet: a kinematic rigidbody moved by the controller (layer 9); the body
+                    // trigger bullets hit (23); the core trigger, tagged Human, that the search sphere, water and
+                    // the action trigger find (24).
+                    "/Rigidbody.isKinematic=true", "/GameObject.layer=9", "/CharacterController.center=(0;1;0)",
+                    "myBodyTrigger/GameObject.tag=HumanBody", "myBodyTrigger/GameObject.layer=23", "myBodyTrigger/BoxCollider.isTrigger=true",
+                    "myBodyTrigger/BoxCollider.center=(0;1;0)", "myBodyTrigger/BoxCollider.size=(1;2;1)",
+                    "CoreTrigger:BoxCollider", "CoreTrigger/GameObject.tag=Human", "CoreTrigger/GameObject.layer=24",
+                    "CoreTrigger/BoxCollider.isTrigger=true", "CoreTrigger/BoxCollider.center=(0;1;0)", "CoreTrigger/BoxCollider.size=(1;2;1)",
+                    "humanActionTrigger/GameObject.layer=13", "humanActionTrigger/SphereCollider.isTrigger=true",
+                    "humanActionTrigger/SphereCollider.center=(0;1;0)", "humanActionTrigger/SphereCollider.radius=2",
+                    "humanFireControlSystem/GameObject.layer=10", "humanFireControlSystem/SphereCollider.isTrigger=true",
                     // The owner judges its own damage (BackgroundManager turns that off only while the app is paused).
                     "Human.selfJudgmentDamage=true",
                     // What the action trigger is near is found at run time.
@@ -443,8 +473,8 @@ namespace Host
                     "HumanActionTrigger.nearestTeammate=null",
                     // Fire control and the action trigger are children; the model (HumanAnimation, HumanAudio) is a
                     // character made under the bodys child.
-                    "Human.humanFireControlSystem=+HumanFireControlSystem",
-                    "Human.humanActionTrigger=+HumanActionTrigger",
+                    "Human.humanFireControlSystem=+HumanFireControlSystem,SphereCollider",
+                    "Human.humanActionTrigger=+HumanActionTrigger,SphereCollider",
                     "HumanIndividuality.characters[19]=@HumanAnimation,HumanAudio,Animator",
                     "HumanIndividuality.parachutes[1]=@Animation",
                     "HumanFireControlSystem.weaponAimRay=+WeaponAimRay",
@@ -455,15 +485,20 @@ namespace Host
                 }
             },
             { "MolotovFire", new[] { "PhotonView", "MolotovFire" } },
-            // The cars CarsManager makes by PhotonNetwork.Instantiate under its carInfo prefabs' names.
-            { "carInfo0", new[] { "PhotonView", "CarInfo", "Car", "CarAudio", "Rigidbody", "SimpleCarController", "EasySuspension", "NetworkCar", "CarUIs", "ItemDescription", "CarStatus", "CarRigidbodyIsKinematicControl", "Car.maxHp=300", "Car.nowHp=300", "Car.areaDamage=+AreaDamage", "Car.carSeatAndTurrets[1]", "ItemDescription.itemDescriptionUI=@ItemDescriptionUI", "CarInfo.carNum=2" } },
-            { "carInfo1", new[] { "PhotonView", "CarInfo", "Car", "CarAudio", "Rigidbody", "SimpleCarController", "EasySuspension", "NetworkCar", "CarUIs", "ItemDescription", "CarStatus", "CarRigidbodyIsKinematicControl", "Car.maxHp=300", "Car.nowHp=300", "Car.areaDamage=+AreaDamage", "Car.carSeatAndTurrets[1]", "ItemDescription.itemDescriptionUI=@ItemDescriptionUI", "CarInfo.carNum=18" } },
-            { "carInfo2", new[] { "PhotonView", "CarInfo", "Car", "CarAudio", "Rigidbody", "SimpleCarController", "EasySuspension", "NetworkCar", "CarUIs", "ItemDescription", "CarStatus", "CarRigidbodyIsKinematicControl", "Car.maxHp=300", "Car.nowHp=300", "Car.areaDamage=+AreaDamage", "Car.carSeatAndTurrets[1]", "ItemDescription.itemDescriptionUI=@ItemDescriptionUI", "CarInfo.carNum=25" } },
-            { "carInfo3", new[] { "PhotonView", "CarInfo", "Car", "CarAudio", "Rigidbody", "SimpleCarController", "EasySuspension", "NetworkCar", "CarUIs", "ItemDescription", "CarStatus", "CarRigidbodyIsKinematicControl", "Car.maxHp=300", "Car.nowHp=300", "Car.areaDamage=+AreaDamage", "Car.carSeatAndTurrets[1]", "ItemDescription.itemDescriptionUI=@ItemDescriptionUI", "CarInfo.carNum=26" } },
+            // The cars (each a solid body on the car bodies' layer, 11, holding the core trigger, tagged Car, that the
+            // search sphere and water find) CarsManager makes by PhotonNetwork.Instantiate under its carInfo prefabs' names.
+            { "carInfo0", new[] { "PhotonView", "CarInfo", "Car", "CarAudio", "Rigidbody", "SimpleCarController", "EasySuspension", "NetworkCar", "CarUIs", "ItemDescription", "CarStatus", "CarRigidbodyIsKinematicControl", "Car.maxHp=300", "Car.nowHp=300", "Car.areaDamage=+AreaDamage", "Car.carSeatAndTurrets[1]", "ItemDescription.itemDescriptionUI=@ItemDescriptionUI", "CarBody:BoxCollider", "CarBody/GameObject.layer=11", "CarBody/BoxCollider.center=(0;0.75;0)", "CarBody/BoxCollider.size=(2.5;1.5;5)", "CarBody>Car:BoxCollider", "Car/GameObject.layer=24", "Car/BoxCollider.isTrigger=true", "Car/BoxCollider.center=(0;0.75;0)", "Car/BoxCollider.size=(2.5;1.5;5)", "CarInfo.carNum=2" } },
+            { "carInfo1", new[] { "PhotonView", "CarInfo", "Car", "CarAudio", "Rigidbody", "SimpleCarController", "EasySuspension", "NetworkCar", "CarUIs", "ItemDescription", "CarStatus", "CarRigidbodyIsKinematicControl", "Car.maxHp=300", "Car.nowHp=300", "Car.areaDamage=+AreaDamage", "Car.carSeatAndTurrets[1]", "ItemDescription.itemDescriptionUI=@ItemDescriptionUI", "CarBody:BoxCollider", "CarBody/GameObject.layer=11", "CarBody/BoxCollider.center=(0;0.75;0)", "CarBody/BoxCollider.size=(2.5;1.5;5)", "CarBody>Car:BoxCollider", "Car/GameObject.layer=24", "Car/BoxCollider.isTrigger=true", "Car/BoxCollider.center=(0;0.75;0)", "Car/BoxCollider.size=(2.5;1.5;5)", "CarInfo.carNum=18" } },
+            { "carInfo2", new[] { "PhotonView", "CarInfo", "Car", "CarAudio", "Rigidbody", "SimpleCarController", "EasySuspension", "NetworkCar", "CarUIs", "ItemDescription", "CarStatus", "CarRigidbodyIsKinematicControl", "Car.maxHp=300", "Car.nowHp=300", "Car.areaDamage=+AreaDamage", "Car.carSeatAndTurrets[1]", "ItemDescription.itemDescriptionUI=@ItemDescriptionUI", "CarBody:BoxCollider", "CarBody/GameObject.layer=11", "CarBody/BoxCollider.center=(0;0.75;0)", "CarBody/BoxCollider.size=(2.5;1.5;5)", "CarBody>Car:BoxCollider", "Car/GameObject.layer=24", "Car/BoxCollider.isTrigger=true", "Car/BoxCollider.center=(0;0.75;0)", "Car/BoxCollider.size=(2.5;1.5;5)", "CarInfo.carNum=25" } },
+            { "carInfo3", new[] { "PhotonView", "CarInfo", "Car", "CarAudio", "Rigidbody", "SimpleCarController", "EasySuspension", "NetworkCar", "CarUIs", "ItemDescription", "CarStatus", "CarRigidbodyIsKinematicControl", "Car.maxHp=300", "Car.nowHp=300", "Car.areaDamage=+AreaDamage", "Car.carSeatAndTurrets[1]", "ItemDescription.itemDescriptionUI=@ItemDescriptionUI", "CarBody:BoxCollider", "CarBody/GameObject.layer=11", "CarBody/BoxCollider.center=(0;0.75;0)", "CarBody/BoxCollider.size=(2.5;1.5;5)", "CarBody>Car:BoxCollider", "Car/GameObject.layer=24", "Car/BoxCollider.isTrigger=true", "Car/BoxCollider.center=(0;0.75;0)", "Car/BoxCollider.size=(2.5;1.5;5)", "CarInfo.carNum=26" } },
             { "HumanPhotonVoice", new[] { "PhotonView", "HumanPhotonVoice" } },
         };
 
-        public static readonly string[] Item = { "PhotonView", "GameItem" };
+        public static readonly string[] Item =
+        {
+            "PhotonView", "GameItem", "ItemDescription", "BoxCollider", "ItemDescription.itemDescriptionUI=@ItemDescriptionUI",
+            "/GameObject.tag=Item", "/BoxCollider.isTrigger=true",
+        };
 
         private static string[] Concat(string[] a, string[] b)
         {

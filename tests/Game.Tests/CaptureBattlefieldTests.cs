@@ -29,8 +29,7 @@ namespace GameTests
         }
 
         /// <summary>
-        /// Quick-matches a capture game (the menu waits 0 to 5 s before it makes the room) and runs 10 s. The host builds no terrain, so the player's controller is told
-        /// it stands on ground as soon as the player exists, as the scene's ground under the start points would.
+        /// Quick-matches a capture game (the menu waits 0 to 5 s before it makes the room) and runs 10 s.
         /// </summary>
         private static Human JoinCaptureMatch()
         {
@@ -43,7 +42,6 @@ namespace GameTests
             }
             Human human = MyHuman();
             Assert.NotNull(human);
-            human.GetComponent<CharacterController>().isGrounded = true;
             // The host places every occupy point at the origin; the map spreads them away from the start points.
             OccupyPoint[] points = ((RespawnSystem_CaptureMode)GameHost.Find("RespawnSystem_CaptureMode")).occupyPoints;
             for (int i = 0; i < points.Length; i++)

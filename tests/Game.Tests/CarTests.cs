@@ -6,10 +6,7 @@ namespace GameTests
 {
     public class CarTests
     {
-        /// <summary>
-        /// From the main menu into a quick match, jumped and landed at the last safe circle's centre, as MatchTests
-        /// does (the waiting room's faults are cleared; the stand-in physics has no ground, so the contact is reported).
-        /// </summary>
+        /// <summary>From the main menu into a quick match, jumped and landed at the last safe circle's centre, as MatchTests does.</summary>
         private static Human LandInTheMatch()
         {
             GameHost.Start();
@@ -26,10 +23,7 @@ namespace GameTests
             Vector3 safe = Gas().targetPositionOfStep[Gas().targetPositionOfStep.Length - 1];
             GameHost.Press("GameItemButtonCenter", "Parachuting");
             human.transform.position = new Vector3(safe.x, human.transform.position.y, safe.z);
-            GameHost.Wait(10f);
-            human.GetComponent<CharacterController>().isGrounded = true;
-            GameHost.RunFrames(2);
-            human.transform.position = new Vector3(safe.x, 0f, safe.z);
+            MatchTests.Land(human);
             return human;
         }
 
@@ -38,19 +32,11 @@ namespace GameTests
             return Object.FindObjectOfType<PoisonGas>();
         }
 
-        /// <summary>
-        /// A car made beside the player as the match makes its cars, and the player in its driver's seat. The
-        /// stand-in physics reports no trigger, so the player's walking into the car's body is reported here.
-        /// </summary>
+        /// <summary>A car made beside the player as the match makes its cars, and the player in its driver's seat.</summary>
         private static Car GetIntoACarBeside(Human human)
         {
             Car car = ((CreateManager)GameHost.Find("CreateManager")).InstantiateCar(2, human.transform.position + Vector3.right * 3f, Quaternion.identity);
-            var body = new GameObject("body");
-            body.tag = "CarBody";
-            body.transform.SetParent(car.transform, false);
-            GameHost.RunFrames(1);
-            human.GetComponentInChildren<HumanActionTrigger>().SendMessage("OnTriggerEnter", body.AddComponent<BoxCollider>());
-            GameHost.RunFrames(1);
+            GameHost.RunFrames(2);
             Assert.True(((GameItemButtonCenter)GameHost.Find("GameItemButtonCenter")).getOnCarButton.isShow);
             GameHost.Press("GameItemButtonCenter", "GetOnCar");
             GameHost.RunFrames(1);

@@ -42,18 +42,22 @@ namespace GameTests
             return (Human)GameHost.Find("Human");
         }
 
-        /// <summary>
-        /// Jumps, steers the parachute to the spot and lands there. The stand-in physics has no ground, so the
-        /// ground contact is reported here.
-        /// </summary>
+        /// <summary>Jumps, is steered over the spot and lands there on the ground.</summary>
         private static void JumpAndLandAt(Human human, Vector3 spot)
         {
             GameHost.Press("GameItemButtonCenter", "Parachuting");
             human.transform.position = new Vector3(spot.x, human.transform.position.y, spot.z);
-            GameHost.Wait(10f);
-            human.GetComponent<CharacterController>().isGrounded = true;
-            GameHost.RunFrames(2);
-            human.transform.position = spot;
+            Land(human);
+        }
+
+        /// <summary>Runs until the parachuting player stands on the ground (at most 30 s).</summary>
+        public static void Land(Human human)
+        {
+            for (int second = 0; second < 30 && human.isParachuting; second++)
+            {
+                GameHost.Wait(1f);
+            }
+            Assert.False(human.isParachuting);
         }
 
         private static Human LandInTheLastSafeCircle()
@@ -86,15 +90,12 @@ namespace GameTests
             return (float)Object.FindObjectOfType<GameSyncTimer>().totalPassTime;
         }
 
-        /// <summary>
-        /// Runs the seconds with the human standing at the spot, put back on the ground each second: the stand-in
-        /// physics has no ground to stop a slow fall.
-        /// </summary>
+        /// <summary>Runs the seconds with the human standing at the spot.</summary>
         private static void StandFor(Human human, Vector3 spot, float seconds)
         {
+            human.transform.position = spot;
             for (float left = seconds; left > 0f && !human.dead; left -= 1f)
             {
-                human.transform.position = spot;
                 GameHost.Wait(Mathf.Min(1f, left));
             }
         }
@@ -139,10 +140,7 @@ namespace GameTests
             Assert.True(human.isParachuting);
             // Steered over the safe circle.
             human.transform.position = new Vector3(LastSafeSpot().x, human.transform.position.y, LastSafeSpot().z);
-            GameHost.Wait(10f);
-            human.GetComponent<CharacterController>().isGrounded = true;
-            GameHost.RunFrames(2);
-            Assert.False(human.isParachuting);
+            Land(human);
             Assert.Equal(100, (int)human.humanProperty.nowHp);
 
             StandFor(human, FarOutsideTheGas(), 200f);

@@ -1,5 +1,5 @@
-// Part of the Unity stand-in: the hook the host drives. It runs frames on a simulated clock (Start, FixedUpdate,
-// Update, invokes, coroutines, LateUpdate, end-of-frame coroutines, destroys, a pending scene load) and resets it all.
+// Part of the Unity stand-in: the hook the host drives. It runs frames on a simulated clock (Start, FixedUpdate and
+// the physics step, Update, invokes, coroutines, LateUpdate, end-of-frame coroutines, destroys, a pending scene load) and resets it all.
 using System;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
@@ -30,6 +30,7 @@ namespace UnityEngine
             while (Time.NextFixedStep())
             {
                 Broadcast("FixedUpdate");
+                PhysicsWorld.Step();
             }
             Time.EndFixedSteps();
             Broadcast("Update");

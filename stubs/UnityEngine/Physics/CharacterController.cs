@@ -1,4 +1,6 @@
-// Stand-in for Unity's CharacterController: Move moves the transform by the motion; nothing blocks it.
+// Stand-in for Unity's CharacterController: a capsule (taken as its box) that Move slides over the solid colliders:
+// it stops on what is below (isGrounded, CollisionFlags.Below), steps onto what is lower than its step offset and
+// stops at what is higher.
 namespace UnityEngine
 {
     public enum CollisionFlags
@@ -14,12 +16,21 @@ namespace UnityEngine
         public Vector3 center;
         public float radius = 0.5f;
         public float height = 2f;
+        public float stepOffset = 0.3f;
         public bool isGrounded;
+
+        internal override bool GetLocalBox(out Vector3 center, out Vector3 extents)
+        {
+            center = this.center;
+            extents = new Vector3(radius, Mathf.Max(height * 0.5f, radius), radius);
+            return true;
+        }
 
         public CollisionFlags Move(Vector3 motion)
         {
-            transform.position += motion;
-            return CollisionFlags.None;
+            CollisionFlags flags = PhysicsWorld.Move(this, motion);
+            isGrounded = (flags & CollisionFlags.Below) != 0;
+            return flags;
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Collision: what a contact reports (nothing collides here, so none is made by the engine).
+// Stand-in for Unity's Collision: what a contact between two solid colliders reports to each side.
 namespace UnityEngine
 {
     public class Collision

@@ -1,9 +1,10 @@
-// Stand-in for Unity's LayerMask: a bit mask of layers, with the built-in layer names.
+// Stand-in for Unity's LayerMask: a bit mask of layers, with the built-in layer names and the user layers the
+// scripts ask for by name.
 namespace UnityEngine
 {
     public struct LayerMask
     {
-        private static readonly string[] builtInLayers = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
+        private static readonly string[] layerNames = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "NGUI" };
 
         private int m_Mask;
 
@@ -15,7 +16,7 @@ namespace UnityEngine
 
         public static int NameToLayer(string layerName)
         {
-            return System.Array.IndexOf(builtInLayers, layerName);
+            return System.Array.IndexOf(layerNames, layerName);
         }
 
         public static implicit operator int(LayerMask mask)
