@@ -73,10 +73,13 @@ namespace Host
             SceneBuilder.Reset();
             // The project's layer collision matrix: the fire control's search sphere (layer 10) meets only the core
             // triggers (24); a human's action trigger (13) only the ground and items (0), car bodies (11) and core
-            // triggers; bullets, rockets and grenades (14) only the ground, car bodies and human bodies (23).
+            // triggers; bullets, rockets and grenades (14) only the ground, car bodies and human bodies (23); deep water
+            // (4) only core triggers; shallow water (12) only car bodies and the cars' spray triggers.
             MeetOnly(10, 24);
             MeetOnly(13, 0, 11, 24);
             MeetOnly(14, 0, 11, 23);
+            MeetOnly(4, 24);
+            MeetOnly(12, 11, 12);
             SceneManager.SceneLoader = SceneBuilder.LoadScene;
             Resources.Loader = SceneBuilder.LoadPrefab;
             Server.LimitID = int.MaxValue;

@@ -43,7 +43,7 @@ namespace Host
         };
 
         /// <summary>Shared by the match scenes: the objects the match scripts find by tag.</summary>
-        private static readonly string[] Match =
+        private static readonly string[] Match = Concat(new[]
         {
             // The ground: a lawn the spawners' casts find (layer 0, tagged as PlayerCreater accepts), its top at y 0.
             "Lawn1:BoxCollider",
@@ -58,33 +58,12 @@ namespace Host
             "NGUICamera:UICamera",
             "CreateManager",
             "WeaponsAndItemsDepot",
-            // 0-2 food, 3-11 weapons (7 and 8 the secondary ones), 12-28 supplies, as WeaponsAndItemsDepot picks them.
-            "WeaponsAndItemsDepot.virtualGameItems[29]=@GameItem,ItemDescription,Equipment,BoxCollider",
+            "WeaponsAndItemsDepot.virtualGameItems[29]=@GameItem,ItemDescription,BoxCollider",
             "virtualGameItems*/GameObject.tag=Item",
             "virtualGameItems*/BoxCollider.isTrigger=true",
+            // An item's model floats by the tween GameItem turns on while it is seen.
+            "GameItem.tweenPosition=+TweenPosition,GameItemEffect",
             "ItemDescription.itemDescriptionUI=@ItemDescriptionUI",
-            "WeaponsAndItemsDepot.virtualGameItems[0].gameItemName=Medkit", "WeaponsAndItemsDepot.virtualGameItems[1].gameItemName=Bandage", "WeaponsAndItemsDepot.virtualGameItems[2].gameItemName=EnergyDrink", "WeaponsAndItemsDepot.virtualGameItems[3].gameItemName=Pistol",
-            "WeaponsAndItemsDepot.virtualGameItems[4].gameItemName=Revolver", "WeaponsAndItemsDepot.virtualGameItems[5].gameItemName=SawnOffShotgun", "WeaponsAndItemsDepot.virtualGameItems[6].gameItemName=Shotgun", "WeaponsAndItemsDepot.virtualGameItems[7].gameItemName=AK47",
-            "WeaponsAndItemsDepot.virtualGameItems[8].gameItemName=GatlingGun", "WeaponsAndItemsDepot.virtualGameItems[9].gameItemName=SniperRifle", "WeaponsAndItemsDepot.virtualGameItems[10].gameItemName=SniperRifle2", "WeaponsAndItemsDepot.virtualGameItems[11].gameItemName=Molotov",
-            "WeaponsAndItemsDepot.virtualGameItems[12].gameItemName=Lv1_Cap", "WeaponsAndItemsDepot.virtualGameItems[13].gameItemName=Lv2_Cap", "WeaponsAndItemsDepot.virtualGameItems[14].gameItemName=Lv3_Cap", "WeaponsAndItemsDepot.virtualGameItems[15].gameItemName=Lv1_Clothing",
-            "WeaponsAndItemsDepot.virtualGameItems[16].gameItemName=Lv2_Clothing", "WeaponsAndItemsDepot.virtualGameItems[17].gameItemName=Lv3_Clothing", "WeaponsAndItemsDepot.virtualGameItems[18].gameItemName=Lv1_Shoes", "WeaponsAndItemsDepot.virtualGameItems[19].gameItemName=Lv2_Shoes",
-            "WeaponsAndItemsDepot.virtualGameItems[20].gameItemName=Lv3_Shoes", "WeaponsAndItemsDepot.virtualGameItems[21].gameItemName=ArmourPiercingBullets", "WeaponsAndItemsDepot.virtualGameItems[22].gameItemName=ElectricShockBullets", "WeaponsAndItemsDepot.virtualGameItems[23].gameItemName=MercuryBullets",
-            "WeaponsAndItemsDepot.virtualGameItems[24].gameItemName=GunGrip", "WeaponsAndItemsDepot.virtualGameItems[25].gameItemName=GunSight", "WeaponsAndItemsDepot.virtualGameItems[26].gameItemName=GunStock", "WeaponsAndItemsDepot.virtualGameItems[27].gameItemName=TacticalGloves",
-            "WeaponsAndItemsDepot.virtualGameItems[28].gameItemName=Telescope",
-            // What a pick-up puts in the backpack: food and weapons carry their name, one item or round each.
-            "WeaponsAndItemsDepot.virtualGameItems[*].gameBackpackItemInfo.itemCountOrAmmo=1",
-            "WeaponsAndItemsDepot.virtualGameItems[0].gameBackpackItemInfo.gameItemName=Medkit",
-            "WeaponsAndItemsDepot.virtualGameItems[1].gameBackpackItemInfo.gameItemName=Bandage",
-            "WeaponsAndItemsDepot.virtualGameItems[2].gameBackpackItemInfo.gameItemName=EnergyDrink",
-            "WeaponsAndItemsDepot.virtualGameItems[3].gameBackpackItemInfo.gameItemName=Pistol",
-            "WeaponsAndItemsDepot.virtualGameItems[4].gameBackpackItemInfo.gameItemName=Revolver",
-            "WeaponsAndItemsDepot.virtualGameItems[5].gameBackpackItemInfo.gameItemName=SawnOffShotgun",
-            "WeaponsAndItemsDepot.virtualGameItems[6].gameBackpackItemInfo.gameItemName=Shotgun",
-            "WeaponsAndItemsDepot.virtualGameItems[7].gameBackpackItemInfo.gameItemName=AK47",
-            "WeaponsAndItemsDepot.virtualGameItems[8].gameBackpackItemInfo.gameItemName=GatlingGun",
-            "WeaponsAndItemsDepot.virtualGameItems[9].gameBackpackItemInfo.gameItemName=SniperRifle",
-            "WeaponsAndItemsDepot.virtualGameItems[10].gameBackpackItemInfo.gameItemName=SniperRifle2",
-            "WeaponsAndItemsDepot.virtualGameItems[11].gameBackpackItemInfo.gameItemName=Molotov",
             "WeaponsAndItemsDepot.pistolWeapon=@Weapon,WeaponAudio",
             "WeaponsAndItemsDepot.shotgunWeapon=@Weapon,WeaponAudio",
             "WeaponsAndItemsDepot.machineGunWeapon=@Weapon,WeaponAudio",
@@ -97,6 +76,11 @@ namespace Host
             "WeaponsAndItemsDepot.sawnOffShotgunWeapon=@Weapon,WeaponAudio",
             "Weapon.shotInterval=0.5", "Weapon.reloadingTime=2", "Weapon.damage=20", "Weapon.ammunitionQuantityPerBandolier=12",
             "Weapon.range=30",
+            // A grenade or molotov flies as a falling trigger on the projectiles' layer; the muzzle flash is the weapon's child.
+            "Weapon.grenadePrefab=@Grenade,Rigidbody,SphereCollider,MeshRenderer",
+            "@Grenade/SphereCollider.isTrigger=true", "@Grenade/GameObject.layer=14",
+            "Weapon.fireEffect=+FireEffect",
+            "FireEffect.particleSystems[2]=+ParticleSystem",
             "CloudSystem.cloudPrefabs[1]=@Cloud",
             "GamePool",
             // In GamePool's order: bullet, spark, bullet smoke, explosion, HP bar, flag, tree, rocket, rocket smoke, spray of
@@ -105,15 +89,17 @@ namespace Host
             "GamePool.gameObjectPools[0].objPrefab=@Bullet,Rigidbody,SphereCollider", "GamePool.gameObjectPools[1].objPrefab=@ParticleControl", "GamePool.gameObjectPools[2].objPrefab=@ParticleControl",
             "GamePool.gameObjectPools[3].objPrefab=@ParticleControl", "GamePool.gameObjectPools[4].objPrefab=@HpUI", "GamePool.gameObjectPools[5].objPrefab=@FlagUI",
             "GamePool.gameObjectPools[6].objPrefab=@ParticleControl", "GamePool.gameObjectPools[7].objPrefab=@Rocket,Rigidbody,SphereCollider", "GamePool.gameObjectPools[8].objPrefab=@ParticleControl",
-            "GamePool.gameObjectPools[9].objPrefab=@ParticleControl", "GamePool.gameObjectPools[10].objPrefab=@HpChangeValueText", "GamePool.gameObjectPools[11].objPrefab=@ParticleControl",
-            "GamePool.gameObjectPools[12].objPrefab=@ParticleControl", "GamePool.gameObjectPools[13].objPrefab=@Fire", "GamePool.gameObjectPools[14].objPrefab=@ChatBubble",
-            "GamePool.gameObjectPools[15].objPrefab=@Rigidbody", "GamePool.gameObjectPools[16].objPrefab=@UILabel", "GamePool.gameObjectPools[17].objPrefab=@FalconBeHitEffect",
+            "GamePool.gameObjectPools[9].objPrefab=@ParticleControl", "GamePool.gameObjectPools[10].objPrefab=@HpChangeValueText", "GamePool.gameObjectPools[11].objPrefab=@ParticleControl,BombExplosionArea",
+            "GamePool.gameObjectPools[12].objPrefab=@ParticleControl,XianYuObj", "GamePool.gameObjectPools[13].objPrefab=@Fire", "GamePool.gameObjectPools[14].objPrefab=@ChatBubble",
+            "GamePool.gameObjectPools[15].objPrefab=@BulletShell,Rigidbody,BoxCollider", "GamePool.gameObjectPools[16].objPrefab=@UILabel", "GamePool.gameObjectPools[17].objPrefab=@FalconBeHitEffect",
             // Bullets and rockets fly straight, as triggers on the projectiles' layer (14).
             "@Bullet/Rigidbody.useGravity=false", "@Bullet/SphereCollider.isTrigger=true", "@Bullet/GameObject.layer=14",
             "@Rocket/Rigidbody.useGravity=false", "@Rocket/SphereCollider.isTrigger=true", "@Rocket/GameObject.layer=14",
+            // A spent casing is a small falling box.
+            "@BulletShell/BoxCollider.size=(0.05;0.05;0.1)",
             "CarsManager",
             // The car prefabs, the same ones that Photon loads by name.
-            "CarsManager.carInfo=$carInfo0,$carInfo1,$carInfo2,$carInfo3",
+            "CarsManager.carInfo=$carInfo0,$carInfo1,$carInfo2,$carInfo3,$carInfo4",
             "GamePlayingMenu",
             "GamePlayingMenu.warning_LeaveThePoisonGas_UILabelOutLineColor+",
             "GamePlayingMenu.healing_ProgressBarUI+",
@@ -127,12 +113,20 @@ namespace Host
             "GameItemButtonCenter.gameItemButtons[7]",
             "GameItemButtonCenter.getOnCarButton+", "GameItemButtonCenter.getOffCarButton+", "GameItemButtonCenter.carWasFullButton+", "GameItemButtonCenter.pickItemButton+",
             "GameItemButtonCenter.rescueButton+", "GameItemButtonCenter.parachuteButton+", "GameItemButtonCenter.trash_Button+", "GameItemButtonCenter.reload_Button+",
-            "GameItemButtonCenter.carTurbo+", "GameItemButtonCenter.carJump+",
+            "GameItemButtonCenter.carTurbo=+NGUIGameObject,GameItemButton", "GameItemButtonCenter.carJump=+NGUIGameObject,GameItemButton",
+            "GameItemButton.reloadingUI+",
             "PhotonVoiceManager",
             "MiniMapSystem",
             "MiniMapSystem.miniMap_Sign_Player_Prefab=@MiniMap_Sign",
             "MiniMapSystem.miniMap_Sign_Teammate_Prefab=@MiniMap_Sign",
             "MiniMapSystem.miniMap_Sign_MyArmyGroup_Prefab=@MiniMap_Sign",
+            // The large map starts closed; a sign is placed by a tap on it.
+            "MiniMapSystem.camera2!",
+            "MiniMapSystem.miniMapTextureRoot2!",
+            "MapSignSystem",
+            "MapSignSystem.miniMap_Sign_Prefab=@MiniMap_Sign",
+            "MapSignSystem.miniMapTextureRoot2=null",
+            "MapSignSystem/MapSignSystem.miniMapTextureRoot2=#miniMapTextureRoot2",
             "ItemDescriptionRoot:",
             "UpdateSystem",
             "!PoisonGas",
@@ -152,7 +146,15 @@ namespace Host
             "GameOverMenu.score_UILabel=+UILabel,TweenScale",
             "GameOverMenu.rateWindow+",
             "GameOverMenu.rateWindow!",
+            // A notice shown for five seconds once the results open; the buttons that unfold from a tap on their arrow.
+            "AutoHide", "AutoHide.target=null", "AutoHide/AutoHide.target=#GameOverMenu",
+            "UnfoldButtonEffect", "UnfoldButtonEffect.buttons[2]",
             "!GameWinMenu",
+            "GameWinMenu.win=+TweenAlpha,TweenScale,WinLabel",
+            "GameWinMenu.add_playerMoney_UILabel=+UILabel,TweenScale",
+            "GameWinMenu.playerMoney_UILabel=+UILabel,TweenScale",
+            "GameWinMenu.win_cn_UILabel!",
+            "GameWinMenu.win_en_UILabel!",
             "!GameOverMenu_BattlefieldMode",
             "!BattlefielModeVictoryOrDefeatMenu",
             "!GameTestPassMenu",
@@ -176,13 +178,15 @@ namespace Host
             "CrownSystem",
             "GameManager.gameResumeMenu!",
             "GameManager.tryingToReconnect_UILabel!",
-        };
+        }, VirtualItems("Medkit", "Bandage", "EnergyDrink", "Pistol", "Revolver", "SawnOffShotgun", "Shotgun", "AK47", "GatlingGun", "SniperRifle",
+            "SniperRifle2", "Molotov", "Lv1_Cap", "Lv2_Cap", "Lv3_Cap", "Lv1_Clothing", "Lv2_Clothing", "Lv3_Clothing", "Lv1_Shoes", "Lv2_Shoes", "Lv3_Shoes",
+            "ArmourPiercingBullets", "ElectricShockBullets", "MercuryBullets", "GunGrip", "GunSight", "GunStock", "TacticalGloves", "Telescope"));
 
         /// <summary>
         /// The battle-royale match: BigWorld1 and BigWorld2 hold the same objects. As in each of these match scenes, the
         /// scene's InstantiateScene_ sets the game state before GameManager's Awake reads it.
         /// </summary>
-        private static readonly string[] BigWorld =
+        private static readonly string[] BigWorld = Concat(new[]
         {
             "AirDropSystem",
             "CloudSystem",
@@ -212,9 +216,17 @@ namespace Host
             "AirDropSystem.airDropZones[1]",
             "AirDropSystem.airDropZones[0].rangeX=(0;4000)",
             "AirDropSystem.airDropZones[0].rangeZ=(0;4000)",
+            // A lake (deep water, layer 4, where humans and cars drown) and the river beside it (shallow, layer 12: the
+            // cars' spray and bubbles), between the create points.
+            "Lake:BoxCollider,Water,WaterSimulation",
+            "Lake/BoxCollider.isTrigger=true", "Lake/BoxCollider.size=(60;4;60)", "Lake/Transform.position=(1100;-1;1100)", "Lake/GameObject.layer=4",
+            "WaterSimulation.mat=new", "WaterSimulation.offsetX_Speed=0.02", "WaterSimulation.offsetY_Speed=0.01",
+            "River:BoxCollider,QiPao",
+            "River/BoxCollider.isTrigger=true", "River/BoxCollider.size=(60;2;40)", "River/Transform.position=(1100;-0.5;1170)", "River/GameObject.layer=12",
             "InstantiateScene_BigWorld",
             "GameManager:GameManager,PhotonView",
-        };
+        }, Concat(Concat(CreatePoints("randomItemsCreatePoints_1", "RandomItemsCreatePoint", 500), CreatePoints("randomItemsCreatePoints_2", "RandomItemsCreatePoint", 400)),
+            Concat(CreatePoints("randomItemsCreatePoints_3", "RandomItemsCreatePoint", 300), CreatePoints("randomCarsCreatePoints_1", "RandomCarsCreatePoint", 600))));
 
         public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
         {
@@ -468,37 +480,127 @@ namespace Host
                     "humanFireControlSystem/GameObject.layer=10", "humanFireControlSystem/SphereCollider.isTrigger=true",
                     // The owner judges its own damage (BackgroundManager turns that off only while the app is paused).
                     "Human.selfJudgmentDamage=true",
+                    // The heal slots, in the order the backpack fills and uses them.
+                    "Backpack.gameBackpackItemInfos_Heal[0].gameItemName=Medkit", "Backpack.gameBackpackItemInfos_Heal[1].gameItemName=Bandage",
+                    "Backpack.gameBackpackItemInfos_Heal[2].gameItemName=EnergyDrink",
                     // What the action trigger is near is found at run time.
                     "HumanActionTrigger.nearestItem=null",
                     "HumanActionTrigger.nearestTeammate=null",
-                    // Fire control and the action trigger are children; the model (HumanAnimation, HumanAudio) is a
-                    // character made under the bodys child.
+                    // Fire control and the action trigger are children; the model is a character made under the bodys
+                    // child (character 16, the low-gravity one, the spaceman with his jet), and the parachute is made
+                    // under bodys' child parachuteInstantiatePoint (parachute 2 the landing pod).
                     "Human.humanFireControlSystem=+HumanFireControlSystem,SphereCollider",
                     "Human.humanActionTrigger=+HumanActionTrigger,SphereCollider",
-                    "HumanIndividuality.characters[19]=@HumanAnimation,HumanAudio,Animator",
-                    "HumanIndividuality.parachutes[1]=@Animation",
+                    "bodys>parachuteInstantiatePoint:", "Human.bodys=null", "Human.parachuteInstantiatePoint=null",
+                    "/Human.bodys=#bodys", "/Human.parachuteInstantiatePoint=#parachuteInstantiatePoint",
+                    "HumanIndividuality.characters=$Character,$Character,$Character,$Character,$Character,$Character,$Character,$Character,$Character,"
+                        + "$Character,$Character,$Character,$Character,$Character,$Character,$Character,$Spaceman,$Character,$Character",
+                    "HumanIndividuality.parachutes=$Parachute,$Parachute,$Apollo",
                     "HumanFireControlSystem.weaponAimRay=+WeaponAimRay",
                     "WeaponAimRay.lineRenderers[1]",
                     "HumanFireControlSystem.parabola=+Parabola",
                     "HumanFireControlSystem.aimTorusProjector=+AimTorusProjector",
-                    "HumanIndividuality.pets[2]=@PetFollow",
+                    "HumanIndividuality.pets[2]=@PetFollow,PetAnimation,Animation",
+                }
+            },
+            // A character model: the weapon point, at the hand's height, is a bone seven below its root (ten below the Human).
+            {
+                "Character", new[]
+                {
+                    "HumanAnimation", "HumanAudio", "Animator", "Bip>Pelvis>Spine>Spine1>Neck>Clavicle>UpperArm>WeaponPoint:CharactorWeaponPoint",
+                    "WeaponPoint/Transform.localPosition=(0;1.2;0.4)",
+                }
+            },
+            // The spaceman: his jet, three below the model's root, fires while he is in the air.
+            {
+                "Spaceman", new[]
+                {
+                    "HumanAnimation", "HumanAudio", "Animator", "Bip>Pelvis>Spine>Spine1>Neck>Clavicle>UpperArm>WeaponPoint:CharactorWeaponPoint",
+                    "WeaponPoint/Transform.localPosition=(0;1.2;0.4)", "Bip>Pelvis>Spine>Jet:Spaceman_Jet,AudioSource", "Spaceman_Jet.particleSystems[2]=+ParticleSystem",
+                }
+            },
+            { "Parachute", new[] { "Animation" } },
+            // The landing pod: its ground trigger lands it on the ground (layer 0) below a height of 150.
+            {
+                "Apollo", new[]
+                {
+                    "Apollo", "Animation", "BoxCollider", "AudioSource", "/GameObject.tag=Apollo", "/BoxCollider.enabled=false", "Apollo.particleSystems[2]=+ParticleSystem",
+                    "ApolloGroundTrigger:BoxCollider,ApolloGroundTrigger", "ApolloGroundTrigger/BoxCollider.isTrigger=true",
                 }
             },
             { "MolotovFire", new[] { "PhotonView", "MolotovFire" } },
-            // The cars (each a solid body on the car bodies' layer, 11, holding the core trigger, tagged Car, that the
-            // search sphere and water find) CarsManager makes by PhotonNetwork.Instantiate under its carInfo prefabs' names.
-            { "carInfo0", new[] { "PhotonView", "CarInfo", "Car", "CarAudio", "Rigidbody", "SimpleCarController", "EasySuspension", "NetworkCar", "CarUIs", "ItemDescription", "CarStatus", "CarRigidbodyIsKinematicControl", "Car.maxHp=300", "Car.nowHp=300", "Car.areaDamage=+AreaDamage", "Car.carSeatAndTurrets[1]", "ItemDescription.itemDescriptionUI=@ItemDescriptionUI", "CarBody:BoxCollider", "CarBody/GameObject.layer=11", "CarBody/BoxCollider.center=(0;0.75;0)", "CarBody/BoxCollider.size=(2.5;1.5;5)", "CarBody>Car:BoxCollider", "Car/GameObject.layer=24", "Car/BoxCollider.isTrigger=true", "Car/BoxCollider.center=(0;0.75;0)", "Car/BoxCollider.size=(2.5;1.5;5)", "CarInfo.carNum=2" } },
-            { "carInfo1", new[] { "PhotonView", "CarInfo", "Car", "CarAudio", "Rigidbody", "SimpleCarController", "EasySuspension", "NetworkCar", "CarUIs", "ItemDescription", "CarStatus", "CarRigidbodyIsKinematicControl", "Car.maxHp=300", "Car.nowHp=300", "Car.areaDamage=+AreaDamage", "Car.carSeatAndTurrets[1]", "ItemDescription.itemDescriptionUI=@ItemDescriptionUI", "CarBody:BoxCollider", "CarBody/GameObject.layer=11", "CarBody/BoxCollider.center=(0;0.75;0)", "CarBody/BoxCollider.size=(2.5;1.5;5)", "CarBody>Car:BoxCollider", "Car/GameObject.layer=24", "Car/BoxCollider.isTrigger=true", "Car/BoxCollider.center=(0;0.75;0)", "Car/BoxCollider.size=(2.5;1.5;5)", "CarInfo.carNum=18" } },
-            { "carInfo2", new[] { "PhotonView", "CarInfo", "Car", "CarAudio", "Rigidbody", "SimpleCarController", "EasySuspension", "NetworkCar", "CarUIs", "ItemDescription", "CarStatus", "CarRigidbodyIsKinematicControl", "Car.maxHp=300", "Car.nowHp=300", "Car.areaDamage=+AreaDamage", "Car.carSeatAndTurrets[1]", "ItemDescription.itemDescriptionUI=@ItemDescriptionUI", "CarBody:BoxCollider", "CarBody/GameObject.layer=11", "CarBody/BoxCollider.center=(0;0.75;0)", "CarBody/BoxCollider.size=(2.5;1.5;5)", "CarBody>Car:BoxCollider", "Car/GameObject.layer=24", "Car/BoxCollider.isTrigger=true", "Car/BoxCollider.center=(0;0.75;0)", "Car/BoxCollider.size=(2.5;1.5;5)", "CarInfo.carNum=25" } },
-            { "carInfo3", new[] { "PhotonView", "CarInfo", "Car", "CarAudio", "Rigidbody", "SimpleCarController", "EasySuspension", "NetworkCar", "CarUIs", "ItemDescription", "CarStatus", "CarRigidbodyIsKinematicControl", "Car.maxHp=300", "Car.nowHp=300", "Car.areaDamage=+AreaDamage", "Car.carSeatAndTurrets[1]", "ItemDescription.itemDescriptionUI=@ItemDescriptionUI", "CarBody:BoxCollider", "CarBody/GameObject.layer=11", "CarBody/BoxCollider.center=(0;0.75;0)", "CarBody/BoxCollider.size=(2.5;1.5;5)", "CarBody>Car:BoxCollider", "Car/GameObject.layer=24", "Car/BoxCollider.isTrigger=true", "Car/BoxCollider.center=(0;0.75;0)", "Car/BoxCollider.size=(2.5;1.5;5)", "CarInfo.carNum=26" } },
+            // The cars CarsManager makes by number (every number the scripts pick), and by PhotonNetwork.Instantiate under
+            // its carInfo prefabs' names.
+            { "carInfo0", Car(2, "Small4x4", 100) },
+            // The Hummer holds a turret's fire control, which waits, its search sphere off, for a weapon to be given.
+            { "carInfo1", Car(18, "Troop", 150, "Car.fireControlSystem=+CarFireControlSystem,SphereCollider", "CarFireControlSystem.weapon=+Weapon,WeaponAudio",
+                "@CarFireControlSystem/SphereCollider.isTrigger=true", "@CarFireControlSystem/SphereCollider.enabled=false", "@CarFireControlSystem/GameObject.layer=10") },
+            // The hovercraft turns its spoilers and sprays in shallow water: its spray trigger meets only the river (layer 12).
+            { "carInfo2", Car(24, "Hovercraft", 150, "HovercraftSpoilers", "HovercraftSpoilers.spoilers[2]", "SprayOfWaterTrigger:BoxCollider,CarSprayOfWaterTrigger",
+                "SprayOfWaterTrigger/GameObject.layer=12", "SprayOfWaterTrigger/BoxCollider.isTrigger=true", "CarSprayOfWaterTrigger.dontSlowDownWater=true",
+                "CarSprayOfWaterTrigger.myRig=null", "SprayOfWaterTrigger/CarSprayOfWaterTrigger.myRig=#carInfo2") },
+            { "carInfo3", Car(25, "Evo", 80, "CarTurbo") },
+            { "carInfo4", Car(26, "Leap", 80, "CarJump") },
             { "HumanPhotonVoice", new[] { "PhotonView", "HumanPhotonVoice" } },
         };
 
         public static readonly string[] Item =
         {
             "PhotonView", "GameItem", "ItemDescription", "BoxCollider", "ItemDescription.itemDescriptionUI=@ItemDescriptionUI",
-            "/GameObject.tag=Item", "/BoxCollider.isTrigger=true",
+            "/GameObject.tag=Item", "/BoxCollider.isTrigger=true", "GameItem.tweenPosition=+TweenPosition,GameItemEffect",
         };
+
+        /// <summary>
+        /// WeaponsAndItemsDepot's items, in the order it picks them: 0-2 food and 3-11 weapons (7 and 8 the secondary
+        /// ones), which a pick-up puts in the backpack under their names, one item or round each; 12-28 supplies,
+        /// equipment holding its Equipment of that name.
+        /// </summary>
+        private static string[] VirtualItems(params string[] names)
+        {
+            var entries = new List<string> { "WeaponsAndItemsDepot.virtualGameItems[*].gameBackpackItemInfo.itemCountOrAmmo=1" };
+            for (int i = 0; i < names.Length; i++)
+            {
+                string item = "WeaponsAndItemsDepot.virtualGameItems[" + i + "]";
+                entries.Add(item + ".gameItemName=" + names[i]);
+                entries.AddRange(i < 12 ? new[] { item + ".gameBackpackItemInfo.gameItemName=" + names[i] }
+                    : new[] { item + ".isEquipment=true", item + ".equipment=+Equipment", item + ".equipment.gameItemName=" + names[i] });
+            }
+            return entries.ToArray();
+        }
+
+        /// <summary>
+        /// A car prefab of that number and type: a solid body on the car bodies' layer (11) holding the core trigger,
+        /// tagged Car, that the search sphere and water find; the driver's voice, the crash sound and the body's tilt;
+        /// then the parts given.
+        /// </summary>
+        private static string[] Car(int carNum, string carType, int hp, params string[] parts)
+        {
+            return Concat(new[]
+            {
+                "PhotonView", "CarInfo", "Car", "CarAudio", "Rigidbody", "SimpleCarController", "EasySuspension", "NetworkCar", "CarUIs", "ItemDescription",
+                "CarStatus", "CarRigidbodyIsKinematicControl", "PersonSpeak", "CrashAudioTrigger", "CarPhysicsSimulationAnimation", "CarChangeColor",
+                "CarInfo.carNum=" + carNum, "Car.carType=" + carType, "Car.maxHp=" + hp, "Car.nowHp=" + hp, "Car.areaDamage=+AreaDamage",
+                "Car.carSeatAndTurrets[1]", "ItemDescription.itemDescriptionUI=@ItemDescriptionUI", "PersonSpeak.voice_Normal[1]=new",
+                "CarBody:BoxCollider", "CarBody/GameObject.layer=11", "CarBody/BoxCollider.center=(0;0.75;0)", "CarBody/BoxCollider.size=(2.5;1.5;5)",
+                "CarBody>Car:BoxCollider", "Car/GameObject.layer=24", "Car/BoxCollider.isTrigger=true", "Car/BoxCollider.center=(0;0.75;0)",
+                "Car/BoxCollider.size=(2.5;1.5;5)",
+            }, parts);
+        }
+
+        /// <summary>
+        /// CreateManager's create points of that array: one every step units in a square grid over the map (0..4000 in
+        /// x and z, the gas's early circles), on the lawn.
+        /// </summary>
+        private static string[] CreatePoints(string field, string type, int step)
+        {
+            int perSide = 4000 / step;
+            var entries = new List<string> { "CreateManager." + field + "[" + perSide * perSide + "]=+" + type };
+            for (int i = 0; i < perSide * perSide; i++)
+            {
+                entries.Add(field + i + "/Transform.position=(" + (step / 2 + step * (i % perSide)) + ";0;" + (step / 2 + step * (i / perSide)) + ")");
+            }
+            return entries.ToArray();
+        }
 
         private static string[] Concat(string[] a, string[] b)
         {

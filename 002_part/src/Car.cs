@@ -36,6 +36,7 @@ public class Car : Photon.PunBehaviour {
 	public Transform checkFrontPoint;
 	public bool beDestroy;
 	private CarAudio carAudio;
+	[SerializeField]
 	private PersonSpeak personSpeak;
 	private Transform gameCamera;
 	public bool hasDriver;

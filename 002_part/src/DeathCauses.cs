@@ -3,6 +3,9 @@
 /// </summary>
 public enum DeathCauses
 {
+    Disconnect,
+    Drowned,
+    PoisonGas,
     Pistol,
     Revolver,
     SawnOffShotgun,
@@ -12,13 +15,10 @@ public enum DeathCauses
     SniperRifle,
     SniperRifle2,
     RPG,
+    FellDown,
     Molotov,
     Burn,
     Explosion,
     Bombing,
-    Poison,
-    PoisonGas,
-    FellDown,
-    Drowned,
-    Disconnect
+    Poison
 }
