@@ -119,40 +119,68 @@ namespace Host
         public static Component Find(string typeName)
         {
             Type type = SceneBuilder.FindType(typeName);
-            if (type == null)
-            {
-                return null;
-            }
-            return SceneBuilder.FindAll(type).OfType<Component>().FirstOrDefault(c => c != null && c.gameObject.activeInHierarchy);
+            return type == null ? null : Find(type, null);
         }
 
+        private static Component Find(Type type, string objectName)
+        {
+            return SceneBuilder.FindAll(type).OfType<Component>()
+                .FirstOrDefault(c => c != null && c.gameObject.activeInHierarchy && (objectName == null || c.gameObject.name == objectName));
+        }
+
+        /// <summary>The event handlers NGUI sends to a control, which a press may call though they are not public.</summary>
+        private static readonly string[] NguiEvents =
+        {
+            "OnHover", "OnPress", "OnSelect", "OnClick", "OnDoubleClick", "OnDragStart", "OnDrag", "OnDragOver", "OnDragOut",
+            "OnDragEnd", "OnDrop", "OnKey", "OnTooltip", "OnScroll",
+        };
+
         /// <summary>
-        /// What a tap on a button does: calls the public method of the active component of that type (or, when none
-        /// is active, of the scene's closed one), with the argument as text or converted to the method's parameter type.
+        /// What a tap on a button does: calls the public method, or the NGUI event handler of that name (OnClick,
+        /// OnPress, OnDrag...), of the active component of that type (or, when none is active, of the scene's closed
+        /// one); "Type@name" picks the object of that name among several. The argument is split at spaces over the
+        /// method's parameters, the last taking the rest, each as text or converted to its parameter's type.
         /// </summary>
         public static void Press(string typeName, string method, string argument = null)
         {
+            string objectName = null;
+            int at = typeName.IndexOf('@');
+            if (at >= 0)
+            {
+                objectName = typeName.Substring(at + 1);
+                typeName = typeName.Substring(0, at);
+            }
             Type type = SceneBuilder.FindType(typeName);
             if (type == null)
             {
                 throw new InvalidOperationException("no type " + typeName);
             }
             // A button may call a closed menu's method (OpenMenu), as a scene's button delegates do.
-            Component target = Find(typeName) ?? SceneBuilder.FindInScene(type);
+            Component target = Find(type, objectName) ?? SceneBuilder.FindInScene(type, objectName);
             if (target == null)
             {
-                throw new InvalidOperationException("no " + typeName + " in the scene");
+                throw new InvalidOperationException("no " + typeName + (objectName == null ? string.Empty : " named " + objectName) + " in the scene");
             }
-            MethodInfo[] methods = type.GetMethods(BindingFlags.Public | BindingFlags.Instance).Where(m => m.Name == method).ToArray();
-            MethodInfo chosen = methods.FirstOrDefault(m => m.GetParameters().Length == (argument == null ? 0 : 1))
-                ?? methods.FirstOrDefault(m => m.GetParameters().Length == 1);
+            var methods = type.GetMethods(BindingFlags.Public | BindingFlags.Instance).Where(m => m.Name == method).ToList();
+            for (Type t = type; methods.Count == 0 && t != null && NguiEvents.Contains(method); t = t.BaseType)
+            {
+                methods.AddRange(t.GetMethods(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly).Where(m => m.Name == method));
+            }
+            MethodInfo chosen = argument == null ? methods.FirstOrDefault(m => m.GetParameters().Length == 0) : null;
+            object[] arguments = new object[0];
+            foreach (MethodInfo candidate in methods.Where(m => m.GetParameters().Length > 0).OrderByDescending(m => m.GetParameters().Length))
+            {
+                if (chosen != null)
+                {
+                    break;
+                }
+                arguments = Arguments(candidate.GetParameters(), argument ?? string.Empty);
+                chosen = arguments != null ? candidate : null;
+            }
             if (chosen == null)
             {
-                throw new InvalidOperationException("no public method " + typeName + "." + method);
+                throw new InvalidOperationException("no public method " + typeName + "." + method + " taking " + (argument == null ? "nothing" : "\"" + argument + "\""));
             }
-            object[] arguments = chosen.GetParameters().Length == 0
-                ? new object[0]
-                : new[] { Convert(argument ?? string.Empty, chosen.GetParameters()[0].ParameterType) };
             try
             {
                 chosen.Invoke(target, arguments);
@@ -163,26 +191,77 @@ namespace Host
             }
         }
 
-        /// <summary>The active labels with text, one line each: "Owner/field_UILabel: text".</summary>
+        /// <summary>The text split at spaces into one value a parameter (the last takes the rest), or null when it does not fit.</summary>
+        private static object[] Arguments(ParameterInfo[] parameters, string text)
+        {
+            string[] parts = text.Split(new[] { ' ' }, parameters.Length);
+            if (parts.Length != parameters.Length)
+            {
+                return null;
+            }
+            try
+            {
+                return parameters.Select((p, i) => Convert(parts[i], p.ParameterType)).ToArray();
+            }
+            catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException || e is ArgumentException || e is IndexOutOfRangeException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>A finger on the screen at the point, in the phase given (began, moved, ended); the Input stand-in holds it until changed.</summary>
+        public static void Touch(TouchPhase phase, float x, float y)
+        {
+            Touch[] held = Input.touches;
+            var position = new Vector2(x, y);
+            Input.touches = new[]
+            {
+                new Touch
+                {
+                    fingerId = 0,
+                    position = position,
+                    deltaPosition = held.Length > 0 ? position - held[0].position : Vector2.zero,
+                    tapCount = 1,
+                    phase = phase,
+                },
+            };
+        }
+
+        /// <summary>
+        /// What the screen shows: the active labels with text, then the active input fields with a value, one a line:
+        /// "Owner/field_UILabel: text".
+        /// </summary>
         public static List<string> Screen()
         {
             var lines = new List<string>();
             foreach (UILabel label in SceneBuilder.FindAll(typeof(UILabel)).OfType<UILabel>())
             {
-                if (label == null || !label.gameObject.activeInHierarchy || !label.enabled || string.IsNullOrEmpty(label.text))
+                if (label != null && label.gameObject.activeInHierarchy && label.enabled && !string.IsNullOrEmpty(label.text))
                 {
-                    continue;
+                    lines.Add(Shown(label, label.text));
                 }
-                Transform parent = label.transform.parent;
-                string name = (parent != null ? parent.name + "/" : string.Empty) + label.gameObject.name;
-                lines.Add(name + ": " + label.text.Replace("\r", string.Empty).Replace("\n", "\\n"));
+            }
+            foreach (UIInput input in SceneBuilder.FindAll(typeof(UIInput)).OfType<UIInput>())
+            {
+                if (input != null && input.gameObject.activeInHierarchy && input.enabled && !string.IsNullOrEmpty(input.value))
+                {
+                    lines.Add(Shown(input, input.value));
+                }
             }
             return lines;
         }
 
+        private static string Shown(Component part, string text)
+        {
+            Transform parent = part.transform.parent;
+            string name = (parent != null ? parent.name + "/" : string.Empty) + part.gameObject.name;
+            return name + ": " + text.Replace("\r", string.Empty).Replace("\n", "\\n");
+        }
+
         /// <summary>
         /// Starts with the saved data of the runs before (<see cref="Resume"/>), loads "Login", runs a second of frames, then reads typed lines until "quit" or the end of input:
-        /// "press Type.Method [argument]" (then one frame runs), "wait N", "screen", "quit".
+        /// "press Type[@name].Method [arguments]" and "touch began|moved|ended X Y" (then one frame runs), "wait N",
+        /// "screen", "quit".
         /// </summary>
         public static void Run(TextReader input, TextWriter output)
         {
@@ -212,9 +291,21 @@ namespace Host
                                 int dot = target.LastIndexOf('.');
                                 if (dot <= 0)
                                 {
-                                    throw new InvalidOperationException("usage: press Type.Method [argument]");
+                                    throw new InvalidOperationException("usage: press Type[@name].Method [arguments]");
                                 }
                                 Press(target.Substring(0, dot), target.Substring(dot + 1), argument);
+                                Engine.RunFrame();
+                                break;
+                            }
+                        case "touch":
+                            {
+                                string[] parts = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                                if (parts.Length != 3 || !new[] { "began", "moved", "ended" }.Contains(parts[0]))
+                                {
+                                    throw new InvalidOperationException("usage: touch began|moved|ended X Y");
+                                }
+                                Touch((TouchPhase)Enum.Parse(typeof(TouchPhase), parts[0], true),
+                                    float.Parse(parts[1], CultureInfo.InvariantCulture), float.Parse(parts[2], CultureInfo.InvariantCulture));
                                 Engine.RunFrame();
                                 break;
                             }
@@ -253,6 +344,12 @@ namespace Host
             if (type.IsEnum)
             {
                 return Enum.Parse(type, text, true);
+            }
+            if (type == typeof(Vector2) || type == typeof(Vector3))
+            {
+                // "x y" or "x y z" (a drag's delta).
+                float[] n = text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(t => float.Parse(t, CultureInfo.InvariantCulture)).ToArray();
+                return type == typeof(Vector2) ? (object)new Vector2(n[0], n[1]) : new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0f);
             }
             return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }

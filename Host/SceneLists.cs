@@ -13,7 +13,8 @@ namespace Host
     /// Also: "Type.field=a,b,c" an array or list of those values (a Vector3 is "(x;y;z)"; ObscuredInt/Float/Double
     /// take the plain number); "Type.field=new" a new asset (a Material or Texture stays empty otherwise);
     /// "Type.field[N]=@TypeA,TypeB" N prefabs holding those ("+..." N children, "new" N assets);
-    /// "Type.field[i].member=value" and "Type.field[*].member=value" set a member of element i / of every element ("member.member" reaches into a member).
+    /// "Type.field[i].member=value" and "Type.field[*].member=value" set a member of element i / of every element ("member.member" reaches into a member);
+    /// "Type.field.member=value" sets a member of the object the field holds (a stand-in's too).
     /// Loading builds every object first, then runs the Awakes in list order. An object holding a Photon behaviour gets
     /// a PhotonView (scene view ids 1..999) unless one is listed.
     /// </summary>
@@ -125,6 +126,11 @@ namespace Host
             "PlayerBattleDataSystem:PlayerBattleDataSystem,PhotonView",
             "MobileController",
             "MobileController.joystick+",
+            // The moving joystick stays shown; it converts touches through the NGUI camera, which is orthographic, a
+            // world unit half the screen's height.
+            "MobileController.joystick.dontHideAtStart=true",
+            "MobileController.nguiCamera.orthographic=true",
+            "MobileController.nguiCamera.orthographicSize=1",
             "HpUIManager",
             "GameTeamMatchSystem",
             "GameAnomalyStatisticsSystem:GameAnomalyStatisticsSystem,PhotonView",
@@ -312,10 +318,12 @@ namespace Host
                     "!GameShopMenu_Discount",
                     "GameShopMenu_Discount.shopDiscountInfos[5]",
                     "GameShopMenu_Discount.lDrag+",
+                    "GameShopMenu_Discount.lDrag.itemsCount=5",
                     "ShopDiscountInfo.originalDiamond=1280",
                     "ShopDiscountInfo.nowDiamond=980",
                     "!GameShopMenu_Temp",
                     "GameShopMenu_Temp.lDrag+",
+                    "GameShopMenu_Temp.lDrag.itemsCount=1",
                     "GameShopMenu_Temp.shopCharacterInfos[1]",
                     "GameBoxesMenu.boxes[3]",
                     "GameBoxesMenu.box_UISprites[3]",

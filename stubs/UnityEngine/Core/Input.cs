@@ -1,6 +1,7 @@
 // Stand-in for Unity's Input: reports no keys, buttons or touches unless the host sets them. Keys and buttons
 // put in the Down and Up sets last one frame (Engine.RunFrame clears them at its end); held ones, touches
-// and the mouse position stay until the host changes them.
+// and the mouse position stay until the host changes them, a touch that began or moved staying still on
+// the next frames and one that ended going away, as a finger on a device does.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -70,6 +71,18 @@ namespace UnityEngine
             KeysUp.Clear();
             MouseButtonsDown.Clear();
             MouseButtonsUp.Clear();
+            var held = new List<Touch>();
+            foreach (Touch touch in s_touches)
+            {
+                if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
+                {
+                    Touch still = touch;
+                    still.phase = TouchPhase.Stationary;
+                    still.deltaPosition = Vector2.zero;
+                    held.Add(still);
+                }
+            }
+            s_touches = held.ToArray();
         }
 
         internal static void Clear()
