@@ -476,6 +476,9 @@ namespace Host
                     "humanFireControlSystem/GameObject.layer=10", "humanFireControlSystem/SphereCollider.isTrigger=true",
                     // The owner judges its own damage (BackgroundManager turns that off only while the app is paused).
                     "Human.selfJudgmentDamage=true",
+                    // The heal slots, in the order Backpack fills and uses them.
+                    "Backpack.gameBackpackItemInfos_Heal[0].gameItemName=Medkit", "Backpack.gameBackpackItemInfos_Heal[1].gameItemName=Bandage",
+                    "Backpack.gameBackpackItemInfos_Heal[2].gameItemName=EnergyDrink",
                     // What the action trigger is near is found at run time.
                     "HumanActionTrigger.nearestItem=null",
                     "HumanActionTrigger.nearestTeammate=null",
