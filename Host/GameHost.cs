@@ -28,7 +28,7 @@ namespace Host
 
         /// <summary>
         /// A fresh device: resets the engine, the saved data and the server's players, registers the scene and
-        /// prefab lists and sets PlayerInformation.ServerIPs to the server ("host|port|url"). The server supports
+        /// prefab lists and points every server address the game names at the server stand-in. The server supports
         /// the given versions, or <see cref="GameVersion"/> when none are given.
         /// </summary>
         public static void Start(params string[] serverVersions)
@@ -74,14 +74,15 @@ namespace Host
             SceneManager.SceneLoader = SceneBuilder.LoadScene;
             Resources.Loader = SceneBuilder.LoadPrefab;
             Server.LimitID = int.MaxValue;
+            // The server's clock is the simulated one, from the real time when the program starts.
+            DateTime started = DateTime.Now;
+            Server.Clock = () => started.AddSeconds(Time.realtimeSinceStartup);
             Server.GameVersions = serverVersions != null && serverVersions.Length > 0 ? serverVersions : new[] { GameVersion };
-            PlayerInformation.ServerIPs = "127.0.0.1|" + Server.Port + "|" + Server.Address;
+            PlayerInformation.DefaultServerIPs = "127.0.0.1|" + Server.Port + "|" + Server.Address;
+            PlayerInformation.ServerIPs = PlayerInformation.DefaultServerIPs;
             GameNetwork.DatabaseURL = Server.Address;
-            // The device is one that picked "cn" (ChooseServer's first-launch choice for a Chinese system
-            // language), set here rather than by changing the machine's language, which would also change the
-            // game's language; "us" posts to a fixed address in the code, so no run may choose it.
-            PlayerInformation.NowServer = "cn";
-            PlayerPrefs.SetInt("SetServerOnce", 1);
+            GameNetwork.USServerURL = Server.Address;
+            IxvatixInternalADAndNotice.NoticeURL = Server.Address;
         }
 
         /// <summary>Loads a scene from the host's list and runs the frame that builds it (Awake done, Start next frame).</summary>

@@ -13,7 +13,10 @@ namespace Host
     /// Also: "Type.field=a,b,c" an array or list of those values (a Vector3 is "(x;y;z)"; ObscuredInt/Float/Double
     /// take the plain number); "Type.field=new" a new asset (a Material or Texture stays empty otherwise);
     /// "Type.field[N]=@TypeA,TypeB" N prefabs holding those ("+..." N children, "new" N assets);
-    /// "Type.field[i].member=value" and "Type.field[*].member=value" set a member of element i / of every element ("member.member" reaches into a member).
+    /// "Type.field[i].member=value" and "Type.field[*].member=value" set a member of element i / of every element ("member.member" reaches into a member);
+    /// "Type.field.member=value" sets a member of what the field holds (an EventDelegate is "Type.Method").
+    /// "Type.field=&amp;Other.field" is what Other's field holds, "&amp;Other.field/name" its child of that name ("name:TypeA,TypeB" made
+    /// holding those).
     /// Loading builds every object first, then runs the Awakes in list order. An object holding a Photon behaviour gets
     /// a PhotonView (scene view ids 1..999) unless one is listed.
     /// </summary>
@@ -30,7 +33,7 @@ namespace Host
             "GameCommonProperties._maxPlayersPerRoom=100",
             "GameCommonProperties._maxPlayersPerRoom_BattlefieldMode=20",
             "GameCommonProperties._gameStartPlayersCount_BattlefieldMode=2",
-            "GameCommonProperties._unlockRoomFriendsCount=5",
+            "GameCommonProperties._unlockRoomFriendsCount=3",
             "GameCommonProperties._openSheHuiZhuYiTeSe=false",
             "GameCommonProperties._friendsCountLimit=50",
             "MessageWindow",
@@ -211,8 +214,14 @@ namespace Host
                     "LoginSystem",
                     "GameLoginMenu",
                     "AgreementCheckbox",
+                    "GameResolutionSetting",
                     "GameNetwork.freeGiftTimer=null",
                     "GameLoginMenu.loginButtons!",
+                    // The agreement's toggle, checked at the start, shows or hides the guest and phone buttons.
+                    "AgreementCheckbox.guestGO=&GameLoginMenu.loginButtons/guestGO",
+                    "AgreementCheckbox.mobileGO=&GameLoginMenu.loginButtons/mobileGO",
+                    "AgreementCheckbox.uiToggle.startsActive=true",
+                    "AgreementCheckbox.uiToggle.onChange=AgreementCheckbox.Change",
                     "GameLoginMenu.pleaseUpdateGame!",
                 }
             },
@@ -269,7 +278,7 @@ namespace Host
                     "GameLeaderboardMenu.uiCullContent_TotalScore+",
                     "Leaderboard.leaderboardPlayerInfo_Prefab=@LeaderboardPlayerInfo",
                     "Leaderboard.myLeaderboardPlayerInfo+",
-                    "Leaderboard.connecting_UILabel=+UILabel,UILocalize",
+                    "Leaderboard.connecting_UILabel=&Leaderboard.bgs/connecting_UILabel:UILabel,UILocalize",
                     "LeaderboardPlayerInfo.label_UILabel=+UILabel,UILocalize",
                     // The gift menu's coin sound is played by a GameManager the menu holds on an inactive object.
                     "GameGiftMenu.gameManager+",
@@ -316,12 +325,61 @@ namespace Host
                     "ShopDiscountInfo.nowDiamond=980",
                     "!GameShopMenu_Temp",
                     "GameShopMenu_Temp.lDrag+",
-                    "GameShopMenu_Temp.shopCharacterInfos[1]",
+                    // Indexed by character number, as Buy, Get and CashPay read them: 2 to 11 are for sale, and the
+                    // carousel starts on the first of them.
+                    "GameShopMenu_Temp.shopCharacterInfos[12]",
+                    "GameShopMenu_Temp.lDrag.nowIndex=2",
                     "GameBoxesMenu.boxes[3]",
                     "GameBoxesMenu.box_UISprites[3]",
                     "GameBoxesMenu.time_UILabels[3]",
-                    "ActiveValueMenu.activeValueMissions[1]",
-                    "ActiveValueMission.activeValueType=ActiveValue30ByToday",
+                    // A row for each mission and chest: the login mission first, then in ActiveValueType's order.
+                    "ActiveValueMenu.activeValueMissions[23]",
+                    "ActiveValueMenu.activeValueMissions[0].activeValueType=IsGetLogin",
+                    "ActiveValueMenu.activeValueMissions[1].activeValueType=IsShareGameToday",
+                    "ActiveValueMenu.activeValueMissions[2].activeValueType=IsGetPlayWithFriendsOneTimes",
+                    "ActiveValueMenu.activeValueMissions[3].activeValueType=IsGetPlayWithFriendsThreeTimes",
+                    "ActiveValueMenu.activeValueMissions[4].activeValueType=IsKill5EnemiesInOneGame",
+                    "ActiveValueMenu.activeValueMissions[5].activeValueType=SurvivalTimeMoreThan25MinutesToday",
+                    "ActiveValueMenu.activeValueMissions[6].activeValueType=IsCompleteAGameBetween11To15",
+                    "ActiveValueMenu.activeValueMissions[7].activeValueType=IsCompleteAGameBetween16To22",
+                    "ActiveValueMenu.activeValueMissions[8].activeValueType=PoisonEnemyAndLose15HealthAtATime",
+                    "ActiveValueMenu.activeValueMissions[9].activeValueType=ACritDamageTo100Damage",
+                    "ActiveValueMenu.activeValueMissions[10].activeValueType=KnockDownEnemy50MetersAway",
+                    "ActiveValueMenu.activeValueMissions[11].activeValueType=ReducesEnemyMovementSpeedBy60Percent",
+                    "ActiveValueMenu.activeValueMissions[12].activeValueType=IsGet50KillsByToday",
+                    "ActiveValueMenu.activeValueMissions[13].activeValueType=IsGet750PoisonDamageByToday",
+                    "ActiveValueMenu.activeValueMissions[14].activeValueType=IsGet500BurningDamageByToday",
+                    "ActiveValueMenu.activeValueMissions[15].activeValueType=IsGet5000CritDamageByToday",
+                    "ActiveValueMenu.activeValueMissions[16].activeValueType=ActiveValue600ByWeek",
+                    "ActiveValueMenu.activeValueMissions[17].activeValueType=ActiveValue1200ByWeek",
+                    "ActiveValueMenu.activeValueMissions[18].activeValueType=ActiveValue30ByToday",
+                    "ActiveValueMenu.activeValueMissions[19].activeValueType=ActiveValue60ByToday",
+                    "ActiveValueMenu.activeValueMissions[20].activeValueType=ActiveValue90ByToday",
+                    "ActiveValueMenu.activeValueMissions[21].activeValueType=ActiveValue120ByToday",
+                    "ActiveValueMenu.activeValueMissions[22].activeValueType=ActiveValue150ByToday",
+                    // The notices, fetched from the server once the menu starts, open in their window.
+                    "IxvatixInternalADAndNotice",
+                    "IxvatixInternalADAndNotice.ixvatixInternalADAndNoticeWindows_Horizontal_Prefab=@IxvatixInternalADAndNoticeWindows",
+                    "IxvatixInternalADAndNotice.ixvatixInternalADAndNoticeWindows_Vertical_Prefab=@IxvatixInternalADAndNoticeWindows",
+                    "IxvatixInternalADAndNoticeWindows.noticeWindows!",
+                    "GiftSystem",
+                    "GameResolutionSetting",
+                    "IntroAndGuideView",
+                    "IntroAndGuideView.views[2]",
+                    "Live",
+                    "GetRewardsUI",
+                    "ClearUIInput",
+                    "ShowWhenTouch",
+                    "ShowWhenTouch.showGO!",
+                    "GeneraterAvatar:SkinnedMeshRenderer,GeneraterAvatar",
+                    "CostumeInfo",
+                    "HeadCostumeInfo",
+                    "BackgroundManager_MainMenu",
+                    "CalculateTotalPaymentAmount",
+                    // The device-layout parts: positions and sizes for the screen's shape, a panel's sorting order.
+                    "WhenIphoneX",
+                    "PADSizeControl",
+                    "UIPanelSetting:UIPanel,UIPanelSetting",
                 }
             },
             {
@@ -337,6 +395,10 @@ namespace Host
                     "CloudSystem",
                     "AmbientSystem.ambientlLights[4]",
                     "CreateManager.poisonGas=null",
+                    // The custom room's switches, shown to its master client.
+                    "PublicRoomButtons:PublicRoomButtons,CloseRoom",
+                    "PublicRoomButtons.uiButtonEffect=+UIButtonEffect,UIButton,UISprite",
+                    "UIButtonEffect.uiSprite_OnTheButton=+UISprite,UILabel",
                     "InstantiateScene_WaittingRoom",
                     "GameManager:GameManager,PhotonView",
                 })

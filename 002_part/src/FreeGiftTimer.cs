@@ -124,5 +124,6 @@ public class FreeGiftTimer : MonoBehaviour
         PlayerInformation.SetFreeGiftTime(lastGotDateTime.AddSeconds(Mathf.Abs(leftSecond)).ToString());
         
         leftSecond = 10800;
+        canGetGift = false;
     } 
 }

@@ -17,6 +17,8 @@ public class GameGiftMenu : MonoBehaviour
     private GameObject backButton;
     [SerializeField]
     private GameManager gameManager;
+    [SerializeField]
+    private FreeGiftTimer freeGiftTimer;
 
     private int getMoneyCount;
 
@@ -41,6 +43,11 @@ public class GameGiftMenu : MonoBehaviour
 
     public void GetGift()
     {
+        if (!freeGiftTimer.canGetGift)
+        {
+            return;
+        }
+        freeGiftTimer.CalculateTheLastGotFreeGiftDateTime();
         bigMoney.SetActive(false);
         getMoneyCount_UILabel.gameObject.SetActive(true);
 

@@ -18,13 +18,16 @@ public class GameNetwork : MonoBehaviour
             case "cn":
                 return PlayerInformation.ServerIPs.Split( new char[] { '|' } , StringSplitOptions.RemoveEmptyEntries )[ 2 ];
             case "us":
-                return "http://203.0.113.10/carsbattle2test.php";
+                return USServerURL;
             default:
                 return PlayerInformation.ServerIPs.Split( new char[] { '|' } , StringSplitOptions.RemoveEmptyEntries )[ 2 ];
         }
     }
 
     public static string DatabaseURL = "http://203.0.113.20/carsbattle2test.php";
+
+    /// <summary>Where the "us" server's methods are posted.</summary>
+    public static string USServerURL = "http://203.0.113.10/carsbattle2test.php";
 
     private string GetDatabaseURL( )
     {

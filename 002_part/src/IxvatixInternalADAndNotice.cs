@@ -35,7 +35,7 @@ public class IxvatixInternalADAndNotice : MonoBehaviour
     [SerializeField]
     private bool dontShowIxvatixADForTheFirstTime;
 
-    string receiveUpdatePlayerThingsURL = "http://203.0.113.10/ads_and_notice.php";
+    public static string NoticeURL = "http://203.0.113.10/ads_and_notice.php";
     private string hash = "hashcode";
 
     void Start()
@@ -86,7 +86,7 @@ public class IxvatixInternalADAndNotice : MonoBehaviour
         form.AddField("method", "GetAds_and_notice");
         form.AddField("myGameName", bundleIdentifier);
 
-        WWW w = new WWW(receiveUpdatePlayerThingsURL, form);
+        WWW w = new WWW(NoticeURL, form);
         yield return w;
 
         if (w.error != null)

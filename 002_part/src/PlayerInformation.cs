@@ -13,7 +13,8 @@ using UnityEngine;
 /// </summary>
 public class PlayerInformation
 {
-    private const string DefaultServerIPs = "127.0.0.1|5055|http://127.0.0.1/";
+    /// <summary>The ServerIPs of a device that has none saved (a first launch, or after a log out).</summary>
+    public static string DefaultServerIPs = "127.0.0.1|5055|http://127.0.0.1/";
 
     private const int CharactersCount = 19;
     private const int ParachutesCount = 3;
@@ -134,7 +135,7 @@ public class PlayerInformation
 
     /// <summary>
     /// '|'-separated: the Photon host, its port (parsed as an int), and the URL GameNetwork posts
-    /// to. The default only points at this machine; the host and the tests set the real value.
+    /// to; DefaultServerIPs until one is saved.
     /// </summary>
     public static string ServerIPs
     {

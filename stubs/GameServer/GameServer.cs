@@ -1,5 +1,5 @@
-// Stand-in for the game's PHP server: answers the methods GameNetwork posts, from players kept in memory
-// (and, when given a file, kept there between runs as the server's database keeps them).
+// Stand-in for the game's PHP servers: answers the methods GameNetwork and the notices post, from players and
+// notices kept in memory (and, when given a file, kept there between runs as the server's database keeps them).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -45,12 +45,20 @@ namespace GameServer
             public int Score;
         }
 
+        /// <summary>A notice: the pages its ad and notice pictures open (the pictures are served here).</summary>
+        private sealed class Notice
+        {
+            public string AdPage;
+            public string NoticePage;
+        }
+
         /// <summary>What the file holds between runs.</summary>
         private sealed class Saved
         {
             public Dictionary<string, Player> Players;
             public Dictionary<string, Rank> Ranks;
             public int LastID;
+            public List<Notice> Notices;
         }
 
         private static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions { IncludeFields = true };
@@ -58,11 +66,12 @@ namespace GameServer
         private const int RankListLength = 100;
 
         /// <summary>The methods that change nothing the server keeps.</summary>
-        private static readonly HashSet<string> Asks = new HashSet<string> { "GetTime", "GetServerVersion", "GetServerVersionAndLimitID", "GetTop10" };
+        private static readonly HashSet<string> Asks = new HashSet<string> { "GetTime", "GetServerVersion", "GetServerVersionAndLimitID", "GetTop10", "GetAds_and_notice" };
 
         private readonly object gate = new object();
         private readonly Dictionary<string, Player> players = new Dictionary<string, Player>();
         private readonly Dictionary<string, Rank> ranks = new Dictionary<string, Rank>();
+        private readonly List<Notice> notices = new List<Notice>();
         private HttpListener listener;
         private Thread thread;
         private int lastID;
@@ -81,6 +90,9 @@ namespace GameServer
             get { lock (gate) { return gameVersions; } }
             set { lock (gate) { gameVersions = value ?? new string[0]; } }
         }
+
+        /// <summary>The time GetTime answers.</summary>
+        public Func<DateTime> Clock { get; set; }
 
         /// <summary>Highest player ID allowed in, reported with the versions.</summary>
         public int LimitID { get; set; }
@@ -122,19 +134,20 @@ namespace GameServer
             Stop();
         }
 
-        /// <summary>Forgets every player and rank.</summary>
+        /// <summary>Forgets every player, rank and notice.</summary>
         public void Clear()
         {
             lock (gate)
             {
                 players.Clear();
                 ranks.Clear();
+                notices.Clear();
                 lastID = 0;
                 Write();
             }
         }
 
-        /// <summary>Keeps the players and ranks in the file from now on, starting from what it holds.</summary>
+        /// <summary>Keeps the players, ranks and notices in the file from now on, starting from what it holds.</summary>
         public void KeepIn(string path)
         {
             lock (gate)
@@ -142,6 +155,7 @@ namespace GameServer
                 dataFile = path;
                 players.Clear();
                 ranks.Clear();
+                notices.Clear();
                 lastID = 0;
                 if (File.Exists(path))
                 {
@@ -155,6 +169,7 @@ namespace GameServer
                         ranks[pair.Key] = pair.Value;
                     }
                     lastID = saved.LastID;
+                    notices.AddRange(saved.Notices ?? new List<Notice>());
                 }
             }
         }
@@ -163,8 +178,18 @@ namespace GameServer
         {
             if (dataFile != null)
             {
-                var saved = new Saved { Players = players, Ranks = ranks, LastID = lastID };
+                var saved = new Saved { Players = players, Ranks = ranks, LastID = lastID, Notices = notices };
                 File.WriteAllText(dataFile, JsonSerializer.Serialize(saved, JsonOptions));
+            }
+        }
+
+        /// <summary>Adds the notice the game shows next.</summary>
+        public void AddNotice(string adPage, string noticePage)
+        {
+            lock (gate)
+            {
+                notices.Add(new Notice { AdPage = adPage, NoticePage = noticePage });
+                Write();
             }
         }
 
@@ -207,6 +232,11 @@ namespace GameServer
                         {
                             Write();
                         }
+                    }
+                    if (answer == null)
+                    {
+                        context.Response.StatusCode = 404;
+                        answer = string.Empty;
                     }
                     byte[] bytes = Encoding.UTF8.GetBytes(answer);
                     context.Response.ContentType = "text/plain; charset=utf-8";
@@ -260,7 +290,7 @@ namespace GameServer
             switch (Field(form, "method"))
             {
                 case "GetTime":
-                    return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+                    return Clock().ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
                 case "GetServerVersion":
                     return VersionList();
                 case "GetServerVersionAndLimitID":
@@ -324,9 +354,27 @@ namespace GameServer
                     return NamedList(r => r.Score, RankListLength);
                 case "GetTop10":
                     return NamedList(r => r.TodayChiJi, 10);
+                case "GetAds_and_notice":
+                    return NoticeText();
                 default:
                     return string.Empty;
             }
+        }
+
+        /// <summary>
+        /// The latest notice, or none: "ad picture (wide)|ad picture (tall)||ad page (English)|ad page (Chinese)|notice
+        /// picture (Chinese)|notice page (Chinese)|notice picture (English)|notice page (English)". Any other path
+        /// of this server answers an empty picture.
+        /// </summary>
+        private string NoticeText()
+        {
+            if (notices.Count == 0)
+            {
+                return null;
+            }
+            Notice n = notices[notices.Count - 1];
+            return string.Join("|", Address + "ad.png", Address + "ad.png", string.Empty, n.AdPage, n.AdPage,
+                Address + "notice.png", n.NoticePage, Address + "notice.png", n.NoticePage);
         }
 
         private string VersionList()

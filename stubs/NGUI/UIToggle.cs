@@ -1,4 +1,5 @@
-// Stand-in for NGUI's UIToggle: a checked state; changing it executes onChange with UIToggle.current set.
+// Stand-in for NGUI's UIToggle: a checked state that starts as the scene sets it and flips on a click; changing it
+// executes onChange with UIToggle.current set (Start sets the starting state that way too).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,6 +8,7 @@ public class UIToggle : MonoBehaviour
     public static UIToggle current;
 
     public List<EventDelegate> onChange = new List<EventDelegate>();
+    public bool startsActive;
     [SerializeField] private bool mIsActive;
 
     public bool value
@@ -24,5 +26,16 @@ public class UIToggle : MonoBehaviour
             EventDelegate.Execute(onChange);
             current = previous;
         }
+    }
+
+    private void Start()
+    {
+        mIsActive = !startsActive;
+        value = startsActive;
+    }
+
+    public void OnClick()
+    {
+        value = !value;
     }
 }

@@ -7,6 +7,12 @@ namespace cn.sharesdk.unity3d
     {
         private Hashtable content = new Hashtable();
 
+        /// <summary>What was set, for the share's log line.</summary>
+        internal Hashtable Fields
+        {
+            get { return content; }
+        }
+
         public void SetText(string text)
         {
             content["text"] = text;

@@ -1,5 +1,7 @@
-// Stand-in for ShareSDK's Unity component: no platform is reached; a share or authorize ends cancelled unless a test sets the next result.
+// Stand-in for ShareSDK's Unity component: a share or authorize the user starts succeeds and logs the platform
+// and what was shared, unless a test sets the next result.
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace cn.sharesdk.unity3d
@@ -9,9 +11,10 @@ namespace cn.sharesdk.unity3d
         public delegate void EventHandler(int reqID, ResponseState state, PlatformType type, Hashtable data);
 
         /// <summary>
-        /// What the next share reports. A test sets it; it goes back to Cancel once used and when the engine resets.
+        /// What the next share or authorize reports. A test sets it; it goes back to Success once used and when the
+        /// engine resets.
         /// </summary>
-        public static ResponseState NextShareResult = ResponseState.Cancel;
+        public static ResponseState NextResult = ResponseState.Success;
 
         public EventHandler authHandler;
         public EventHandler shareHandler;
@@ -20,34 +23,42 @@ namespace cn.sharesdk.unity3d
 
         static ShareSDK()
         {
-            Engine.Resetting += () => NextShareResult = ResponseState.Cancel;
+            Engine.Resetting += () => NextResult = ResponseState.Success;
         }
 
         public int ShareContent(PlatformType platform, ShareContent content)
         {
-            reqID++;
-            ResponseState state = NextShareResult;
-            NextShareResult = ResponseState.Cancel;
-            if (shareHandler != null)
+            var shared = new List<string>();
+            foreach (DictionaryEntry field in content.Fields)
             {
-                shareHandler(reqID, state, platform, new Hashtable());
+                shared.Add(field.Key + "=" + field.Value);
             }
-            return reqID;
+            shared.Sort();
+            Debug.Log("ShareSDK share to " + platform + ": " + string.Join(", ", shared));
+            return Answer(shareHandler, platform);
         }
 
         public int Authorize(PlatformType platform)
         {
-            reqID++;
-            if (authHandler != null)
-            {
-                authHandler(reqID, ResponseState.Cancel, platform, new Hashtable());
-            }
-            return reqID;
+            Debug.Log("ShareSDK authorize " + platform);
+            return Answer(authHandler, platform);
         }
 
         public int GetUserInfo(PlatformType platform)
         {
             reqID++;
+            return reqID;
+        }
+
+        private int Answer(EventHandler handler, PlatformType platform)
+        {
+            reqID++;
+            ResponseState state = NextResult;
+            NextResult = ResponseState.Success;
+            if (handler != null)
+            {
+                handler(reqID, state, platform, new Hashtable());
+            }
             return reqID;
         }
     }

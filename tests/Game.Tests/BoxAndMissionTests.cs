@@ -13,6 +13,24 @@ namespace GameTests
             return GameHost.Find(typeName).transform.Find(child).gameObject.activeInHierarchy;
         }
 
+        /// <summary>The activity menu's row: 0 the login mission, 1 the share mission, 18 to 22 the daily chests.</summary>
+        private static ActiveValueMission Row(int index)
+        {
+            return GameObject.Find("activeValueMissions" + index).GetComponent<ActiveValueMission>();
+        }
+
+        private static bool ClaimShown(int row)
+        {
+            return Row(row).getActiveValueButton.activeInHierarchy;
+        }
+
+        /// <summary>A tap on a row's claim button (the host's press reaches the first row only).</summary>
+        private static void Claim(int row)
+        {
+            Row(row).GetActiveValue();
+            GameHost.RunFrames(1);
+        }
+
         [Fact]
         public void WaitingBoxOpensAtOnceForDiamonds()
         {
@@ -73,16 +91,17 @@ namespace GameTests
 
             GameHost.Press("ActiveValueMenu", "OpenMenu");
             Assert.Contains("ActiveValueMenu/todayActiveValue_UILabel: 30", GameHost.Screen());
-            Assert.True(Shown("ActiveValueMission", "getActiveValueButton"));
-            GameHost.Press("ActiveValueMission", "GetActiveValue");
+            Assert.True(ClaimShown(18));
+            Assert.False(ClaimShown(19));
+            Claim(18);
             // A second claim while the chest is shown is ignored.
-            GameHost.Press("ActiveValueMission", "GetActiveValue");
+            Claim(18);
 
             Assert.Equal(200, PlayerInformation.Money);
             Assert.Contains("ActiveValueMenu/rewardMoney_UILabel: +200", GameHost.Screen());
             GameHost.Press("ActiveValueMenu", "CloseRewards");
-            Assert.False(Shown("ActiveValueMission", "getActiveValueButton"));
-            Assert.Contains("activeValueMissions0/progress_UILabel: COMPLETED", GameHost.Screen());
+            Assert.False(ClaimShown(18));
+            Assert.Contains("activeValueMissions18/progress_UILabel: COMPLETED", GameHost.Screen());
             Assert.Equal(1, PlayerActiveValueInformation.IsGetActiveValue30ByToday_ActiveValue);
             Assert.Null(Engine.LastException);
         }
@@ -95,25 +114,57 @@ namespace GameTests
 
             GameHost.Press("ActiveValueMenu", "OpenMenu");
 
-            Assert.False(Shown("ActiveValueMission", "getActiveValueButton"));
-            Assert.True(Shown("ActiveValueMission", "progress_UILabel"));
+            Assert.False(ClaimShown(18));
+            Assert.True(Row(18).progress_UILabel.gameObject.activeInHierarchy);
         }
 
         [Fact]
-        public void SharingTheGameSetsTheShareMissionOnlyWhenTheShareSucceeds()
+        public void LoginMissionIsClaimedOnceForFivePoints()
+        {
+            MainMenuStart.ByRegistering();
+
+            GameHost.Press("ActiveValueMenu", "OpenMenu");
+            Assert.True(ClaimShown(0));
+            GameHost.Press("ActiveValueMission", "GetActiveValue");
+
+            Assert.Contains("ActiveValueMenu/todayActiveValue_UILabel: 5", GameHost.Screen());
+            Assert.Contains("ActiveValueMenu/weekActiveValue_UILabel: 5", GameHost.Screen());
+            Assert.Contains("activeValueMissions0/progress_UILabel: COMPLETED", GameHost.Screen());
+            Assert.False(ClaimShown(0));
+            Assert.Equal(1, PlayerActiveValueInformation.IsGetLogin_ActiveValue);
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
+        public void SharingTheGameCompletesTheShareMission()
+        {
+            MainMenuStart.ByRegistering();
+            GameHost.Press("ShareGameMenu", "OpenMenu");
+            GameHost.Press("ShareGameMenu", "ShareGame_Wechat");
+            Assert.Equal(1, PlayerActiveValueInformation.IsShareGameToday_ActiveValue);
+            Assert.False(Shown("ShareGameMenu", "redPoint"));
+            GameHost.Press("ShareGameMenu", "CloseMenu");
+
+            GameHost.Press("ActiveValueMenu", "OpenMenu");
+            Assert.True(ClaimShown(1));
+            Claim(1);
+
+            Assert.Contains("ActiveValueMenu/todayActiveValue_UILabel: 20", GameHost.Screen());
+            Assert.Contains("activeValueMissions1/progress_UILabel: COMPLETED", GameHost.Screen());
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
+        public void CancelledShareLeavesTheShareMission()
         {
             MainMenuStart.ByRegistering();
             GameHost.Press("ShareGameMenu", "OpenMenu");
 
+            ShareSDK.NextResult = ResponseState.Cancel;
             GameHost.Press("ShareGameMenu", "ShareGame_Wechat");
+
             Assert.Equal(0, PlayerActiveValueInformation.IsShareGameToday_ActiveValue);
             Assert.True(Shown("ShareGameMenu", "redPoint"));
-
-            ShareSDK.NextShareResult = ResponseState.Success;
-            GameHost.Press("ShareGameMenu", "ShareGame_Wechat");
-            Assert.Equal(1, PlayerActiveValueInformation.IsShareGameToday_ActiveValue);
-            Assert.False(Shown("ShareGameMenu", "redPoint"));
-            Assert.Null(Engine.LastException);
         }
 
         [Fact]
@@ -129,6 +180,26 @@ namespace GameTests
             int coins = PlayerInformation.Money;
             Assert.InRange(coins, 150, 399);
             Assert.Contains("GameGiftMenu/getMoneyCount_UILabel: +" + coins, GameHost.Screen());
+        }
+
+        [Fact]
+        public void FreeGiftIsRefusedUntilItsThreeHoursPass()
+        {
+            MainMenuStart.ByRegistering();
+            GameHost.Wait(2f);
+            GameHost.Press("GameGiftMenu", "OpenMenu");
+            GameHost.Press("GameGiftMenu", "GetGift");
+            int coins = PlayerInformation.Money;
+            GameHost.Press("GameGiftMenu", "CloseMenu");
+
+            GameHost.Press("GameGiftMenu", "OpenMenu");
+            GameHost.Press("GameGiftMenu", "GetGift");
+            Assert.Equal(coins, PlayerInformation.Money);
+
+            GameHost.Wait(3f * 3600f);
+            GameHost.Press("GameGiftMenu", "GetGift");
+            Assert.InRange(PlayerInformation.Money - coins, 150, 399);
+            Assert.Null(Engine.LastException);
         }
 
         [Fact]
@@ -150,9 +221,8 @@ namespace GameTests
         public void GiftCodeCreditsCoinsDiamondsAndASkin()
         {
             MainMenuStart.ByRegistering();
-            var gifts = GameHost.CreateObject("GiftSystem", typeof(GiftSystem)).GetComponent<GiftSystem>();
 
-            gifts.GetGift("SkinNum:2:1|Money:34|Diamond:50|XianYu:2");
+            GameHost.Press("GiftSystem", "GetGift", "SkinNum:2:1|Money:34|Diamond:50|XianYu:2");
 
             Assert.Equal(34, PlayerInformation.Money);
             Assert.Equal(50, PlayerInformation.Diamond);

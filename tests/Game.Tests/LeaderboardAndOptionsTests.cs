@@ -36,6 +36,31 @@ namespace GameTests
             return rows;
         }
 
+        [Fact]
+        public void NoticeFromTheServerShowsItsAdThenItsNotice()
+        {
+            GameHost.Start();
+            GameHost.Server.AddNotice("https://example.com/ad", "https://example.com/notice");
+            GameHost.LoadScene("Login");
+            GameHost.Wait(1f);
+            GameHost.Press("LoginSystem", "MobileRegisterOrLogin", "13800000000");
+            GameHost.Wait(5f);
+
+            var window = (IxvatixInternalADAndNoticeWindows)GameHost.Find("IxvatixInternalADAndNoticeWindows");
+            Assert.NotNull(window);
+            Assert.True(window.transform.Find("adWindows").gameObject.activeSelf);
+            Assert.False(window.transform.Find("noticeWindows").gameObject.activeSelf);
+            Assert.NotNull(window.transform.Find("noticeTexture").GetComponent<UITexture>().mainTexture);
+
+            GameHost.Press("IxvatixInternalADAndNoticeWindows", "CloseWindows");
+            Assert.False(window.transform.Find("adWindows").gameObject.activeSelf);
+            Assert.True(window.transform.Find("noticeWindows").gameObject.activeSelf);
+            GameHost.Press("IxvatixInternalADAndNoticeWindows", "CloseWindows");
+            GameHost.RunFrames(1);
+            Assert.Null(GameHost.Find("IxvatixInternalADAndNoticeWindows"));
+            Assert.Null(Engine.LastException);
+        }
+
         private static string FriendList(int count)
         {
             var friends = new List<string>();
@@ -159,8 +184,8 @@ namespace GameTests
         [Fact]
         public void RoomRules()
         {
-            // Rooms unlock at five friends.
-            MainMenuStart.WithFriends(FriendList(4));
+            // Rooms unlock at three friends, as the message says.
+            MainMenuStart.WithFriends(FriendList(2));
             GameHost.Press("CreateRoomMenu", "OpenMenu");
             Assert.Null(GameHost.Find("CreateRoomMenu"));
             Assert.Contains("MessageWindow/message_UILabel: 好友达到3个或以上解锁房间功能", GameHost.Screen());
@@ -168,7 +193,7 @@ namespace GameTests
             Assert.Null(GameHost.Find("RoomListMenu"));
 
             // A room name with a blocked word, even spaced out, is refused.
-            PlayerPrefs.SetString("FriendList", FriendList(5));
+            PlayerPrefs.SetString("FriendList", FriendList(3));
             GameHost.Press("CreateRoomMenu", "OpenMenu");
             ((CreateRoomMenu)GameHost.Find("CreateRoomMenu")).GetComponentInChildren<UIInput>().value = "f u c k";
             GameHost.Press("CreateRoomMenu", "CreateRoom");

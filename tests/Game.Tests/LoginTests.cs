@@ -50,6 +50,7 @@ namespace GameTests
             Assert.Contains("myTeammateInfoUI/name_UILabel: " + id, GameHost.Screen());
             Assert.True(PhotonNetwork.connected);
             Assert.True(ChatHandler.Instance.IsConnected());
+            Assert.Null(GameHost.Find("IxvatixInternalADAndNoticeWindows"));
             Assert.Equal(new[] { "GameDiamondShopMenu/myMoney_UILabel: 0", "GameDiamondShopMenu/myDiamond_UILabel: 0" }, ShopBalances());
             Assert.Null(Engine.LastException);
         }
@@ -91,6 +92,70 @@ namespace GameTests
             Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
             Assert.Equal(1, lines.Count(l => l == "myTeammateInfoUI/name_UILabel: " + id));
             Assert.DoesNotContain(lines, l => l.StartsWith("GameLoginMenu/"));
+        }
+
+        [Fact]
+        public void LogOutWipesTheDeviceAndASecondPhoneRegistersAtTheLoginButtons()
+        {
+            GameHost.Start();
+            OpenLogin();
+            LogIn(Phone);
+            string firstID = PlayerInformation.GetPlayerNetworkID();
+
+            GameHost.Press("GameOptionsMenu", "DeleteAllData");
+            GameHost.Wait(1f);
+            Assert.Equal("Login", SceneManager.GetActiveScene().name);
+            Assert.Equal(string.Empty, PlayerInformation.PhoneNumber);
+            Assert.True(((GameLoginMenu)GameHost.Find("GameLoginMenu")).loginButtons.activeSelf);
+
+            LogIn("13900000000");
+
+            Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+            Assert.Equal("13900000000", PlayerInformation.PhoneNumber);
+            string secondID = PlayerInformation.GetPlayerNetworkID();
+            Assert.NotEqual(firstID, secondID);
+            Assert.Contains("myTeammateInfoUI/name_UILabel: " + secondID, GameHost.Screen());
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
+        public void ServerChoiceFollowsTheSystemLanguageOnceAndBothButtonsSwitch()
+        {
+            GameHost.Start();
+            OpenLogin();
+            LogIn(Phone);
+            Assert.Contains("ChooseServer/nowServer_UILabel: NowServer:US", GameHost.Screen());
+
+            GameHost.Press("ChooseServer", "ChinaServer");
+            GameHost.Wait(5f);
+            Assert.Equal("cn", PlayerInformation.NowServer);
+            Assert.Contains("ChooseServer/nowServer_UILabel: NowServer:China", GameHost.Screen());
+            Assert.Contains("FriendsListMenu/myID_UILabel: YOUR ID : " + PlayerInformation.GetPlayerNetworkID(), GameHost.Screen());
+
+            GameHost.Press("ChooseServer", "USServer");
+            GameHost.Wait(5f);
+            Assert.Equal("us", PlayerInformation.NowServer);
+            Assert.Contains("ChooseServer/nowServer_UILabel: NowServer:US", GameHost.Screen());
+            Assert.True(PhotonNetwork.connected);
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
+        public void UncheckingTheAgreementHidesTheGuestAndPhoneButtons()
+        {
+            GameHost.Start();
+            GameLoginMenu menu = OpenLogin();
+            Transform buttons = menu.loginButtons.transform;
+            Assert.True(buttons.Find("guestGO").gameObject.activeInHierarchy);
+            Assert.True(buttons.Find("mobileGO").gameObject.activeInHierarchy);
+
+            GameHost.Press("UIToggle", "OnClick");
+            Assert.False(buttons.Find("guestGO").gameObject.activeSelf);
+            Assert.False(buttons.Find("mobileGO").gameObject.activeSelf);
+
+            GameHost.Press("UIToggle", "OnClick");
+            Assert.True(buttons.Find("guestGO").gameObject.activeInHierarchy);
+            Assert.True(buttons.Find("mobileGO").gameObject.activeInHierarchy);
         }
 
         [Fact]

@@ -96,6 +96,23 @@ namespace GameTests
         }
 
         [Fact]
+        public void SevenDayRentalExpiresAsTheRunsTimePassesIt()
+        {
+            StartAtMainMenu(0, 0);
+            string started = GameTime.Instance.NowTime().AddDays(-7).AddHours(1).ToString("yyyy-M-d HH:mm:ss");
+            PlayerInformation.SetOwnParachutes(1, "1", started, "0");
+            PlayerInformation.UsingParachute = 1;
+
+            GameHost.Wait(3700f);
+            // Opening the temp shop fetches the server's time, which takes back what is past due.
+            GameHost.Press("GameShopMenu_Temp", "OpenMenu");
+            GameHost.Wait(1f);
+
+            Assert.StartsWith("0|", Record(PlayerInformation.GetOwnParachutes(), 1));
+            Assert.Equal(0, PlayerInformation.UsingParachute);
+        }
+
+        [Fact]
         public void PetBoughtWithDiamondsIsOwnedAndUsed()
         {
             StartAtMainMenu(0, 700);
@@ -133,11 +150,12 @@ namespace GameTests
             StartAtMainMenu(7000, 0);
 
             GameHost.Press("GameShopMenu_Temp", "OpenMenu");
-            GameHost.Press("GameShopMenu_Temp", "Buy");
             GameHost.RunFrames(1);
+            GameHost.Press("GameShopMenu_Temp", "Buy");
 
             Assert.Equal(112, PlayerInformation.Money);
-            Assert.StartsWith("1|", Record(PlayerInformation.GetOwnCharacters(), 0));
+            Assert.StartsWith("1|", Record(PlayerInformation.GetOwnCharacters(), 2));
+            Assert.StartsWith("3|", Record(PlayerInformation.GetOwnCharacters(), 0));
             Assert.Null(Engine.LastException);
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Application, RuntimePlatform and SystemLanguage: where data is saved, the platform and
-// language of this machine, the frame rate setting; OpenURL opens nothing.
+// language of this machine, the frame rate setting; OpenURL logs its address and opens nothing.
 using System;
 using System.Globalization;
 using System.IO;
@@ -69,6 +69,7 @@ namespace UnityEngine
 
         public static void OpenURL(string url)
         {
+            Debug.Log("OpenURL " + url);
         }
 
         public static void CaptureScreenshot(string filename)
