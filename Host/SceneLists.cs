@@ -390,13 +390,14 @@ namespace Host
                     "GameTutorial",
                     "AmbientSystem",
                     "GameStartCountdown:PhotonView,GameStartCountdown",
+                    "GameStartCountdown.loadingGO=+CloseRoom",
                     "GameStartCountdown.loadingGO!",
                     "GameStartCountdown.networkProgressBarUI+",
                     "CloudSystem",
                     "AmbientSystem.ambientlLights[4]",
                     "CreateManager.poisonGas=null",
-                    // The custom room's switches, shown to its master client.
-                    "PublicRoomButtons:PublicRoomButtons,CloseRoom",
+                    // The custom room's switches, shown to its master client; the loading screen closes the room.
+                    "PublicRoomButtons",
                     "PublicRoomButtons.uiButtonEffect=+UIButtonEffect,UIButton,UISprite",
                     "UIButtonEffect.uiSprite_OnTheButton=+UISprite,UILabel",
                     "InstantiateScene_WaittingRoom",
