@@ -13,12 +13,16 @@ namespace Host
     /// Also: "Type.field=a,b,c" an array or list of those values (a Vector3 is "(x;y;z)"; "$name" the prefab listed under that name; ObscuredInt/Float/Double
     /// take the plain number); "Type.field=new" a new asset (a Material or Texture stays empty otherwise);
     /// "Type.field[N]=@TypeA,TypeB" N prefabs holding those ("+..." N children, "new" N assets);
-    /// "Type.field[i].member=value" and "Type.field[*].member=value" set a member of element i / of every element ("member.member" reaches into a member).
+    /// "Type.field[i].member=value" and "Type.field[*].member=value" set a member of element i / of every element ("member.member" reaches into a member);
+    /// "Type.field.member=value" sets a member of what the field holds (an EventDelegate is "Type.Method").
+    /// "Type.field=&amp;Other.field" is what Other's field holds, "&amp;Other.field/name" its child of that name ("name:TypeA,TypeB" made
+    /// holding those).
     /// "Name/Type.member=value" sets a field or property of that component (engine parts too; "GameObject" the object,
     /// "Transform" its transform) on the objects so named ("" a prefab's root, "@TypeA" the objects holding a TypeA,
-    /// "name*" names that start so); "#Name" as a value is the object of that name. In a prefab's list, "Name:TypeA,TypeB"
-    /// is a child named and tagged Name holding those ("Outer>Name" a child of the child Outer). A field of an engine
-    /// type gets the component of that type on its own object where that object holds one.
+    /// "name*" names that start so, "Parent>Name" the objects so named under a parent so named); "#Name" as a value is
+    /// the object of that name. In a prefab's list, "Name:TypeA,TypeB" is a child named and tagged Name holding those
+    /// ("Outer>Name" a child of the child Outer). A field of an engine type gets the component of that type on its own
+    /// object where that object holds one.
     /// Loading builds every object first, then runs the Awakes in list order. An object holding a Photon behaviour gets
     /// a PhotonView (scene view ids 1..999) unless one is listed.
     /// </summary>
@@ -35,7 +39,7 @@ namespace Host
             "GameCommonProperties._maxPlayersPerRoom=100",
             "GameCommonProperties._maxPlayersPerRoom_BattlefieldMode=20",
             "GameCommonProperties._gameStartPlayersCount_BattlefieldMode=2",
-            "GameCommonProperties._unlockRoomFriendsCount=5",
+            "GameCommonProperties._unlockRoomFriendsCount=3",
             "GameCommonProperties._openSheHuiZhuYiTeSe=false",
             "GameCommonProperties._friendsCountLimit=50",
             "MessageWindow",
@@ -74,6 +78,10 @@ namespace Host
             "WeaponsAndItemsDepot.sniperRifle2Weapon=@Weapon,WeaponAudio",
             "WeaponsAndItemsDepot.revolverWeapon=@Weapon,WeaponAudio",
             "WeaponsAndItemsDepot.sawnOffShotgunWeapon=@Weapon,WeaponAudio",
+            "pistolWeapon/Weapon.gameItemName=Pistol", "shotgunWeapon/Weapon.gameItemName=Shotgun", "machineGunWeapon/Weapon.gameItemName=GatlingGun",
+            "rpgWeapon/Weapon.gameItemName=RPG", "grenadeWeapon/Weapon.gameItemName=Molotov", "ak47Weapon/Weapon.gameItemName=AK47",
+            "sniperRifleWeapon/Weapon.gameItemName=SniperRifle", "sniperRifle2Weapon/Weapon.gameItemName=SniperRifle2",
+            "revolverWeapon/Weapon.gameItemName=Revolver", "sawnOffShotgunWeapon/Weapon.gameItemName=SawnOffShotgun",
             "Weapon.shotInterval=0.5", "Weapon.reloadingTime=2", "Weapon.damage=20", "Weapon.ammunitionQuantityPerBandolier=12",
             "Weapon.range=30",
             // A grenade or molotov flies as a falling trigger on the projectiles' layer; the muzzle flash is the weapon's child.
@@ -95,8 +103,8 @@ namespace Host
             // Bullets and rockets fly straight, as triggers on the projectiles' layer (14).
             "@Bullet/Rigidbody.useGravity=false", "@Bullet/SphereCollider.isTrigger=true", "@Bullet/GameObject.layer=14",
             "@Rocket/Rigidbody.useGravity=false", "@Rocket/SphereCollider.isTrigger=true", "@Rocket/GameObject.layer=14",
-            // A spent casing is a small falling box.
-            "@BulletShell/BoxCollider.size=(0.05;0.05;0.1)",
+            // A spent casing is a small falling box that bullets pass (layer 2).
+            "@BulletShell/BoxCollider.size=(0.05;0.05;0.1)", "@BulletShell/GameObject.layer=2",
             "CarsManager",
             // The car prefabs, the same ones that Photon loads by name.
             "CarsManager.carInfo=$carInfo0,$carInfo1,$carInfo2,$carInfo3,$carInfo4",
@@ -133,6 +141,11 @@ namespace Host
             "PlayerBattleDataSystem:PlayerBattleDataSystem,PhotonView",
             "MobileController",
             "MobileController.joystick+",
+            // The moving joystick stays shown; it converts touches through the NGUI camera, which is orthographic, a
+            // world unit half the screen's height.
+            "joystick/Joystick.dontHideAtStart=true",
+            "nguiCamera/Camera.orthographic=true",
+            "nguiCamera/Camera.orthographicSize=1",
             "HpUIManager",
             "GameTeamMatchSystem",
             "GameAnomalyStatisticsSystem:GameAnomalyStatisticsSystem,PhotonView",
@@ -237,8 +250,14 @@ namespace Host
                     "LoginSystem",
                     "GameLoginMenu",
                     "AgreementCheckbox",
+                    "GameResolutionSetting",
                     "GameNetwork.freeGiftTimer=null",
                     "GameLoginMenu.loginButtons!",
+                    // The agreement's toggle, checked at the start, shows or hides the guest and phone buttons.
+                    "AgreementCheckbox.guestGO=&GameLoginMenu.loginButtons/guestGO",
+                    "AgreementCheckbox.mobileGO=&GameLoginMenu.loginButtons/mobileGO",
+                    "AgreementCheckbox.uiToggle.startsActive=true",
+                    "AgreementCheckbox.uiToggle.onChange=AgreementCheckbox.Change",
                     "GameLoginMenu.pleaseUpdateGame!",
                 }
             },
@@ -295,7 +314,7 @@ namespace Host
                     "GameLeaderboardMenu.uiCullContent_TotalScore+",
                     "Leaderboard.leaderboardPlayerInfo_Prefab=@LeaderboardPlayerInfo",
                     "Leaderboard.myLeaderboardPlayerInfo+",
-                    "Leaderboard.connecting_UILabel=+UILabel,UILocalize",
+                    "Leaderboard.connecting_UILabel=&Leaderboard.bgs/connecting_UILabel:UILabel,UILocalize",
                     "LeaderboardPlayerInfo.label_UILabel=+UILabel,UILocalize",
                     // The gift menu's coin sound is played by a GameManager the menu holds on an inactive object.
                     "GameGiftMenu.gameManager+",
@@ -338,16 +357,67 @@ namespace Host
                     "!GameShopMenu_Discount",
                     "GameShopMenu_Discount.shopDiscountInfos[5]",
                     "GameShopMenu_Discount.lDrag+",
+                    "GameShopMenu_Discount>lDrag/LDrag.itemsCount=5",
                     "ShopDiscountInfo.originalDiamond=1280",
                     "ShopDiscountInfo.nowDiamond=980",
                     "!GameShopMenu_Temp",
                     "GameShopMenu_Temp.lDrag+",
-                    "GameShopMenu_Temp.shopCharacterInfos[1]",
+                    // Indexed by character number, as Buy, Get and CashPay read them: 2 to 11 are for sale, and the
+                    // carousel starts on the first of them.
+                    "GameShopMenu_Temp.shopCharacterInfos[12]",
+                    "GameShopMenu_Temp.lDrag.nowIndex=2",
+                    "GameShopMenu_Temp>lDrag/LDrag.itemsCount=12",
                     "GameBoxesMenu.boxes[3]",
                     "GameBoxesMenu.box_UISprites[3]",
                     "GameBoxesMenu.time_UILabels[3]",
-                    "ActiveValueMenu.activeValueMissions[1]",
-                    "ActiveValueMission.activeValueType=ActiveValue30ByToday",
+                    // A row for each mission and chest: the login mission first, then in ActiveValueType's order.
+                    "ActiveValueMenu.activeValueMissions[23]",
+                    "ActiveValueMenu.activeValueMissions[0].activeValueType=IsGetLogin",
+                    "ActiveValueMenu.activeValueMissions[1].activeValueType=IsShareGameToday",
+                    "ActiveValueMenu.activeValueMissions[2].activeValueType=IsGetPlayWithFriendsOneTimes",
+                    "ActiveValueMenu.activeValueMissions[3].activeValueType=IsGetPlayWithFriendsThreeTimes",
+                    "ActiveValueMenu.activeValueMissions[4].activeValueType=IsKill5EnemiesInOneGame",
+                    "ActiveValueMenu.activeValueMissions[5].activeValueType=SurvivalTimeMoreThan25MinutesToday",
+                    "ActiveValueMenu.activeValueMissions[6].activeValueType=IsCompleteAGameBetween11To15",
+                    "ActiveValueMenu.activeValueMissions[7].activeValueType=IsCompleteAGameBetween16To22",
+                    "ActiveValueMenu.activeValueMissions[8].activeValueType=PoisonEnemyAndLose15HealthAtATime",
+                    "ActiveValueMenu.activeValueMissions[9].activeValueType=ACritDamageTo100Damage",
+                    "ActiveValueMenu.activeValueMissions[10].activeValueType=KnockDownEnemy50MetersAway",
+                    "ActiveValueMenu.activeValueMissions[11].activeValueType=ReducesEnemyMovementSpeedBy60Percent",
+                    "ActiveValueMenu.activeValueMissions[12].activeValueType=IsGet50KillsByToday",
+                    "ActiveValueMenu.activeValueMissions[13].activeValueType=IsGet750PoisonDamageByToday",
+                    "ActiveValueMenu.activeValueMissions[14].activeValueType=IsGet500BurningDamageByToday",
+                    "ActiveValueMenu.activeValueMissions[15].activeValueType=IsGet5000CritDamageByToday",
+                    "ActiveValueMenu.activeValueMissions[16].activeValueType=ActiveValue600ByWeek",
+                    "ActiveValueMenu.activeValueMissions[17].activeValueType=ActiveValue1200ByWeek",
+                    "ActiveValueMenu.activeValueMissions[18].activeValueType=ActiveValue30ByToday",
+                    "ActiveValueMenu.activeValueMissions[19].activeValueType=ActiveValue60ByToday",
+                    "ActiveValueMenu.activeValueMissions[20].activeValueType=ActiveValue90ByToday",
+                    "ActiveValueMenu.activeValueMissions[21].activeValueType=ActiveValue120ByToday",
+                    "ActiveValueMenu.activeValueMissions[22].activeValueType=ActiveValue150ByToday",
+                    // The notices, fetched from the server once the menu starts, open in their window.
+                    "IxvatixInternalADAndNotice",
+                    "IxvatixInternalADAndNotice.ixvatixInternalADAndNoticeWindows_Horizontal_Prefab=@IxvatixInternalADAndNoticeWindows",
+                    "IxvatixInternalADAndNotice.ixvatixInternalADAndNoticeWindows_Vertical_Prefab=@IxvatixInternalADAndNoticeWindows",
+                    "IxvatixInternalADAndNoticeWindows.noticeWindows!",
+                    "GiftSystem",
+                    "GameResolutionSetting",
+                    "IntroAndGuideView",
+                    "IntroAndGuideView.views[2]",
+                    "Live",
+                    "GetRewardsUI",
+                    "ClearUIInput",
+                    "ShowWhenTouch",
+                    "ShowWhenTouch.showGO!",
+                    "GeneraterAvatar:SkinnedMeshRenderer,GeneraterAvatar",
+                    "CostumeInfo",
+                    "HeadCostumeInfo",
+                    "BackgroundManager_MainMenu",
+                    "CalculateTotalPaymentAmount",
+                    // The device-layout parts: positions and sizes for the screen's shape, a panel's sorting order.
+                    "WhenIphoneX",
+                    "PADSizeControl",
+                    "UIPanelSetting:UIPanel,UIPanelSetting",
                 }
             },
             {
@@ -358,12 +428,17 @@ namespace Host
                     "GameTutorial",
                     "AmbientSystem",
                     "GameStartCountdown:PhotonView,GameStartCountdown",
+                    "GameStartCountdown.loadingGO=+CloseRoom",
                     "GameStartCountdown.loadingGO!",
                     "GameStartCountdown.networkProgressBarUI+",
                     "CloudSystem",
                     "AmbientSystem.ambientlLights[4]",
                     "CreateManager.poisonGas=null",
                     "GameCamera.player=null",
+                    // The custom room's switches, shown to its master client; the loading screen closes the room.
+                    "PublicRoomButtons",
+                    "PublicRoomButtons.uiButtonEffect=+UIButtonEffect,UIButton,UISprite",
+                    "UIButtonEffect.uiSprite_OnTheButton=+UISprite,UILabel",
                     "InstantiateScene_WaittingRoom",
                     "GameManager:GameManager,PhotonView",
                 })
@@ -480,7 +555,7 @@ namespace Host
                     "humanFireControlSystem/GameObject.layer=10", "humanFireControlSystem/SphereCollider.isTrigger=true",
                     // The owner judges its own damage (BackgroundManager turns that off only while the app is paused).
                     "Human.selfJudgmentDamage=true",
-                    // The heal slots, in the order the backpack fills and uses them.
+                    // The heal slots, in the order Backpack fills and uses them.
                     "Backpack.gameBackpackItemInfos_Heal[0].gameItemName=Medkit", "Backpack.gameBackpackItemInfos_Heal[1].gameItemName=Bandage",
                     "Backpack.gameBackpackItemInfos_Heal[2].gameItemName=EnergyDrink",
                     // What the action trigger is near is found at run time.
@@ -491,8 +566,10 @@ namespace Host
                     // under bodys' child parachuteInstantiatePoint (parachute 2 the landing pod).
                     "Human.humanFireControlSystem=+HumanFireControlSystem,SphereCollider",
                     "Human.humanActionTrigger=+HumanActionTrigger,SphereCollider",
-                    "bodys>parachuteInstantiatePoint:", "Human.bodys=null", "Human.parachuteInstantiatePoint=null",
-                    "/Human.bodys=#bodys", "/Human.parachuteInstantiatePoint=#parachuteInstantiatePoint",
+                    // bodys is also the body HumanControl turns to face where the player goes and fire control aims along.
+                    "bodys>parachuteInstantiatePoint:", "Human.bodys=null", "Human.parachuteInstantiatePoint=null", "HumanControl.body=null",
+                    "HumanFireControlSystem.body=null", "/Human.bodys=#bodys", "/Human.parachuteInstantiatePoint=#parachuteInstantiatePoint",
+                    "/HumanControl.body=#bodys", "humanFireControlSystem/HumanFireControlSystem.body=#bodys",
                     "HumanIndividuality.characters=$Character,$Character,$Character,$Character,$Character,$Character,$Character,$Character,$Character,"
                         + "$Character,$Character,$Character,$Character,$Character,$Character,$Character,$Spaceman,$Character,$Character",
                     "HumanIndividuality.parachutes=$Parachute,$Parachute,$Apollo",
@@ -569,9 +646,10 @@ namespace Host
         }
 
         /// <summary>
-        /// A car prefab of that number and type: a solid body on the car bodies' layer (11) holding the core trigger,
-        /// tagged Car, that the search sphere and water find; the driver's voice, the crash sound and the body's tilt;
-        /// then the parts given.
+        /// A car prefab of that number and type, parked (kinematic until a driver gets on): under its node (which a car
+        /// kept asleep until its air drop lands hides) a solid body on the car bodies' layer (11) holding the core
+        /// trigger, tagged Car, that the search sphere and water find; the driver's voice, the crash sound and the
+        /// body's tilt; then the parts given.
         /// </summary>
         private static string[] Car(int carNum, string carType, int hp, params string[] parts)
         {
@@ -581,8 +659,9 @@ namespace Host
                 "CarStatus", "CarRigidbodyIsKinematicControl", "PersonSpeak", "CrashAudioTrigger", "CarPhysicsSimulationAnimation", "CarChangeColor",
                 "CarInfo.carNum=" + carNum, "Car.carType=" + carType, "Car.maxHp=" + hp, "Car.nowHp=" + hp, "Car.areaDamage=+AreaDamage",
                 "Car.carSeatAndTurrets[1]", "ItemDescription.itemDescriptionUI=@ItemDescriptionUI", "PersonSpeak.voice_Normal[1]=new",
-                "CarBody:BoxCollider", "CarBody/GameObject.layer=11", "CarBody/BoxCollider.center=(0;0.75;0)", "CarBody/BoxCollider.size=(2.5;1.5;5)",
-                "CarBody>Car:BoxCollider", "Car/GameObject.layer=24", "Car/BoxCollider.isTrigger=true", "Car/BoxCollider.center=(0;0.75;0)",
+                "/Rigidbody.isKinematic=true", "Car.node=null", "/Car.node=#node",
+                "node>CarBody:BoxCollider", "CarBody/GameObject.layer=11", "CarBody/BoxCollider.center=(0;0.75;0)", "CarBody/BoxCollider.size=(2.5;1.5;5)",
+                "node>CarBody>Car:BoxCollider", "Car/GameObject.layer=24", "Car/BoxCollider.isTrigger=true", "Car/BoxCollider.center=(0;0.75;0)",
                 "Car/BoxCollider.size=(2.5;1.5;5)",
             }, parts);
         }

@@ -6,8 +6,11 @@ namespace GameTests
 {
     public class CarTests
     {
-        /// <summary>From the main menu into a quick match, jumped and landed at the last safe circle's centre, as MatchTests does.</summary>
-        private static Human LandInTheMatch()
+        /// <summary>
+        /// From the main menu into a quick match, jumped, steered to land beside the car of the map nearest to the
+        /// airplane, and in its driver's seat.
+        /// </summary>
+        private static Car GetIntoACarOfTheMap(out Human human)
         {
             GameHost.Start();
             GameHost.LoadScene("MainMenu");
@@ -19,23 +22,11 @@ namespace GameTests
                 GameHost.RunFrames(1);
             }
             Engine.LastException = null;
-            var human = (Human)GameHost.Find("Human");
-            Vector3 safe = Gas().targetPositionOfStep[Gas().targetPositionOfStep.Length - 1];
+            human = (Human)GameHost.Find("Human");
+            Car car = MatchTests.NearestCar(human.transform.position);
             GameHost.Press("GameItemButtonCenter", "Parachuting");
-            human.transform.position = new Vector3(safe.x, human.transform.position.y, safe.z);
+            human.transform.position = new Vector3(car.transform.position.x + 3f, human.transform.position.y, car.transform.position.z);
             MatchTests.Land(human);
-            return human;
-        }
-
-        private static PoisonGas Gas()
-        {
-            return Object.FindObjectOfType<PoisonGas>();
-        }
-
-        /// <summary>A car made beside the player as the match makes its cars, and the player in its driver's seat.</summary>
-        private static Car GetIntoACarBeside(Human human)
-        {
-            Car car = ((CreateManager)GameHost.Find("CreateManager")).InstantiateCar(2, human.transform.position + Vector3.right * 3f, Quaternion.identity);
             GameHost.RunFrames(2);
             Assert.True(((GameItemButtonCenter)GameHost.Find("GameItemButtonCenter")).getOnCarButton.isShow);
             GameHost.Press("GameItemButtonCenter", "GetOnCar");
@@ -43,11 +34,16 @@ namespace GameTests
             return car;
         }
 
+        private static PoisonGas Gas()
+        {
+            return Object.FindObjectOfType<PoisonGas>();
+        }
+
         [Fact]
         public void APlayerGetsIntoACarDrivesItAndGetsOut()
         {
-            Human human = LandInTheMatch();
-            Car car = GetIntoACarBeside(human);
+            Human human;
+            Car car = GetIntoACarOfTheMap(out human);
             Vector3 parked = car.transform.position;
 
             Assert.Same(car, human.nowCar);
@@ -81,13 +77,13 @@ namespace GameTests
         [Fact]
         public void ACarInThePoisonGasTakesTheDamageUntilItExplodesAndThrowsItsDriverOut()
         {
-            Human human = LandInTheMatch();
-            Car car = GetIntoACarBeside(human);
+            Human human;
+            Car car = GetIntoACarOfTheMap(out human);
             int damage = Mathf.RoundToInt((int)car.maxHp * Gas().GetNowStepDamage());
 
             car.transform.position = Gas().transform.position + new Vector3(3000f, -Gas().transform.position.y, 0f);
             GameHost.Wait(10.5f);
-            Assert.InRange((int)car.nowHp, 300 - 10 * damage, 300 - 9 * damage);
+            Assert.InRange((int)car.nowHp, (int)car.maxHp - 10 * damage, (int)car.maxHp - 9 * damage);
             Assert.Equal(100, (int)human.humanProperty.nowHp);
 
             for (int second = 0; second < 600 && !car.beDestroy; second++)

@@ -1,3 +1,4 @@
+using System.Linq;
 using Host;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -58,6 +59,13 @@ namespace GameTests
                 GameHost.Wait(1f);
             }
             Assert.False(human.isParachuting);
+        }
+
+        /// <summary>The car the map shows nearest to the spot (a car kept for an air drop has no body until it lands).</summary>
+        public static Car NearestCar(Vector3 spot)
+        {
+            return Object.FindObjectsOfType<Car>().Where(c => c.GetComponentsInChildren<Collider>().Any(body => body.CompareTag("CarBody")))
+                .OrderBy(c => (c.transform.position - spot).sqrMagnitude).First();
         }
 
         private static Human LandInTheLastSafeCircle()
@@ -188,6 +196,108 @@ namespace GameTests
             Assert.NotNull(GameHost.Find("GameOverMenu"));
             Assert.Equal(adReady, BoxesSystem.GetBoxesData().StartsWith("2|"));
             Assert.False(Ads.AdNetwork.IsReady());
+            Assert.Null(Engine.LastException);
+        }
+
+        /// <summary>
+        /// Puts a finger on the joystick at its rest point (the screen's centre) and drags it toward the spot as the
+        /// screen shows it (the screen's right is the world's +x -z, its top +x +z: the camera's 45 degrees), held
+        /// until the player is within the distance of the spot (at most 120 s).
+        /// </summary>
+        private static void WalkTo(Human human, Vector3 spot, float within)
+        {
+            Vector3 way = spot - human.transform.position;
+            Vector2 finger = new Vector2(639f, 359f) + new Vector2(way.x - way.z, way.x + way.z).normalized * 200f;
+            GameHost.Touch(TouchPhase.Began, 639f, 359f);
+            GameHost.RunFrames(1);
+            GameHost.Touch(TouchPhase.Moved, finger.x, finger.y);
+            for (int frame = 0; frame < 3600 && new Vector2(spot.x - human.transform.position.x, spot.z - human.transform.position.z).magnitude > within; frame++)
+            {
+                GameHost.RunFrames(1);
+            }
+            GameHost.Touch(TouchPhase.Ended, finger.x, finger.y);
+            GameHost.RunFrames(1);
+        }
+
+        /// <summary>
+        /// A quick match as a user plays it: the player lands beside a weapon the map placed, picks it up (its slot
+        /// shows it) and fires it, then walks to a car the map placed and fires the pistol at it until it burns.
+        /// </summary>
+        [Fact]
+        public void APlayerLandsBesideAnItemPicksItUpFiresItAndBurnsACarOfTheMap()
+        {
+            StartAtMainMenu();
+            Human human = EnterBattleRoyale();
+            GameHost.Press("GameItemButtonCenter", "Parachuting");
+            GameItem weapon = Object.FindObjectsOfType<GameItem>().Where(i => i.gameItemName >= GameItemName.Shotgun && i.gameItemName <= GameItemName.SniperRifle2)
+                .OrderBy(i => (i.transform.position - human.transform.position).sqrMagnitude).First();
+            GameItemName name = weapon.gameItemName;
+            // Steered to land beside the nearest weapon the map placed; it can be picked up once it is near.
+            human.transform.position = new Vector3(weapon.transform.position.x + 1f, human.transform.position.y, weapon.transform.position.z);
+            Land(human);
+            var buttons = (GameItemButtonCenter)GameHost.Find("GameItemButtonCenter");
+            for (int second = 0; second < 40 && !buttons.pickItemButton.isShow; second++)
+            {
+                GameHost.Wait(1f);
+            }
+
+            GameHost.Press("GameItemButtonCenter", "PickItem");
+            GameHost.RunFrames(1);
+            Assert.True(weapon == null);
+            // The slot shows the weapon's picture (the sniper rifles' are AWP and SG550) and its one round.
+            Assert.Equal(name == GameItemName.SniperRifle ? "AWP" : name == GameItemName.SniperRifle2 ? "SG550" : name.ToString(),
+                buttons.gameItemButtons[1].GetComponentInChildren<UISprite>().spriteName);
+            Assert.Contains("gameItemButtons1/itemCount_UILabel: 1/1", GameHost.Screen());
+            // Fired, the empty weapon is thrown away and its slot emptied.
+            buttons.ReleaseButton(1, true, 0f);
+            GameHost.Wait(1f);
+            Assert.DoesNotContain(GameHost.Screen(), line => line.StartsWith("gameItemButtons1/"));
+
+            // Walked to the nearest car, the player faces it: the pistol's bullets hit it, their damage shows over it (once
+            // the car has found itself on the screen, which it checks less often the farther it was), until it burns.
+            Car car = NearestCar(human.transform.position);
+            WalkTo(human, car.transform.position, 8f);
+            GameHost.Wait(10f);
+            bool hitShown = false;
+            for (int shot = 0; shot < 30 && !car.beDestroy; shot++)
+            {
+                buttons.ReleaseButton(0, true, 0f);
+                GameHost.RunFrames(3);
+                hitShown |= GameHost.Screen().Any(line => line.Contains("textMeshPro: -"));
+                GameHost.Wait(0.5f);
+            }
+            GameHost.Wait(1f);
+
+            Assert.True(hitShown);
+            Assert.True(car.beDestroy);
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
+        public void ATouchHeldOnTheJoystickWalksThePlayerUntilItEnds()
+        {
+            StartAtMainMenu();
+            Human human = EnterBattleRoyale();
+            GameHost.Press("GameItemButtonCenter", "Parachuting");
+            Land(human);
+            GameHost.Wait(1f);
+            Vector3 landed = human.transform.position;
+
+            // Left of the joystick's rest point (the screen's centre), in the lower left quarter the joystick takes.
+            GameHost.Touch(TouchPhase.Began, 140f, 350f);
+            GameHost.Wait(2f);
+            Vector3 walked = human.transform.position;
+            GameHost.Touch(TouchPhase.Ended, 140f, 350f);
+            GameHost.RunFrames(1);
+            Vector3 stopped = human.transform.position;
+            GameHost.Wait(2f);
+
+            // The screen's left is the world's -x +z (the joystick's direction turned by the camera's 45 degrees),
+            // walked at 8 units a second.
+            Assert.InRange(walked.x - landed.x, -13f, -9f);
+            Assert.InRange(walked.z - landed.z, 9f, 13f);
+            Assert.Equal(landed.y, walked.y, 1);
+            Assert.Equal(stopped, human.transform.position);
             Assert.Null(Engine.LastException);
         }
 
