@@ -57,6 +57,10 @@ namespace Host
             "GameNetwork",
             "GameManager:GameManager,PhotonView",
             "GameCamera",
+            // The ground camera looks down at 45 degrees from behind the player's left (the joystick's 45 degrees), orthographic.
+            "GameCamera.groundCameraNode=+Camera", "GameCamera.myCamera=null", "GameCamera/GameCamera.myCamera=#groundCameraNode",
+            "groundCameraNode/Transform.localPosition=(-50;70.7;-50)", "groundCameraNode/Transform.localEulerAngles=(45;45;0)",
+            "groundCameraNode/Camera.orthographic=true", "groundCameraNode/Camera.orthographicSize=18",
             "GameCamera.cloud+",
             "GameCamera.cloud!",
             "NGUICamera:UICamera",

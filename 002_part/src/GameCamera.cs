@@ -118,6 +118,11 @@ public class GameCamera : MonoBehaviour {
 						transform.position = targetPosition;
 					}
 
+					// On foot the speed sample follows the player, so the first one in a car spans one step.
+					if(!getOnCar) {
+						oldPosition = player.position;
+					}
+
 					if(!isSnipeMode) {
 						//建築物追加,暫時只有影響攝影機z軸
 						//將距離0以下的數字設置為0
