@@ -581,7 +581,7 @@ namespace Host
                     "WeaponAimRay.lineRenderers[1]",
                     "HumanFireControlSystem.parabola=+Parabola",
                     "HumanFireControlSystem.aimTorusProjector=+AimTorusProjector",
-                    "HumanIndividuality.pets[2]=@PetFollow,PetAnimation,Animation",
+                    "HumanIndividuality.pets[2]=@PetFollow,PetAnimation,Animation", "PetFollow.ownerPositions[10]",
                 }
             },
             // A character model: the weapon point, at the hand's height, is a bone seven below its root (ten below the Human).
@@ -601,12 +601,13 @@ namespace Host
                 }
             },
             { "Parachute", new[] { "Animation" } },
-            // The landing pod: its ground trigger lands it on the ground (layer 0) below a height of 150.
+            // The landing pod: its ground trigger, at the pod's foot, lands it on the ground (layer 0) below a height of 150.
             {
                 "Apollo", new[]
                 {
                     "Apollo", "Animation", "BoxCollider", "AudioSource", "/GameObject.tag=Apollo", "/BoxCollider.enabled=false", "Apollo.particleSystems[2]=+ParticleSystem",
                     "ApolloGroundTrigger:BoxCollider,ApolloGroundTrigger", "ApolloGroundTrigger/BoxCollider.isTrigger=true",
+                    "ApolloGroundTrigger/BoxCollider.center=(0;-4.5;0)",
                 }
             },
             { "MolotovFire", new[] { "PhotonView", "MolotovFire" } },
