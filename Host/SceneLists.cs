@@ -57,6 +57,9 @@ namespace Host
             "GameNetwork",
             "GameManager:GameManager,PhotonView",
             "GameCamera",
+            // The match camera looks straight down, turned 45 degrees as the joystick's input is, and is orthographic.
+            "myCamera/Camera.orthographic=true",
+            "myCamera/Transform.localEulerAngles=(90;45;0)",
             "GameCamera.cloud+",
             "GameCamera.cloud!",
             "NGUICamera:UICamera",
@@ -113,7 +116,7 @@ namespace Host
             "GamePool.gameObjectPools[12].objPrefab=@ParticleControl", "GamePool.gameObjectPools[13].objPrefab=@Fire", "GamePool.gameObjectPools[14].objPrefab=@ChatBubble",
             "GamePool.gameObjectPools[15].objPrefab=@Rigidbody", "GamePool.gameObjectPools[16].objPrefab=@UILabel", "GamePool.gameObjectPools[17].objPrefab=@FalconBeHitEffect",
             // Bullets and rockets fly straight, as triggers on the projectiles' layer (14).
-            "@Bullet/Rigidbody.useGravity=false", "@Bullet/SphereCollider.isTrigger=true", "@Bullet/GameObject.layer=14",
+            "@Bullet/Rigidbody.useGravity=false", "@Bullet/SphereCollider.isTrigger=true", "@Bullet/SphereCollider.radius=0.1", "@Bullet/GameObject.layer=14",
             "@Rocket/Rigidbody.useGravity=false", "@Rocket/SphereCollider.isTrigger=true", "@Rocket/GameObject.layer=14",
             "CarsManager",
             // The car prefabs, the same ones that Photon loads by name.
@@ -537,6 +540,8 @@ namespace Host
                     "humanActionTrigger/GameObject.layer=13", "humanActionTrigger/SphereCollider.isTrigger=true",
                     "humanActionTrigger/SphereCollider.center=(0;1;0)", "humanActionTrigger/SphereCollider.radius=2",
                     "humanFireControlSystem/GameObject.layer=10", "humanFireControlSystem/SphereCollider.isTrigger=true",
+                    // The weapons are held at hand height.
+                    "hand/Transform.localPosition=(0;1.2;0)",
                     // The owner judges its own damage (BackgroundManager turns that off only while the app is paused).
                     "Human.selfJudgmentDamage=true",
                     // The heal slots, in the order Backpack fills and uses them.

@@ -27,8 +27,13 @@ namespace GameTests
 
             Car car = ((CreateManager)GameHost.Find("CreateManager")).InstantiateCar(2, human.transform.position + Vector3.forward * 10f, Quaternion.identity);
             GameHost.Wait(1f);
-            ((GameItemButtonCenter)GameHost.Find("GameItemButtonCenter")).ReleaseButton(0, true, 0f);
-            GameHost.Wait(1f);
+            // A shot may go wide (the weapon's spread), so the player fires until one hits.
+            for (int shot = 0; shot < 10 && car.nowHp == car.maxHp; shot++)
+            {
+                GameHost.Press("GameItemButtonCenter", "PressButton", "0");
+                GameHost.Press("GameItemButtonCenter", "ReleaseButton", "0 true 0");
+                GameHost.Wait(1f);
+            }
             Assert.True(car.nowHp < car.maxHp);
             Assert.Null(Engine.LastException);
         }
