@@ -176,6 +176,13 @@ namespace Host
             "CrownSystem",
             "GameManager.gameResumeMenu!",
             "GameManager.tryingToReconnect_UILabel!",
+            // The equipments' own names, under which one dropped at death (capture and battlefield) is made again.
+            "virtualGameItems12/Equipment.gameItemName=Lv1_Cap", "virtualGameItems13/Equipment.gameItemName=Lv2_Cap", "virtualGameItems14/Equipment.gameItemName=Lv3_Cap",
+            "virtualGameItems15/Equipment.gameItemName=Lv1_Clothing", "virtualGameItems16/Equipment.gameItemName=Lv2_Clothing", "virtualGameItems17/Equipment.gameItemName=Lv3_Clothing",
+            "virtualGameItems18/Equipment.gameItemName=Lv1_Shoes", "virtualGameItems19/Equipment.gameItemName=Lv2_Shoes", "virtualGameItems20/Equipment.gameItemName=Lv3_Shoes",
+            "virtualGameItems21/Equipment.gameItemName=ArmourPiercingBullets", "virtualGameItems22/Equipment.gameItemName=ElectricShockBullets",
+            "virtualGameItems23/Equipment.gameItemName=MercuryBullets", "virtualGameItems24/Equipment.gameItemName=GunGrip", "virtualGameItems25/Equipment.gameItemName=GunSight",
+            "virtualGameItems26/Equipment.gameItemName=GunStock", "virtualGameItems27/Equipment.gameItemName=TacticalGloves", "virtualGameItems28/Equipment.gameItemName=Telescope",
         };
 
         /// <summary>
@@ -214,6 +221,29 @@ namespace Host
             "AirDropSystem.airDropZones[0].rangeZ=(0;4000)",
             "InstantiateScene_BigWorld",
             "GameManager:GameManager,PhotonView",
+        };
+
+        /// <summary>
+        /// The capture and battlefield matches' honor shop (its button opens the closed menu; one commodity a tab, each
+        /// under its tab) with its backpack slots, and the battlefield's intro panel.
+        /// </summary>
+        private static readonly string[] SuppliesShop =
+        {
+            "!SuppliesShopMenu",
+            "SuppliesShopMenu.suppliesType_UISprites[4]",
+            "SuppliesShopMenu.suppliesBackpackWeaponUIs[4]",
+            "SuppliesShopMenu.suppliesBackpackEquipmentUIs[6]",
+            "SuppliesShopMenu.suppliesBackpackMedcineUIs[3]",
+            "suppliesBackpackWeaponUIs1/SuppliesBackpackUI.index=1", "suppliesBackpackWeaponUIs2/SuppliesBackpackUI.index=2", "suppliesBackpackWeaponUIs3/SuppliesBackpackUI.index=3",
+            "suppliesBackpackEquipmentUIs1/SuppliesBackpackUI.index=1", "suppliesBackpackEquipmentUIs2/SuppliesBackpackUI.index=2", "suppliesBackpackEquipmentUIs3/SuppliesBackpackUI.index=3",
+            "suppliesBackpackEquipmentUIs4/SuppliesBackpackUI.index=4", "suppliesBackpackEquipmentUIs5/SuppliesBackpackUI.index=5",
+            "suppliesBackpackMedcineUIs1/SuppliesBackpackUI.index=1", "suppliesBackpackMedcineUIs2/SuppliesBackpackUI.index=2",
+            "Supplies_AK47:SuppliesCommodityInfo", "Supplies_AK47/SuppliesCommodityInfo.gameItemName=AK47", "Supplies_AK47/Transform.parent=#weaponMenu",
+            "Supplies_Lv1_Cap:SuppliesCommodityInfo", "Supplies_Lv1_Cap/SuppliesCommodityInfo.gameItemName=Lv1_Cap", "Supplies_Lv1_Cap/Transform.parent=#equipmentMenu",
+            "Supplies_Bandage:SuppliesCommodityInfo", "Supplies_Bandage/SuppliesCommodityInfo.gameItemName=Bandage", "Supplies_Bandage/Transform.parent=#medicalMenu",
+            "Supplies_Small4x4:SuppliesCommodityInfo", "Supplies_Small4x4/SuppliesCommodityInfo.carNum=2", "Supplies_Small4x4/Transform.parent=#vehicleMenu",
+            "Tutorial_BattlefieldMode",
+            "Tutorial_BattlefieldMode.closeButton!",
         };
 
         public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
@@ -359,7 +389,7 @@ namespace Host
             { "BigWorld1", Concat(System.Array.FindAll(Match, e => !e.StartsWith("GameManager:")), BigWorld) },
             { "BigWorld2", Concat(System.Array.FindAll(Match, e => !e.StartsWith("GameManager:")), BigWorld) },
             {
-                "CaptureMode", Concat(System.Array.FindAll(Match, e => e != "ArmyGroupManager" && !e.StartsWith("GameManager:")), new[]
+                "CaptureMode", Concat(Concat(System.Array.FindAll(Match, e => e != "ArmyGroupManager" && !e.StartsWith("GameManager:")), SuppliesShop), new[]
                 {
                     "RespawnSystem_CaptureMode",
                     "ArmyGroupManager:ArmyGroupManager,PhotonView",
@@ -370,6 +400,18 @@ namespace Host
                     "InstantiateScene_CaptureMode.networkProgressBarUI+",
                     "RespawnSystem_CaptureMode.occupyPoints[3]",
                     "OccupyPoint.radius=10",
+                    // The sides start at the ends of the field, the occupy points stand between them (Blue takes them from
+                    // the first, Red from the last), each point's born points on its sides' sides of it.
+                    "blueStartPoint/Transform.position=(100;0;500)",
+                    "redStartPoint/Transform.position=(900;0;500)",
+                    "occupyPoints0/Transform.position=(200;0;500)",
+                    "occupyPoints1/Transform.position=(500;0;500)",
+                    "occupyPoints2/Transform.position=(800;0;500)",
+                    "armyGroup_Blue_BornPoint/Transform.localPosition=(-20;0;0)",
+                    "armyGroup_Red_BornPoint/Transform.localPosition=(20;0;0)",
+                    // A pond beside Blue's start (the water layer, 4), its top just above the ground.
+                    "Water:Water,BoxCollider",
+                    "Water/GameObject.layer=4", "Water/BoxCollider.isTrigger=true", "Water/BoxCollider.size=(20;2;20)", "Water/Transform.position=(100;-0.5;460)",
                     "MapsManager.map2DArray[1]",
                     "Map2DArray.maps[1]",
                     "AmbientSystem.ambientlLights[4]",
@@ -381,7 +423,7 @@ namespace Host
                 })
             },
             {
-                "BattlefieldMode", Concat(System.Array.FindAll(Match, e => e != "ArmyGroupManager" && !e.StartsWith("GameManager:")), new[]
+                "BattlefieldMode", Concat(Concat(System.Array.FindAll(Match, e => e != "ArmyGroupManager" && !e.StartsWith("GameManager:")), SuppliesShop), new[]
                 {
                     "RespawnSystem_BattlefieldMode",
                     "ArmyGroupManager:ArmyGroupManager,PhotonView",
@@ -407,6 +449,16 @@ namespace Host
                     // Each side's helicopter hovers above its end of the battle area.
                     "blue/Transform.localPosition=(-300;150;0)",
                     "red/Transform.localPosition=(300;150;0)",
+                    // A side respawns on the same helicopter it started on (the only objects of those names).
+                    "RespawnSystem_BattlefieldMode.helicopter_RespawnPoint_Blue=null",
+                    "RespawnSystem_BattlefieldMode.helicopter_RespawnPoint_Red=null",
+                    "GameCamera.helicopter_RespawnPoint_Blue=null",
+                    "GameCamera.helicopter_RespawnPoint_Red=null",
+                    "RespawnSystem_BattlefieldMode/RespawnSystem_BattlefieldMode.helicopter_RespawnPoint_Blue=#helicopter_RespawnPoint_Blue",
+                    "RespawnSystem_BattlefieldMode/RespawnSystem_BattlefieldMode.helicopter_RespawnPoint_Red=#helicopter_RespawnPoint_Red",
+                    // A pond beside the ground below Blue's helicopter (the water layer, 4).
+                    "Water:Water,BoxCollider",
+                    "Water/GameObject.layer=4", "Water/BoxCollider.isTrigger=true", "Water/BoxCollider.size=(20;2;20)", "Water/Transform.position=(-300;-0.5;-40)",
                     "ForceKillsSystem.forceKillsUIs+",
                     "ForceKillsSystem.forceKillsUIs!",
                     "Airship.dottedLine_Material=new",
@@ -482,6 +534,9 @@ namespace Host
                     "HumanFireControlSystem.parabola=+Parabola",
                     "HumanFireControlSystem.aimTorusProjector=+AimTorusProjector",
                     "HumanIndividuality.pets[2]=@PetFollow",
+                    // The shallow-water trigger child; the mini map's sign is made at run time.
+                    "Human.humanSprayOfWaterTrigger=+HumanSprayOfWaterTrigger",
+                    "Human.miniMap_Sign_Player=null",
                 }
             },
             { "MolotovFire", new[] { "PhotonView", "MolotovFire" } },

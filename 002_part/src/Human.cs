@@ -2203,7 +2203,15 @@ public class Human : Photon.PunBehaviour
 
         if(GameManager.gameMode == GameMode.CaptureMode)
         {
-            
+            gameManager.RespawnFinish();
+            transform.position = GameObject.FindWithTag("RespawnSystem_CaptureMode").GetComponent<RespawnSystem_CaptureMode>().Respawn();
+            humanFireControlSystem.Respawn();
+            OpenBodyRenderer();
+            OpenUI();
+            isFellDown = false;
+            humanProperty.nowHp = humanProperty.maxHp;
+            humanUIs.SetHpPercent(1.0f / (int)humanProperty.maxHp * (int)humanProperty.nowHp);
+            photonView.RPC("RPCRespawn", PhotonTargets.Others, transform.position);
         }else if(GameManager.gameMode == GameMode.BattlefieldMode)
         {
             gameManager.RespawnFinish();

@@ -42,12 +42,6 @@ namespace GameTests
             }
             Human human = MyHuman();
             Assert.NotNull(human);
-            // The host places every occupy point at the origin; the map spreads them away from the start points.
-            OccupyPoint[] points = ((RespawnSystem_CaptureMode)GameHost.Find("RespawnSystem_CaptureMode")).occupyPoints;
-            for (int i = 0; i < points.Length; i++)
-            {
-                points[i].transform.position = human.transform.position + new Vector3(100 * (i + 1), 0, 0);
-            }
             GameHost.Wait(10f - waited);
             return human;
         }
@@ -156,26 +150,21 @@ namespace GameTests
             JoinCaptureMatch();
             var respawn = (RespawnSystem_CaptureMode)GameHost.Find("RespawnSystem_CaptureMode");
             OccupyPoint[] points = respawn.occupyPoints;
-            for (int i = 0; i < points.Length; i++)
-            {
-                Child(points[i], "armyGroup_Blue_BornPoint").position = new Vector3(i + 1, 0, 0);
-                Child(points[i], "armyGroup_Red_BornPoint").position = new Vector3(0, 0, i + 1);
-            }
-
+            // The scene's points stand at x 200, 500 and 800, each side's born point 20 towards its own end.
             points[0].owner = BaseOwner.Blue;
             points[1].owner = BaseOwner.Blue;
             points[2].owner = BaseOwner.Red;
             PlayerInformation.MyArmyGroupID = "Blue";
-            Assert.Equal(new Vector3(2, 0, 0), respawn.Respawn());
+            Assert.Equal(new Vector3(480, 0, 500), respawn.Respawn());
             PlayerInformation.MyArmyGroupID = "Red";
-            Assert.Equal(new Vector3(0, 0, 3), respawn.Respawn());
+            Assert.Equal(new Vector3(820, 0, 500), respawn.Respawn());
 
             points[0].owner = BaseOwner.Red;
             points[2].owner = 0;
             PlayerInformation.MyArmyGroupID = "Blue";
-            Assert.Equal(new Vector3(1, 0, 0), respawn.Respawn());
+            Assert.Equal(new Vector3(180, 0, 500), respawn.Respawn());
             PlayerInformation.MyArmyGroupID = "Red";
-            Assert.Equal(new Vector3(0, 0, 3), respawn.Respawn());
+            Assert.Equal(new Vector3(820, 0, 500), respawn.Respawn());
 
             points[0].owner = BaseOwner.Blue;
             points[2].owner = BaseOwner.Blue;
