@@ -192,6 +192,34 @@ namespace GameTests
         }
 
         [Fact]
+        public void ATouchHeldOnTheJoystickWalksThePlayerUntilItEnds()
+        {
+            StartAtMainMenu();
+            Human human = EnterBattleRoyale();
+            GameHost.Press("GameItemButtonCenter", "Parachuting");
+            Land(human);
+            GameHost.Wait(1f);
+            Vector3 landed = human.transform.position;
+
+            // Left of the joystick's rest point (the screen's centre), in the lower left quarter the joystick takes.
+            GameHost.Touch(TouchPhase.Began, 140f, 350f);
+            GameHost.Wait(2f);
+            Vector3 walked = human.transform.position;
+            GameHost.Touch(TouchPhase.Ended, 140f, 350f);
+            GameHost.RunFrames(1);
+            Vector3 stopped = human.transform.position;
+            GameHost.Wait(2f);
+
+            // The screen's left is the world's -x +z (the joystick's direction turned by the camera's 45 degrees),
+            // walked at 8 units a second.
+            Assert.InRange(walked.x - landed.x, -13f, -9f);
+            Assert.InRange(walked.z - landed.z, 9f, 13f);
+            Assert.Equal(landed.y, walked.y, 1);
+            Assert.Equal(stopped, human.transform.position);
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
         public void PoisonGasHurtsOnlyThoseOnTheGroundOutsideTheSafeCircle()
         {
             StartAtMainMenu();
