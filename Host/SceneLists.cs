@@ -20,9 +20,9 @@ namespace Host
     /// "Name/Type.member=value" sets a field or property of that component (engine parts too; "GameObject" the object,
     /// "Transform" its transform) on the objects so named ("" a prefab's root, "@TypeA" the objects holding a TypeA,
     /// "name*" names that start so, "Parent>Name" the objects so named under a parent so named); "#Name" as a value is
-    /// the object of that name. In a prefab's list, "Name:TypeA,TypeB" is a child named and tagged Name holding those
-    /// ("Outer>Name" a child of the child Outer). A field of an engine type gets the component of that type on its own
-    /// object where that object holds one.
+    /// the object of that name, "null" empties the member. In a prefab's list, "Name:TypeA,TypeB" is a child named and
+    /// tagged Name holding those ("Outer>Name" a child of the child Outer). A field of an engine type gets the component
+    /// of that type on its own object where that object holds one.
     /// Loading builds every object first, then runs the Awakes in list order. An object holding a Photon behaviour gets
     /// a PhotonView (scene view ids 1..999) unless one is listed.
     /// </summary>
@@ -185,6 +185,16 @@ namespace Host
             "CrownSystem",
             "GameManager.gameResumeMenu!",
             "GameManager.tryingToReconnect_UILabel!",
+            // The slot buttons' reloading fill; the game camera is orthographic (what it shows is what a fire control may aim at).
+            "GameItemButton.reloadingUI+",
+            "myCamera/Camera.orthographic=true",
+            // A bullet is small: one fired beside a wall does not touch it.
+            "@Bullet/SphereCollider.radius=0.1",
+            // Food and weapons are no equipment.
+            "virtualGameItems0/GameItem.equipment=null", "virtualGameItems1/GameItem.equipment=null", "virtualGameItems2/GameItem.equipment=null",
+            "virtualGameItems3/GameItem.equipment=null", "virtualGameItems4/GameItem.equipment=null", "virtualGameItems5/GameItem.equipment=null",
+            "virtualGameItems6/GameItem.equipment=null", "virtualGameItems7/GameItem.equipment=null", "virtualGameItems8/GameItem.equipment=null",
+            "virtualGameItems9/GameItem.equipment=null", "virtualGameItems10/GameItem.equipment=null", "virtualGameItems11/GameItem.equipment=null",
             // The equipments' own names, under which one dropped at death (capture and battlefield) is made again.
             "virtualGameItems12/Equipment.gameItemName=Lv1_Cap", "virtualGameItems13/Equipment.gameItemName=Lv2_Cap", "virtualGameItems14/Equipment.gameItemName=Lv3_Cap",
             "virtualGameItems15/Equipment.gameItemName=Lv1_Clothing", "virtualGameItems16/Equipment.gameItemName=Lv2_Clothing", "virtualGameItems17/Equipment.gameItemName=Lv3_Clothing",
@@ -480,9 +490,9 @@ namespace Host
                     "occupyPoints2/Transform.position=(800;0;500)",
                     "armyGroup_Blue_BornPoint/Transform.localPosition=(-20;0;0)",
                     "armyGroup_Red_BornPoint/Transform.localPosition=(20;0;0)",
-                    // A pond beside Blue's start (the water layer, 4), its top just above the ground.
+                    // A pond south of the first occupy point (the water layer, 4), its top just above the ground.
                     "Water:Water,BoxCollider",
-                    "Water/GameObject.layer=4", "Water/BoxCollider.isTrigger=true", "Water/BoxCollider.size=(20;2;20)", "Water/Transform.position=(100;-0.5;460)",
+                    "Water/GameObject.layer=4", "Water/BoxCollider.isTrigger=true", "Water/BoxCollider.size=(20;2;20)", "Water/Transform.position=(200;-0.5;470)",
                     "MapsManager.map2DArray[1]",
                     "Map2DArray.maps[1]",
                     "AmbientSystem.ambientlLights[4]",
@@ -556,10 +566,37 @@ namespace Host
                     "MapsManager",
                     "CloudSystem",
                     "AmbientSystem",
-                    "GameTutorial.tutorials_cn[3]",
-                    "GameTutorial.tutorials_en[3]",
+                    // Four steps, each a closed panel with its text: move, pick up, fire at the enemy, rescue the teammate.
+                    "GameTutorial.tutorials_cn[4]",
+                    "GameTutorial.tutorials_en[4]",
                     "GameTutorial.tutorials_cn!",
                     "GameTutorial.tutorials_en!",
+                    "move_UILabel:UILabel", "move_UILabel/Transform.parent=#tutorials_en0",
+                    "move_UILabel/UILabel.text=Move with the joystick: up-left to the wall, then up-right along it to the corner",
+                    "pickUp_UILabel:UILabel", "pickUp_UILabel/Transform.parent=#tutorials_en1", "pickUp_UILabel/UILabel.text=Stand by an item and tap Pick up",
+                    "fire_UILabel:UILabel", "fire_UILabel/Transform.parent=#tutorials_en2", "fire_UILabel/UILabel.text=Red HP is an enemy: tap Fire to shoot it",
+                    "rescue_UILabel:UILabel", "rescue_UILabel/Transform.parent=#tutorials_en3",
+                    "rescue_UILabel/UILabel.text=Orange HP is a downed teammate: go down-left along the wall to it and tap Rescue",
+                    "move_CN_UILabel:UILabel", "move_CN_UILabel/Transform.parent=#tutorials_cn0", "move_CN_UILabel/UILabel.text=用摇杆移动：向左上走到墙边，再沿墙向右上走到墙角",
+                    "pickUp_CN_UILabel:UILabel", "pickUp_CN_UILabel/Transform.parent=#tutorials_cn1", "pickUp_CN_UILabel/UILabel.text=站到物品旁边，点击拾取",
+                    "fire_CN_UILabel:UILabel", "fire_CN_UILabel/Transform.parent=#tutorials_cn2", "fire_CN_UILabel/UILabel.text=红色血条是敌人：点击开火射击",
+                    "rescue_CN_UILabel:UILabel", "rescue_CN_UILabel/Transform.parent=#tutorials_cn3", "rescue_CN_UILabel/UILabel.text=橙色血条是倒地的队友：沿墙向左下走到他身边，点击救援",
+                    // The player starts within 10 of (100;0;100); walls north and east of it meet at the corner where the
+                    // supplies lie, the enemy a little west of it; the downed teammate lies by the north wall further west.
+                    "InstantiateScene_Tutorial.mapSizeX=(100;100)",
+                    "InstantiateScene_Tutorial.mapSizeZ=(100;100)",
+                    "Wall_North:BoxCollider", "Wall_North/BoxCollider.size=(60;6;2)", "Wall_North/Transform.position=(100;3;131)",
+                    "Wall_East:BoxCollider", "Wall_East/BoxCollider.size=(2;6;60)", "Wall_East/Transform.position=(131;3;100)",
+                    "TutorialItem_AK47:CreateTutorialItem", "TutorialItem_AK47/CreateTutorialItem.gameItemName=AK47", "TutorialItem_AK47/CreateTutorialItem.ammoCount=30",
+                    "TutorialItem_AK47/Transform.position=(128;0;128)",
+                    "CreateTutorialAIHuman.myHuman=null",
+                    "TutorialEnemy:CreateTutorialAIHuman", "TutorialEnemy/CreateTutorialAIHuman.isEnemy=true", "TutorialEnemy/CreateTutorialAIHuman.showTriggerDistance=12",
+                    "TutorialEnemy/Transform.position=(118;0;120)",
+                    "TutorialTeammate:CreateTutorialAIHuman", "TutorialTeammate/CreateTutorialAIHuman.showTriggerDistance=10", "TutorialTeammate/Transform.position=(80;0;129)",
+                    "TutorialCar:CreateTutorialCar", "TutorialCar/CreateTutorialCar.carNum=2", "TutorialCar/Transform.position=(100;0;70)",
+                    // The pass menu's title.
+                    "GameTestPassMenu.pass=+TweenAlpha,TweenScale,UILabel",
+                    "pass/UILabel.text=PASS",
                     "GameCamera.player=null",
                     "InstantiateScene_Tutorial",
                     "GameManager:GameManager,PhotonView",
@@ -581,14 +618,16 @@ namespace Host
                     // The body stands on its feet: a kinematic rigidbody moved by the controller (layer 9); the body
                     // trigger bullets hit (23); the core trigger, tagged Human, that the search sphere, water and
                     // the action trigger find (24).
-                    "/Rigidbody.isKinematic=true", "/GameObject.layer=9", "/CharacterController.center=(0;1;0)",
+                    "/Rigidbody.isKinematic=true", "/GameObject.layer=9", "/CharacterController.center=(0;1;0)", "/GameObject.tag=Player",
                     "myBodyTrigger/GameObject.tag=HumanBody", "myBodyTrigger/GameObject.layer=23", "myBodyTrigger/BoxCollider.isTrigger=true",
                     "myBodyTrigger/BoxCollider.center=(0;1;0)", "myBodyTrigger/BoxCollider.size=(1;2;1)",
                     "CoreTrigger:BoxCollider", "CoreTrigger/GameObject.tag=Human", "CoreTrigger/GameObject.layer=24",
-                    "CoreTrigger/BoxCollider.isTrigger=true", "CoreTrigger/BoxCollider.center=(0;1;0)", "CoreTrigger/BoxCollider.size=(1;2;1)",
+                    "CoreTrigger/BoxCollider.isTrigger=true", "CoreTrigger/Transform.localPosition=(0;1;0)", "CoreTrigger/BoxCollider.size=(1;2;1)",
                     "humanActionTrigger/GameObject.layer=13", "humanActionTrigger/SphereCollider.isTrigger=true",
                     "humanActionTrigger/SphereCollider.center=(0;1;0)", "humanActionTrigger/SphereCollider.radius=2",
                     "humanFireControlSystem/GameObject.layer=10", "humanFireControlSystem/SphereCollider.isTrigger=true",
+                    // Weapons are held, and aim at the core, at the body's height, so shots fly above the ground.
+                    "humanFireControlSystem/Transform.localPosition=(0;1;0)",
                     // The owner judges its own damage (BackgroundManager turns that off only while the app is paused).
                     "Human.selfJudgmentDamage=true",
                     // The heal slots, in the order Backpack fills and uses them.

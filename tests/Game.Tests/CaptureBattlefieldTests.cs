@@ -176,17 +176,60 @@ namespace GameTests
         public void OccupyPointTurnsToTheSideThatStandsInItForTenSeconds()
         {
             StartInMainMenu();
-            Human human = JoinCaptureMatch();
-            OccupyPoint point = ((RespawnSystem_CaptureMode)GameHost.Find("RespawnSystem_CaptureMode")).occupyPoints[1];
-            point.transform.position = human.transform.position + new Vector3(3, 0, 0);
-            Engine.LastException = null;
+            JoinCaptureMatch();
+            OccupyPoint point = ((RespawnSystem_CaptureMode)GameHost.Find("RespawnSystem_CaptureMode")).occupyPoints[0];
 
+            // Up-right is the world's east: from Blue's start into the first occupy point, 100 further east.
+            MatchTests.Walk(100f, 100f, 12.5f);
             GameHost.Wait(6f);
             Assert.Equal(0, point.owner);
             GameHost.Wait(6f);
 
             Assert.Equal(BaseOwner.Blue, point.owner);
             Assert.True(PlayerInformation.Honor >= 50);
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
+        public void CapturePlayerDrownedInThePondComesBackAtItsSidePoint()
+        {
+            StartInMainMenu();
+            Human human = JoinCaptureMatch();
+            OccupyPoint first = ((RespawnSystem_CaptureMode)GameHost.Find("RespawnSystem_CaptureMode")).occupyPoints[0];
+
+            // East to the first occupy point, then down-right (the world's south) into the pond beside it.
+            MatchTests.Walk(100f, 100f, 12.5f);
+            MatchTests.Walk(100f, -100f, 4f);
+            Assert.True(human.dead);
+            Assert.Contains("respawnCountDownUI/respawnTime_UILabel: 4", GameHost.Screen());
+            GameHost.Wait(6f);
+
+            // Blue holds no point yet, so it comes back at the first point's Blue side.
+            Assert.False(human.dead);
+            Vector3 born = Child(first, "armyGroup_Blue_BornPoint").position;
+            Assert.Equal(born.x, human.transform.position.x);
+            Assert.Equal(born.z, human.transform.position.z);
+            Assert.Equal((int)human.humanProperty.maxHp, (int)human.humanProperty.nowHp);
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
+        public void BattlefieldPlayerDrownedComesBackOnItsSideHelicopter()
+        {
+            StartInMainMenu();
+            Human human = JoinBattlefieldMatch();
+            GameHost.Press("GameItemButtonCenter", "Parachuting");
+            MatchTests.Land(human);
+            Engine.LastException = null;
+
+            // Down-right is the world's south: into the pond south of the ground below Blue's helicopter.
+            MatchTests.Walk(100f, -100f, 5f);
+            Assert.True(human.dead);
+            GameHost.Wait(6f);
+
+            Assert.False(human.dead);
+            Assert.Same(Child(GameHost.Find("InstantiateScene_BattlefieldMode"), "helicopter_RespawnPoint_Blue"), human.transform.parent);
+            Assert.Equal((int)human.humanProperty.maxHp, (int)human.humanProperty.nowHp);
             Assert.Null(Engine.LastException);
         }
     }

@@ -50,6 +50,20 @@ namespace GameTests
             Land(human);
         }
 
+        /// <summary>
+        /// A finger put on the joystick near its rest point (the screen's centre), dragged by the given screen offset
+        /// and held for the given seconds, then lifted.
+        /// </summary>
+        public static void Walk(float dx, float dy, float seconds)
+        {
+            GameHost.Touch(TouchPhase.Began, 600f, 320f);
+            GameHost.RunFrames(1);
+            GameHost.Touch(TouchPhase.Moved, 600f + dx, 320f + dy);
+            GameHost.Wait(seconds);
+            GameHost.Touch(TouchPhase.Ended, 600f + dx, 320f + dy);
+            GameHost.RunFrames(1);
+        }
+
         /// <summary>Runs until the parachuting player stands on the ground (at most 30 s).</summary>
         public static void Land(Human human)
         {
@@ -307,20 +321,6 @@ namespace GameTests
         }
 
         [Fact]
-        public void TutorialLoadsFromTheMainMenu()
-        {
-            StartAtMainMenu();
-
-            GameHost.Press("GameMainMenu", "EnterTutorialScene");
-            GameHost.Wait(1f);
-
-            Assert.Equal("TutorialScene", SceneManager.GetActiveScene().name);
-            Assert.Equal(GameState.Playing, GameManager.gameState);
-            Assert.Equal(GameMode.Tutorial, GameManager.gameMode);
-            Assert.Equal(PhotonNetwork.room.Name, PlayerInformation.MyRoomChannel);
-        }
-
-        [Fact]
         public void CustomRoomWaitsForItsOwnerInsteadOfForceStarting()
         {
             StartAtMainMenu();
@@ -334,28 +334,42 @@ namespace GameTests
         }
 
         [Fact]
-        public void TutorialStepsAdvanceOneByOneAndAreSavedAsFinished()
+        public void TutorialPlayedFromTheMainMenuOpensThePassMenuAndIsSavedAsFinished()
         {
             StartAtMainMenu();
             GameHost.Press("GameMainMenu", "EnterTutorialScene");
-            GameHost.Wait(1f);
-            var tutorial = (GameTutorial)GameHost.Find("GameTutorial");
+            GameHost.Wait(5f);
+            Assert.Contains("tutorials_en0/move_UILabel: Move with the joystick: up-left to the wall, then up-right along it to the corner", GameHost.Screen());
 
-            tutorial.CheckTutorialWasFinished();
-            Tutorial first = (Tutorial)GameHost.Find("Tutorial");
+            // Up-left is the world's north and up-right its east: to the north wall, then along it to the corner,
+            // passing the enemy on the way.
+            Walk(-100f, 100f, 6f);
+            Walk(100f, 100f, 7f);
+            Assert.Contains("objPrefab(Clone)/name_UILabel: Red HP is Enemy", GameHost.Screen());
             GameHost.Press("Tutorial", "CloseTutorial");
-            Tutorial second = (Tutorial)GameHost.Find("Tutorial");
+            GameHost.Press("GameItemButtonCenter", "PickItem");
+            GameHost.RunFrames(1);
+            Assert.Contains("gameItemButtons1/itemCount_UILabel: 12/30", GameHost.Screen());
             GameHost.Press("Tutorial", "CloseTutorial");
-            Assert.False(PlayerInformation.IsTutorialFinish);
+            for (int shot = 0; shot < 12; shot++)
+            {
+                GameHost.Press("GameItemButtonCenter", "ReleaseButton", "1 true 0");
+                GameHost.Wait(0.6f);
+            }
+            GameHost.Press("Tutorial", "CloseTutorial");
+            // Down-left is the world's west: back along the wall, to the downed teammate.
+            Walk(-100f, -100f, 8f);
+            Assert.DoesNotContain("objPrefab(Clone)/name_UILabel: Red HP is Enemy", GameHost.Screen());
+            Assert.Contains("objPrefab(Clone)/name_UILabel: Orange HP can rescue", GameHost.Screen());
+            GameHost.Press("GameItemButtonCenter", "Rescue");
+            GameHost.Wait(12f);
             GameHost.Press("Tutorial", "CloseTutorial");
 
-            Assert.Same(tutorial.tutorials_en[0], first);
-            Assert.Same(tutorial.tutorials_en[1], second);
+            Assert.Contains("GameTestPassMenu/pass: PASS", GameHost.Screen());
             Assert.Null(GameHost.Find("Tutorial"));
+            Assert.Equal(1, PlayerInformation.TestPass);
             Assert.True(PlayerInformation.IsTutorialFinish);
-
-            tutorial.CheckTutorialWasFinished();
-            Assert.Null(GameHost.Find("Tutorial"));
+            Assert.Null(Engine.LastException);
         }
     }
 }
