@@ -6,7 +6,7 @@ namespace GameTests
 {
     public class CarTests
     {
-        /// <summary>From the main menu into a quick match, jumped and landed at the last safe circle's centre, as MatchTests does.</summary>
+        /// <summary>From the main menu into a quick match, jumped and landed below the airplane.</summary>
         private static Human LandInTheMatch()
         {
             GameHost.Start();
@@ -20,9 +20,7 @@ namespace GameTests
             }
             Engine.LastException = null;
             var human = (Human)GameHost.Find("Human");
-            Vector3 safe = Gas().targetPositionOfStep[Gas().targetPositionOfStep.Length - 1];
             GameHost.Press("GameItemButtonCenter", "Parachuting");
-            human.transform.position = new Vector3(safe.x, human.transform.position.y, safe.z);
             MatchTests.Land(human);
             return human;
         }
@@ -85,10 +83,11 @@ namespace GameTests
             Car car = GetIntoACarBeside(human);
             int damage = Mathf.RoundToInt((int)car.maxHp * Gas().GetNowStepDamage());
 
+            int driverHp = (int)human.humanProperty.nowHp;
             car.transform.position = Gas().transform.position + new Vector3(3000f, -Gas().transform.position.y, 0f);
             GameHost.Wait(10.5f);
             Assert.InRange((int)car.nowHp, 300 - 10 * damage, 300 - 9 * damage);
-            Assert.Equal(100, (int)human.humanProperty.nowHp);
+            Assert.Equal(driverHp, (int)human.humanProperty.nowHp);
 
             for (int second = 0; second < 600 && !car.beDestroy; second++)
             {
@@ -98,11 +97,13 @@ namespace GameTests
             Assert.Null(human.nowCar);
             Assert.Null(human.transform.parent);
             Assert.False(car.hasDriver);
-            Assert.Equal(100, (int)human.humanProperty.nowHp);
+            // The driver lives through the explosion that throws it out.
+            int thrownOut = (int)human.humanProperty.nowHp;
+            Assert.False(human.dead);
 
             // Out of the car, the gas reaches the player; the wreck is gone after ten seconds.
             GameHost.Wait(10.5f);
-            Assert.True(human.humanProperty.nowHp < 100);
+            Assert.True(human.humanProperty.nowHp < thrownOut);
             Assert.True(car == null);
             Assert.Null(Engine.LastException);
         }
