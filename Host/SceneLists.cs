@@ -20,9 +20,9 @@ namespace Host
     /// "Name/Type.member=value" sets a field or property of that component (engine parts too; "GameObject" the object,
     /// "Transform" its transform) on the objects so named ("" a prefab's root, "@TypeA" the objects holding a TypeA,
     /// "name*" names that start so, "Parent>Name" the objects so named under a parent so named); "#Name" as a value is
-    /// the object of that name. In a prefab's list, "Name:TypeA,TypeB" is a child named and tagged Name holding those
-    /// ("Outer>Name" a child of the child Outer). A field of an engine type gets the component of that type on its own
-    /// object where that object holds one.
+    /// the object of that name, "null" empties the member. In a prefab's list, "Name:TypeA,TypeB" is a child named and
+    /// tagged Name holding those ("Outer>Name" a child of the child Outer). A field of an engine type gets the component
+    /// of that type on its own object where that object holds one.
     /// Loading builds every object first, then runs the Awakes in list order. An object holding a Photon behaviour gets
     /// a PhotonView (scene view ids 1..999) unless one is listed.
     /// </summary>
@@ -51,22 +51,22 @@ namespace Host
         {
             // The ground: a lawn the spawners' casts find (layer 0, tagged as PlayerCreater accepts), its top at y 0.
             "Lawn1:BoxCollider",
-            "Lawn1/BoxCollider.size=(10000;20;10000)",
+            "Lawn1/BoxCollider.size=(20000;20;20000)",
             "Lawn1/Transform.position=(2000;-10;2000)",
             "PlayerCreater.layer=1",
             "GameNetwork",
             "GameManager:GameManager,PhotonView",
             "GameCamera",
-            // The ground camera looks down at 45 degrees from behind the player's left (the joystick's 45 degrees), orthographic.
-            "GameCamera.groundCameraNode=+Camera", "GameCamera.myCamera=null", "GameCamera/GameCamera.myCamera=#groundCameraNode",
-            "groundCameraNode/Transform.localPosition=(-50;70.7;-50)", "groundCameraNode/Transform.localEulerAngles=(45;45;0)",
-            "groundCameraNode/Camera.orthographic=true", "groundCameraNode/Camera.orthographicSize=18",
+            // The match camera looks straight down, turned 45 degrees as the joystick's input is, and is orthographic
+            // (what it shows is what a fire control may aim at).
+            "myCamera/Camera.orthographic=true",
+            "myCamera/Transform.localEulerAngles=(90;45;0)",
             "GameCamera.cloud+",
             "GameCamera.cloud!",
             "NGUICamera:UICamera",
             "CreateManager",
             "WeaponsAndItemsDepot",
-            "WeaponsAndItemsDepot.virtualGameItems[29]=@GameItem,ItemDescription,BoxCollider",
+            "WeaponsAndItemsDepot.virtualGameItems[29]=@GameItem,ItemDescription,Equipment,BoxCollider",
             "virtualGameItems*/GameObject.tag=Item",
             "virtualGameItems*/BoxCollider.isTrigger=true",
             // An item's model floats by the tween GameItem turns on while it is seen.
@@ -105,7 +105,7 @@ namespace Host
             "GamePool.gameObjectPools[12].objPrefab=@ParticleControl,XianYuObj", "GamePool.gameObjectPools[13].objPrefab=@Fire", "GamePool.gameObjectPools[14].objPrefab=@ChatBubble",
             "GamePool.gameObjectPools[15].objPrefab=@BulletShell,Rigidbody,BoxCollider", "GamePool.gameObjectPools[16].objPrefab=@UILabel", "GamePool.gameObjectPools[17].objPrefab=@FalconBeHitEffect",
             // Bullets and rockets fly straight, as triggers on the projectiles' layer (14).
-            "@Bullet/Rigidbody.useGravity=false", "@Bullet/SphereCollider.isTrigger=true", "@Bullet/GameObject.layer=14",
+            "@Bullet/Rigidbody.useGravity=false", "@Bullet/SphereCollider.isTrigger=true", "@Bullet/SphereCollider.radius=0.1", "@Bullet/GameObject.layer=14",
             "@Rocket/Rigidbody.useGravity=false", "@Rocket/SphereCollider.isTrigger=true", "@Rocket/GameObject.layer=14",
             // A spent casing is a small falling box that bullets pass (layer 2).
             "@BulletShell/BoxCollider.size=(0.05;0.05;0.1)", "@BulletShell/GameObject.layer=2",
@@ -126,7 +126,6 @@ namespace Host
             "GameItemButtonCenter.getOnCarButton+", "GameItemButtonCenter.getOffCarButton+", "GameItemButtonCenter.carWasFullButton+", "GameItemButtonCenter.pickItemButton+",
             "GameItemButtonCenter.rescueButton+", "GameItemButtonCenter.parachuteButton+", "GameItemButtonCenter.trash_Button+", "GameItemButtonCenter.reload_Button+",
             "GameItemButtonCenter.carTurbo=+NGUIGameObject,GameItemButton", "GameItemButtonCenter.carJump=+NGUIGameObject,GameItemButton",
-            "GameItemButton.reloadingUI+",
             "PhotonVoiceManager",
             "MiniMapSystem",
             "MiniMapSystem.miniMap_Sign_Player_Prefab=@MiniMap_Sign",
@@ -195,6 +194,20 @@ namespace Host
             "CrownSystem",
             "GameManager.gameResumeMenu!",
             "GameManager.tryingToReconnect_UILabel!",
+            // The slot buttons' reloading fill.
+            "GameItemButton.reloadingUI+",
+            // Food and weapons are no equipment.
+            "virtualGameItems0/GameItem.equipment=null", "virtualGameItems1/GameItem.equipment=null", "virtualGameItems2/GameItem.equipment=null",
+            "virtualGameItems3/GameItem.equipment=null", "virtualGameItems4/GameItem.equipment=null", "virtualGameItems5/GameItem.equipment=null",
+            "virtualGameItems6/GameItem.equipment=null", "virtualGameItems7/GameItem.equipment=null", "virtualGameItems8/GameItem.equipment=null",
+            "virtualGameItems9/GameItem.equipment=null", "virtualGameItems10/GameItem.equipment=null", "virtualGameItems11/GameItem.equipment=null",
+            // The equipments' own names, under which one dropped at death (capture and battlefield) is made again.
+            "virtualGameItems12/Equipment.gameItemName=Lv1_Cap", "virtualGameItems13/Equipment.gameItemName=Lv2_Cap", "virtualGameItems14/Equipment.gameItemName=Lv3_Cap",
+            "virtualGameItems15/Equipment.gameItemName=Lv1_Clothing", "virtualGameItems16/Equipment.gameItemName=Lv2_Clothing", "virtualGameItems17/Equipment.gameItemName=Lv3_Clothing",
+            "virtualGameItems18/Equipment.gameItemName=Lv1_Shoes", "virtualGameItems19/Equipment.gameItemName=Lv2_Shoes", "virtualGameItems20/Equipment.gameItemName=Lv3_Shoes",
+            "virtualGameItems21/Equipment.gameItemName=ArmourPiercingBullets", "virtualGameItems22/Equipment.gameItemName=ElectricShockBullets",
+            "virtualGameItems23/Equipment.gameItemName=MercuryBullets", "virtualGameItems24/Equipment.gameItemName=GunGrip", "virtualGameItems25/Equipment.gameItemName=GunSight",
+            "virtualGameItems26/Equipment.gameItemName=GunStock", "virtualGameItems27/Equipment.gameItemName=TacticalGloves", "virtualGameItems28/Equipment.gameItemName=Telescope",
         }, VirtualItems("Medkit", "Bandage", "EnergyDrink", "Pistol", "Revolver", "SawnOffShotgun", "Shotgun", "AK47", "GatlingGun", "SniperRifle",
             "SniperRifle2", "Molotov", "Lv1_Cap", "Lv2_Cap", "Lv3_Cap", "Lv1_Clothing", "Lv2_Clothing", "Lv3_Clothing", "Lv1_Shoes", "Lv2_Shoes", "Lv3_Shoes",
             "ArmourPiercingBullets", "ElectricShockBullets", "MercuryBullets", "GunGrip", "GunSight", "GunStock", "TacticalGloves", "Telescope"));
@@ -244,6 +257,29 @@ namespace Host
             "GameManager:GameManager,PhotonView",
         }, Concat(Concat(CreatePoints("randomItemsCreatePoints_1", "RandomItemsCreatePoint", 500), CreatePoints("randomItemsCreatePoints_2", "RandomItemsCreatePoint", 400)),
             Concat(CreatePoints("randomItemsCreatePoints_3", "RandomItemsCreatePoint", 300), CreatePoints("randomCarsCreatePoints_1", "RandomCarsCreatePoint", 600))));
+
+        /// <summary>
+        /// The capture and battlefield matches' honor shop (its button opens the closed menu; one commodity a tab, each
+        /// under its tab) with its backpack slots, and the battlefield's intro panel.
+        /// </summary>
+        private static readonly string[] SuppliesShop =
+        {
+            "!SuppliesShopMenu",
+            "SuppliesShopMenu.suppliesType_UISprites[4]",
+            "SuppliesShopMenu.suppliesBackpackWeaponUIs[4]",
+            "SuppliesShopMenu.suppliesBackpackEquipmentUIs[6]",
+            "SuppliesShopMenu.suppliesBackpackMedcineUIs[3]",
+            "suppliesBackpackWeaponUIs1/SuppliesBackpackUI.index=1", "suppliesBackpackWeaponUIs2/SuppliesBackpackUI.index=2", "suppliesBackpackWeaponUIs3/SuppliesBackpackUI.index=3",
+            "suppliesBackpackEquipmentUIs1/SuppliesBackpackUI.index=1", "suppliesBackpackEquipmentUIs2/SuppliesBackpackUI.index=2", "suppliesBackpackEquipmentUIs3/SuppliesBackpackUI.index=3",
+            "suppliesBackpackEquipmentUIs4/SuppliesBackpackUI.index=4", "suppliesBackpackEquipmentUIs5/SuppliesBackpackUI.index=5",
+            "suppliesBackpackMedcineUIs1/SuppliesBackpackUI.index=1", "suppliesBackpackMedcineUIs2/SuppliesBackpackUI.index=2",
+            "Supplies_AK47:SuppliesCommodityInfo", "Supplies_AK47/SuppliesCommodityInfo.gameItemName=AK47", "Supplies_AK47/Transform.parent=#weaponMenu",
+            "Supplies_Lv1_Cap:SuppliesCommodityInfo", "Supplies_Lv1_Cap/SuppliesCommodityInfo.gameItemName=Lv1_Cap", "Supplies_Lv1_Cap/Transform.parent=#equipmentMenu",
+            "Supplies_Bandage:SuppliesCommodityInfo", "Supplies_Bandage/SuppliesCommodityInfo.gameItemName=Bandage", "Supplies_Bandage/Transform.parent=#medicalMenu",
+            "Supplies_Small4x4:SuppliesCommodityInfo", "Supplies_Small4x4/SuppliesCommodityInfo.carNum=2", "Supplies_Small4x4/Transform.parent=#vehicleMenu",
+            "Tutorial_BattlefieldMode",
+            "Tutorial_BattlefieldMode.closeButton!",
+        };
 
         public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
         {
@@ -450,7 +486,7 @@ namespace Host
             { "BigWorld1", Concat(System.Array.FindAll(Match, e => !e.StartsWith("GameManager:")), BigWorld) },
             { "BigWorld2", Concat(System.Array.FindAll(Match, e => !e.StartsWith("GameManager:")), BigWorld) },
             {
-                "CaptureMode", Concat(System.Array.FindAll(Match, e => e != "ArmyGroupManager" && !e.StartsWith("GameManager:")), new[]
+                "CaptureMode", Concat(Concat(System.Array.FindAll(Match, e => e != "ArmyGroupManager" && !e.StartsWith("GameManager:")), SuppliesShop), new[]
                 {
                     "RespawnSystem_CaptureMode",
                     "ArmyGroupManager:ArmyGroupManager,PhotonView",
@@ -461,6 +497,18 @@ namespace Host
                     "InstantiateScene_CaptureMode.networkProgressBarUI+",
                     "RespawnSystem_CaptureMode.occupyPoints[3]",
                     "OccupyPoint.radius=10",
+                    // The sides start at the ends of the field, the occupy points stand between them (Blue takes them from
+                    // the first, Red from the last), each point's born points on its sides' sides of it.
+                    "blueStartPoint/Transform.position=(100;0;500)",
+                    "redStartPoint/Transform.position=(900;0;500)",
+                    "occupyPoints0/Transform.position=(200;0;500)",
+                    "occupyPoints1/Transform.position=(500;0;500)",
+                    "occupyPoints2/Transform.position=(800;0;500)",
+                    "armyGroup_Blue_BornPoint/Transform.localPosition=(-20;0;0)",
+                    "armyGroup_Red_BornPoint/Transform.localPosition=(20;0;0)",
+                    // A pond south of the first occupy point (the water layer, 4), its top just above the ground.
+                    "Water:Water,BoxCollider",
+                    "Water/GameObject.layer=4", "Water/BoxCollider.isTrigger=true", "Water/BoxCollider.size=(20;2;20)", "Water/Transform.position=(200;-0.5;470)",
                     "MapsManager.map2DArray[1]",
                     "Map2DArray.maps[1]",
                     "AmbientSystem.ambientlLights[4]",
@@ -472,7 +520,7 @@ namespace Host
                 })
             },
             {
-                "BattlefieldMode", Concat(System.Array.FindAll(Match, e => e != "ArmyGroupManager" && !e.StartsWith("GameManager:")), new[]
+                "BattlefieldMode", Concat(Concat(System.Array.FindAll(Match, e => e != "ArmyGroupManager" && !e.StartsWith("GameManager:")), SuppliesShop), new[]
                 {
                     "RespawnSystem_BattlefieldMode",
                     "ArmyGroupManager:ArmyGroupManager,PhotonView",
@@ -498,6 +546,16 @@ namespace Host
                     // Each side's helicopter hovers above its end of the battle area.
                     "blue/Transform.localPosition=(-300;150;0)",
                     "red/Transform.localPosition=(300;150;0)",
+                    // A side respawns on the same helicopter it started on (the only objects of those names).
+                    "RespawnSystem_BattlefieldMode.helicopter_RespawnPoint_Blue=null",
+                    "RespawnSystem_BattlefieldMode.helicopter_RespawnPoint_Red=null",
+                    "GameCamera.helicopter_RespawnPoint_Blue=null",
+                    "GameCamera.helicopter_RespawnPoint_Red=null",
+                    "RespawnSystem_BattlefieldMode/RespawnSystem_BattlefieldMode.helicopter_RespawnPoint_Blue=#helicopter_RespawnPoint_Blue",
+                    "RespawnSystem_BattlefieldMode/RespawnSystem_BattlefieldMode.helicopter_RespawnPoint_Red=#helicopter_RespawnPoint_Red",
+                    // A pond beside the ground below Blue's helicopter (the water layer, 4).
+                    "Water:Water,BoxCollider",
+                    "Water/GameObject.layer=4", "Water/BoxCollider.isTrigger=true", "Water/BoxCollider.size=(20;2;20)", "Water/Transform.position=(-300;-0.5;-40)",
                     "ForceKillsSystem.forceKillsUIs+",
                     "ForceKillsSystem.forceKillsUIs!",
                     "Airship.dottedLine_Material=new",
@@ -524,10 +582,37 @@ namespace Host
                     "MapsManager",
                     "CloudSystem",
                     "AmbientSystem",
-                    "GameTutorial.tutorials_cn[3]",
-                    "GameTutorial.tutorials_en[3]",
+                    // Four steps, each a closed panel with its text: move, pick up, fire at the enemy, rescue the teammate.
+                    "GameTutorial.tutorials_cn[4]",
+                    "GameTutorial.tutorials_en[4]",
                     "GameTutorial.tutorials_cn!",
                     "GameTutorial.tutorials_en!",
+                    "move_UILabel:UILabel", "move_UILabel/Transform.parent=#tutorials_en0",
+                    "move_UILabel/UILabel.text=Move with the joystick: up-left to the wall, then up-right along it to the corner",
+                    "pickUp_UILabel:UILabel", "pickUp_UILabel/Transform.parent=#tutorials_en1", "pickUp_UILabel/UILabel.text=Stand by an item and tap Pick up",
+                    "fire_UILabel:UILabel", "fire_UILabel/Transform.parent=#tutorials_en2", "fire_UILabel/UILabel.text=Red HP is an enemy: tap Fire to shoot it",
+                    "rescue_UILabel:UILabel", "rescue_UILabel/Transform.parent=#tutorials_en3",
+                    "rescue_UILabel/UILabel.text=Orange HP is a downed teammate: go down-left along the wall to it and tap Rescue",
+                    "move_CN_UILabel:UILabel", "move_CN_UILabel/Transform.parent=#tutorials_cn0", "move_CN_UILabel/UILabel.text=用摇杆移动：向左上走到墙边，再沿墙向右上走到墙角",
+                    "pickUp_CN_UILabel:UILabel", "pickUp_CN_UILabel/Transform.parent=#tutorials_cn1", "pickUp_CN_UILabel/UILabel.text=站到物品旁边，点击拾取",
+                    "fire_CN_UILabel:UILabel", "fire_CN_UILabel/Transform.parent=#tutorials_cn2", "fire_CN_UILabel/UILabel.text=红色血条是敌人：点击开火射击",
+                    "rescue_CN_UILabel:UILabel", "rescue_CN_UILabel/Transform.parent=#tutorials_cn3", "rescue_CN_UILabel/UILabel.text=橙色血条是倒地的队友：沿墙向左下走到他身边，点击救援",
+                    // The player starts within 10 of (100;0;100); walls north and east of it meet at the corner where the
+                    // supplies lie, the enemy a little west of it; the downed teammate lies by the north wall further west.
+                    "InstantiateScene_Tutorial.mapSizeX=(100;100)",
+                    "InstantiateScene_Tutorial.mapSizeZ=(100;100)",
+                    "Wall_North:BoxCollider", "Wall_North/BoxCollider.size=(60;6;2)", "Wall_North/Transform.position=(100;3;131)",
+                    "Wall_East:BoxCollider", "Wall_East/BoxCollider.size=(2;6;60)", "Wall_East/Transform.position=(131;3;100)",
+                    "TutorialItem_AK47:CreateTutorialItem", "TutorialItem_AK47/CreateTutorialItem.gameItemName=AK47", "TutorialItem_AK47/CreateTutorialItem.ammoCount=30",
+                    "TutorialItem_AK47/Transform.position=(128;0;128)",
+                    "CreateTutorialAIHuman.myHuman=null",
+                    "TutorialEnemy:CreateTutorialAIHuman", "TutorialEnemy/CreateTutorialAIHuman.isEnemy=true", "TutorialEnemy/CreateTutorialAIHuman.showTriggerDistance=12",
+                    "TutorialEnemy/Transform.position=(118;0;120)",
+                    "TutorialTeammate:CreateTutorialAIHuman", "TutorialTeammate/CreateTutorialAIHuman.showTriggerDistance=10", "TutorialTeammate/Transform.position=(80;0;129)",
+                    "TutorialCar:CreateTutorialCar", "TutorialCar/CreateTutorialCar.carNum=2", "TutorialCar/Transform.position=(100;0;70)",
+                    // The pass menu's title.
+                    "GameTestPassMenu.pass=+TweenAlpha,TweenScale,UILabel",
+                    "pass/UILabel.text=PASS",
                     "GameCamera.player=null",
                     "InstantiateScene_Tutorial",
                     "GameManager:GameManager,PhotonView",
@@ -549,14 +634,16 @@ namespace Host
                     // The body stands on its feet: a kinematic rigidbody moved by the controller (layer 9); the body
                     // trigger bullets hit (23); the core trigger, tagged Human, that the search sphere, water and
                     // the action trigger find (24).
-                    "/Rigidbody.isKinematic=true", "/GameObject.layer=9", "/CharacterController.center=(0;1;0)",
+                    "/Rigidbody.isKinematic=true", "/GameObject.layer=9", "/CharacterController.center=(0;1;0)", "/GameObject.tag=Player",
                     "myBodyTrigger/GameObject.tag=HumanBody", "myBodyTrigger/GameObject.layer=23", "myBodyTrigger/BoxCollider.isTrigger=true",
                     "myBodyTrigger/BoxCollider.center=(0;1;0)", "myBodyTrigger/BoxCollider.size=(1;2;1)",
                     "CoreTrigger:BoxCollider", "CoreTrigger/GameObject.tag=Human", "CoreTrigger/GameObject.layer=24",
-                    "CoreTrigger/BoxCollider.isTrigger=true", "CoreTrigger/BoxCollider.center=(0;1;0)", "CoreTrigger/BoxCollider.size=(1;2;1)",
+                    "CoreTrigger/BoxCollider.isTrigger=true", "CoreTrigger/Transform.localPosition=(0;1;0)", "CoreTrigger/BoxCollider.size=(1;2;1)",
                     "humanActionTrigger/GameObject.layer=13", "humanActionTrigger/SphereCollider.isTrigger=true",
                     "humanActionTrigger/SphereCollider.center=(0;1;0)", "humanActionTrigger/SphereCollider.radius=2",
                     "humanFireControlSystem/GameObject.layer=10", "humanFireControlSystem/SphereCollider.isTrigger=true",
+                    // Weapons are held, and aim at the core, at the body's height, so shots fly above the ground.
+                    "humanFireControlSystem/Transform.localPosition=(0;1;0)",
                     // The owner judges its own damage (BackgroundManager turns that off only while the app is paused).
                     "Human.selfJudgmentDamage=true",
                     // The heal slots, in the order Backpack fills and uses them.
@@ -582,6 +669,9 @@ namespace Host
                     "HumanFireControlSystem.parabola=+Parabola",
                     "HumanFireControlSystem.aimTorusProjector=+AimTorusProjector",
                     "HumanIndividuality.pets[2]=@PetFollow,PetAnimation,Animation", "PetFollow.ownerPositions[10]",
+                    // The shallow-water trigger child; the mini map's sign is made at run time.
+                    "Human.humanSprayOfWaterTrigger=+HumanSprayOfWaterTrigger",
+                    "Human.miniMap_Sign_Player=null",
                 }
             },
             // A character model: the weapon point, at the hand's height, is a bone seven below its root (ten below the Human).
@@ -634,8 +724,7 @@ namespace Host
 
         /// <summary>
         /// WeaponsAndItemsDepot's items, in the order it picks them: 0-2 food and 3-11 weapons (7 and 8 the secondary
-        /// ones), which a pick-up puts in the backpack under their names, one item or round each; 12-28 supplies,
-        /// equipment holding its Equipment of that name.
+        /// ones), which a pick-up puts in the backpack under their names, one item or round each; 12-28 supplies.
         /// </summary>
         private static string[] VirtualItems(params string[] names)
         {
@@ -644,8 +733,10 @@ namespace Host
             {
                 string item = "WeaponsAndItemsDepot.virtualGameItems[" + i + "]";
                 entries.Add(item + ".gameItemName=" + names[i]);
-                entries.AddRange(i < 12 ? new[] { item + ".gameBackpackItemInfo.gameItemName=" + names[i] }
-                    : new[] { item + ".isEquipment=true", item + ".equipment=+Equipment", item + ".equipment.gameItemName=" + names[i] });
+                if (i < 12)
+                {
+                    entries.Add(item + ".gameBackpackItemInfo.gameItemName=" + names[i]);
+                }
             }
             return entries.ToArray();
         }

@@ -42,12 +42,6 @@ namespace GameTests
             }
             Human human = MyHuman();
             Assert.NotNull(human);
-            // The host places every occupy point at the origin; the map spreads them away from the start points.
-            OccupyPoint[] points = ((RespawnSystem_CaptureMode)GameHost.Find("RespawnSystem_CaptureMode")).occupyPoints;
-            for (int i = 0; i < points.Length; i++)
-            {
-                points[i].transform.position = human.transform.position + new Vector3(100 * (i + 1), 0, 0);
-            }
             GameHost.Wait(10f - waited);
             return human;
         }
@@ -156,26 +150,21 @@ namespace GameTests
             JoinCaptureMatch();
             var respawn = (RespawnSystem_CaptureMode)GameHost.Find("RespawnSystem_CaptureMode");
             OccupyPoint[] points = respawn.occupyPoints;
-            for (int i = 0; i < points.Length; i++)
-            {
-                Child(points[i], "armyGroup_Blue_BornPoint").position = new Vector3(i + 1, 0, 0);
-                Child(points[i], "armyGroup_Red_BornPoint").position = new Vector3(0, 0, i + 1);
-            }
-
+            // The scene's points stand at x 200, 500 and 800, each side's born point 20 towards its own end.
             points[0].owner = BaseOwner.Blue;
             points[1].owner = BaseOwner.Blue;
             points[2].owner = BaseOwner.Red;
             PlayerInformation.MyArmyGroupID = "Blue";
-            Assert.Equal(new Vector3(2, 0, 0), respawn.Respawn());
+            Assert.Equal(new Vector3(480, 0, 500), respawn.Respawn());
             PlayerInformation.MyArmyGroupID = "Red";
-            Assert.Equal(new Vector3(0, 0, 3), respawn.Respawn());
+            Assert.Equal(new Vector3(820, 0, 500), respawn.Respawn());
 
             points[0].owner = BaseOwner.Red;
             points[2].owner = 0;
             PlayerInformation.MyArmyGroupID = "Blue";
-            Assert.Equal(new Vector3(1, 0, 0), respawn.Respawn());
+            Assert.Equal(new Vector3(180, 0, 500), respawn.Respawn());
             PlayerInformation.MyArmyGroupID = "Red";
-            Assert.Equal(new Vector3(0, 0, 3), respawn.Respawn());
+            Assert.Equal(new Vector3(820, 0, 500), respawn.Respawn());
 
             points[0].owner = BaseOwner.Blue;
             points[2].owner = BaseOwner.Blue;
@@ -187,17 +176,60 @@ namespace GameTests
         public void OccupyPointTurnsToTheSideThatStandsInItForTenSeconds()
         {
             StartInMainMenu();
-            Human human = JoinCaptureMatch();
-            OccupyPoint point = ((RespawnSystem_CaptureMode)GameHost.Find("RespawnSystem_CaptureMode")).occupyPoints[1];
-            point.transform.position = human.transform.position + new Vector3(3, 0, 0);
-            Engine.LastException = null;
+            JoinCaptureMatch();
+            OccupyPoint point = ((RespawnSystem_CaptureMode)GameHost.Find("RespawnSystem_CaptureMode")).occupyPoints[0];
 
+            // Up-right is the world's east: from Blue's start into the first occupy point, 100 further east.
+            MatchTests.Walk(100f, 100f, 12.5f);
             GameHost.Wait(6f);
             Assert.Equal(0, point.owner);
             GameHost.Wait(6f);
 
             Assert.Equal(BaseOwner.Blue, point.owner);
             Assert.True(PlayerInformation.Honor >= 50);
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
+        public void CapturePlayerDrownedInThePondComesBackAtItsSidePoint()
+        {
+            StartInMainMenu();
+            Human human = JoinCaptureMatch();
+            OccupyPoint first = ((RespawnSystem_CaptureMode)GameHost.Find("RespawnSystem_CaptureMode")).occupyPoints[0];
+
+            // East to the first occupy point, then down-right (the world's south) into the pond beside it.
+            MatchTests.Walk(100f, 100f, 12.5f);
+            MatchTests.Walk(100f, -100f, 4f);
+            Assert.True(human.dead);
+            Assert.Contains("respawnCountDownUI/respawnTime_UILabel: 4", GameHost.Screen());
+            GameHost.Wait(6f);
+
+            // Blue holds no point yet, so it comes back at the first point's Blue side.
+            Assert.False(human.dead);
+            Vector3 born = Child(first, "armyGroup_Blue_BornPoint").position;
+            Assert.Equal(born.x, human.transform.position.x);
+            Assert.Equal(born.z, human.transform.position.z);
+            Assert.Equal((int)human.humanProperty.maxHp, (int)human.humanProperty.nowHp);
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
+        public void BattlefieldPlayerDrownedComesBackOnItsSideHelicopter()
+        {
+            StartInMainMenu();
+            Human human = JoinBattlefieldMatch();
+            GameHost.Press("GameItemButtonCenter", "Parachuting");
+            MatchTests.Land(human);
+            Engine.LastException = null;
+
+            // Down-right is the world's south: into the pond south of the ground below Blue's helicopter.
+            MatchTests.Walk(100f, -100f, 5f);
+            Assert.True(human.dead);
+            GameHost.Wait(6f);
+
+            Assert.False(human.dead);
+            Assert.Same(Child(GameHost.Find("InstantiateScene_BattlefieldMode"), "helicopter_RespawnPoint_Blue"), human.transform.parent);
+            Assert.Equal((int)human.humanProperty.maxHp, (int)human.humanProperty.nowHp);
             Assert.Null(Engine.LastException);
         }
     }

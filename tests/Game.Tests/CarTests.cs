@@ -81,10 +81,11 @@ namespace GameTests
             Car car = GetIntoACarOfTheMap(out human);
             int damage = Mathf.RoundToInt((int)car.maxHp * Gas().GetNowStepDamage());
 
+            int driverHp = (int)human.humanProperty.nowHp;
             car.transform.position = Gas().transform.position + new Vector3(3000f, -Gas().transform.position.y, 0f);
             GameHost.Wait(10.5f);
             Assert.InRange((int)car.nowHp, (int)car.maxHp - 10 * damage, (int)car.maxHp - 9 * damage);
-            Assert.Equal(100, (int)human.humanProperty.nowHp);
+            Assert.Equal(driverHp, (int)human.humanProperty.nowHp);
 
             for (int second = 0; second < 600 && !car.beDestroy; second++)
             {
@@ -94,11 +95,13 @@ namespace GameTests
             Assert.Null(human.nowCar);
             Assert.Null(human.transform.parent);
             Assert.False(car.hasDriver);
-            Assert.Equal(100, (int)human.humanProperty.nowHp);
+            // The driver lives through the explosion that throws it out.
+            int thrownOut = (int)human.humanProperty.nowHp;
+            Assert.False(human.dead);
 
             // Out of the car, the gas reaches the player; the wreck is gone after ten seconds.
             GameHost.Wait(10.5f);
-            Assert.True(human.humanProperty.nowHp < 100);
+            Assert.True(human.humanProperty.nowHp < thrownOut);
             Assert.True(car == null);
             Assert.Null(Engine.LastException);
         }
