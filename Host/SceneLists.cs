@@ -47,7 +47,7 @@ namespace Host
         };
 
         /// <summary>Shared by the match scenes: the objects the match scripts find by tag.</summary>
-        private static readonly string[] Match = Concat(new[]
+        private static readonly string[] Match =
         {
             // The ground: a lawn the spawners' casts find (layer 0, tagged as PlayerCreater accepts), its top at y 0.
             "Lawn1:BoxCollider",
@@ -66,12 +66,35 @@ namespace Host
             "NGUICamera:UICamera",
             "CreateManager",
             "WeaponsAndItemsDepot",
+            // 0-2 food, 3-11 weapons (7 and 8 the secondary ones), 12-28 supplies, as WeaponsAndItemsDepot picks them.
             "WeaponsAndItemsDepot.virtualGameItems[29]=@GameItem,ItemDescription,Equipment,BoxCollider",
             "virtualGameItems*/GameObject.tag=Item",
             "virtualGameItems*/BoxCollider.isTrigger=true",
             // An item's model floats by the tween GameItem turns on while it is seen.
             "GameItem.tweenPosition=+TweenPosition,GameItemEffect",
             "ItemDescription.itemDescriptionUI=@ItemDescriptionUI",
+            "WeaponsAndItemsDepot.virtualGameItems[0].gameItemName=Medkit", "WeaponsAndItemsDepot.virtualGameItems[1].gameItemName=Bandage", "WeaponsAndItemsDepot.virtualGameItems[2].gameItemName=EnergyDrink", "WeaponsAndItemsDepot.virtualGameItems[3].gameItemName=Pistol",
+            "WeaponsAndItemsDepot.virtualGameItems[4].gameItemName=Revolver", "WeaponsAndItemsDepot.virtualGameItems[5].gameItemName=SawnOffShotgun", "WeaponsAndItemsDepot.virtualGameItems[6].gameItemName=Shotgun", "WeaponsAndItemsDepot.virtualGameItems[7].gameItemName=AK47",
+            "WeaponsAndItemsDepot.virtualGameItems[8].gameItemName=GatlingGun", "WeaponsAndItemsDepot.virtualGameItems[9].gameItemName=SniperRifle", "WeaponsAndItemsDepot.virtualGameItems[10].gameItemName=SniperRifle2", "WeaponsAndItemsDepot.virtualGameItems[11].gameItemName=Molotov",
+            "WeaponsAndItemsDepot.virtualGameItems[12].gameItemName=Lv1_Cap", "WeaponsAndItemsDepot.virtualGameItems[13].gameItemName=Lv2_Cap", "WeaponsAndItemsDepot.virtualGameItems[14].gameItemName=Lv3_Cap", "WeaponsAndItemsDepot.virtualGameItems[15].gameItemName=Lv1_Clothing",
+            "WeaponsAndItemsDepot.virtualGameItems[16].gameItemName=Lv2_Clothing", "WeaponsAndItemsDepot.virtualGameItems[17].gameItemName=Lv3_Clothing", "WeaponsAndItemsDepot.virtualGameItems[18].gameItemName=Lv1_Shoes", "WeaponsAndItemsDepot.virtualGameItems[19].gameItemName=Lv2_Shoes",
+            "WeaponsAndItemsDepot.virtualGameItems[20].gameItemName=Lv3_Shoes", "WeaponsAndItemsDepot.virtualGameItems[21].gameItemName=ArmourPiercingBullets", "WeaponsAndItemsDepot.virtualGameItems[22].gameItemName=ElectricShockBullets", "WeaponsAndItemsDepot.virtualGameItems[23].gameItemName=MercuryBullets",
+            "WeaponsAndItemsDepot.virtualGameItems[24].gameItemName=GunGrip", "WeaponsAndItemsDepot.virtualGameItems[25].gameItemName=GunSight", "WeaponsAndItemsDepot.virtualGameItems[26].gameItemName=GunStock", "WeaponsAndItemsDepot.virtualGameItems[27].gameItemName=TacticalGloves",
+            "WeaponsAndItemsDepot.virtualGameItems[28].gameItemName=Telescope",
+            // What a pick-up puts in the backpack: food and weapons carry their name, one item or round each.
+            "WeaponsAndItemsDepot.virtualGameItems[*].gameBackpackItemInfo.itemCountOrAmmo=1",
+            "WeaponsAndItemsDepot.virtualGameItems[0].gameBackpackItemInfo.gameItemName=Medkit",
+            "WeaponsAndItemsDepot.virtualGameItems[1].gameBackpackItemInfo.gameItemName=Bandage",
+            "WeaponsAndItemsDepot.virtualGameItems[2].gameBackpackItemInfo.gameItemName=EnergyDrink",
+            "WeaponsAndItemsDepot.virtualGameItems[3].gameBackpackItemInfo.gameItemName=Pistol",
+            "WeaponsAndItemsDepot.virtualGameItems[4].gameBackpackItemInfo.gameItemName=Revolver",
+            "WeaponsAndItemsDepot.virtualGameItems[5].gameBackpackItemInfo.gameItemName=SawnOffShotgun",
+            "WeaponsAndItemsDepot.virtualGameItems[6].gameBackpackItemInfo.gameItemName=Shotgun",
+            "WeaponsAndItemsDepot.virtualGameItems[7].gameBackpackItemInfo.gameItemName=AK47",
+            "WeaponsAndItemsDepot.virtualGameItems[8].gameBackpackItemInfo.gameItemName=GatlingGun",
+            "WeaponsAndItemsDepot.virtualGameItems[9].gameBackpackItemInfo.gameItemName=SniperRifle",
+            "WeaponsAndItemsDepot.virtualGameItems[10].gameBackpackItemInfo.gameItemName=SniperRifle2",
+            "WeaponsAndItemsDepot.virtualGameItems[11].gameBackpackItemInfo.gameItemName=Molotov",
             "WeaponsAndItemsDepot.pistolWeapon=@Weapon,WeaponAudio",
             "WeaponsAndItemsDepot.shotgunWeapon=@Weapon,WeaponAudio",
             "WeaponsAndItemsDepot.machineGunWeapon=@Weapon,WeaponAudio",
@@ -208,9 +231,7 @@ namespace Host
             "virtualGameItems21/Equipment.gameItemName=ArmourPiercingBullets", "virtualGameItems22/Equipment.gameItemName=ElectricShockBullets",
             "virtualGameItems23/Equipment.gameItemName=MercuryBullets", "virtualGameItems24/Equipment.gameItemName=GunGrip", "virtualGameItems25/Equipment.gameItemName=GunSight",
             "virtualGameItems26/Equipment.gameItemName=GunStock", "virtualGameItems27/Equipment.gameItemName=TacticalGloves", "virtualGameItems28/Equipment.gameItemName=Telescope",
-        }, VirtualItems("Medkit", "Bandage", "EnergyDrink", "Pistol", "Revolver", "SawnOffShotgun", "Shotgun", "AK47", "GatlingGun", "SniperRifle",
-            "SniperRifle2", "Molotov", "Lv1_Cap", "Lv2_Cap", "Lv3_Cap", "Lv1_Clothing", "Lv2_Clothing", "Lv3_Clothing", "Lv1_Shoes", "Lv2_Shoes", "Lv3_Shoes",
-            "ArmourPiercingBullets", "ElectricShockBullets", "MercuryBullets", "GunGrip", "GunSight", "GunStock", "TacticalGloves", "Telescope"));
+        };
 
         /// <summary>
         /// The battle-royale match: BigWorld1 and BigWorld2 hold the same objects. As in each of these match scenes, the
@@ -249,14 +270,14 @@ namespace Host
             // A lake (deep water, layer 4, where humans and cars drown) and the river beside it (shallow, layer 12: the
             // cars' spray and bubbles), between the create points.
             "Lake:BoxCollider,Water,WaterSimulation",
-            "Lake/BoxCollider.isTrigger=true", "Lake/BoxCollider.size=(60;4;60)", "Lake/Transform.position=(1100;-1;1100)", "Lake/GameObject.layer=4",
+            "Lake/BoxCollider.isTrigger=true", "Lake/BoxCollider.size=(60;4;60)", "Lake/Transform.position=(1150;-1;1150)", "Lake/GameObject.layer=4",
             "WaterSimulation.mat=new", "WaterSimulation.offsetX_Speed=0.02", "WaterSimulation.offsetY_Speed=0.01",
             "River:BoxCollider,QiPao",
-            "River/BoxCollider.isTrigger=true", "River/BoxCollider.size=(60;2;40)", "River/Transform.position=(1100;-0.5;1170)", "River/GameObject.layer=12",
+            "River/BoxCollider.isTrigger=true", "River/BoxCollider.size=(60;2;40)", "River/Transform.position=(1150;-0.5;1220)", "River/GameObject.layer=12",
             "InstantiateScene_BigWorld",
             "GameManager:GameManager,PhotonView",
-        }, Concat(Concat(CreatePoints("randomItemsCreatePoints_1", "RandomItemsCreatePoint", 500), CreatePoints("randomItemsCreatePoints_2", "RandomItemsCreatePoint", 400)),
-            Concat(CreatePoints("randomItemsCreatePoints_3", "RandomItemsCreatePoint", 300), CreatePoints("randomCarsCreatePoints_1", "RandomCarsCreatePoint", 600))));
+        }, Concat(Concat(CreatePoints("randomItemsCreatePoints_1", "RandomItemsCreatePoint", 500), CreatePoints("randomItemsCreatePoints_2", "RandomItemsCreatePoint", 500)),
+            Concat(CreatePoints("randomItemsCreatePoints_3", "RandomItemsCreatePoint", 200), CreatePoints("randomCarsCreatePoints_1", "RandomCarsCreatePoint", 400))));
 
         /// <summary>
         /// The capture and battlefield matches' honor shop (its button opens the closed menu; one commodity a tab, each
@@ -721,25 +742,6 @@ namespace Host
             "PhotonView", "GameItem", "ItemDescription", "BoxCollider", "ItemDescription.itemDescriptionUI=@ItemDescriptionUI",
             "/GameObject.tag=Item", "/BoxCollider.isTrigger=true", "GameItem.tweenPosition=+TweenPosition,GameItemEffect",
         };
-
-        /// <summary>
-        /// WeaponsAndItemsDepot's items, in the order it picks them: 0-2 food and 3-11 weapons (7 and 8 the secondary
-        /// ones), which a pick-up puts in the backpack under their names, one item or round each; 12-28 supplies.
-        /// </summary>
-        private static string[] VirtualItems(params string[] names)
-        {
-            var entries = new List<string> { "WeaponsAndItemsDepot.virtualGameItems[*].gameBackpackItemInfo.itemCountOrAmmo=1" };
-            for (int i = 0; i < names.Length; i++)
-            {
-                string item = "WeaponsAndItemsDepot.virtualGameItems[" + i + "]";
-                entries.Add(item + ".gameItemName=" + names[i]);
-                if (i < 12)
-                {
-                    entries.Add(item + ".gameBackpackItemInfo.gameItemName=" + names[i]);
-                }
-            }
-            return entries.ToArray();
-        }
 
         /// <summary>
         /// A car prefab of that number and type, parked (kinematic until a driver gets on): under its node (which a car

@@ -215,19 +215,32 @@ namespace GameTests
 
         /// <summary>
         /// Puts a finger on the joystick at its rest point (the screen's centre) and drags it toward the spot as the
-        /// screen shows it (the screen's right is the world's +x -z, its top +x +z: the camera's 45 degrees), held
-        /// until the player is within the distance of the spot (at most 120 s).
+        /// screen shows it (the screen's right is the world's +x -z, its top +x +z: the camera's 45 degrees), each
+        /// second again, or aside for a second when something stands in the way, until the player is within the
+        /// distance of the spot (at most 120 s).
         /// </summary>
         private static void WalkTo(Human human, Vector3 spot, float within)
         {
-            Vector3 way = spot - human.transform.position;
-            Vector2 finger = new Vector2(639f, 359f) + new Vector2(way.x - way.z, way.x + way.z).normalized * 200f;
             GameHost.Touch(TouchPhase.Began, 639f, 359f);
             GameHost.RunFrames(1);
-            GameHost.Touch(TouchPhase.Moved, finger.x, finger.y);
-            for (int frame = 0; frame < 3600 && new Vector2(spot.x - human.transform.position.x, spot.z - human.transform.position.z).magnitude > within; frame++)
+            Vector2 finger = Vector2.zero;
+            float last = float.MaxValue;
+            for (int second = 0; second < 120; second++)
             {
-                GameHost.RunFrames(1);
+                Vector3 way = spot - human.transform.position;
+                float left = new Vector2(way.x, way.z).magnitude;
+                if (left <= within)
+                {
+                    break;
+                }
+                Vector2 toward = new Vector2(way.x - way.z, way.x + way.z).normalized;
+                finger = new Vector2(639f, 359f) + (last - left < 1f ? new Vector2(-toward.y, toward.x) : toward) * 200f;
+                last = left;
+                GameHost.Touch(TouchPhase.Moved, finger.x, finger.y);
+                for (int frame = 0; frame < 30 && new Vector2(spot.x - human.transform.position.x, spot.z - human.transform.position.z).magnitude > within; frame++)
+                {
+                    GameHost.RunFrames(1);
+                }
             }
             GameHost.Touch(TouchPhase.Ended, finger.x, finger.y);
             GameHost.RunFrames(1);
