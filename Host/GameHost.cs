@@ -247,7 +247,8 @@ namespace Host
 
         /// <summary>
         /// What the screen shows: the active labels with text, then the active input fields with a value, then the texts
-        /// over the world (damage numbers, chat bubbles), one a line: "Owner/field_UILabel: text".
+        /// over the world (damage numbers, chat bubbles), one a line: "Owner/field_UILabel: text"; then what the game
+        /// camera draws (<see cref="Drawn"/>).
         /// </summary>
         public static List<string> Screen()
         {
@@ -273,7 +274,113 @@ namespace Host
                     lines.Add(Shown(text, text.text));
                 }
             }
+            Drawn(lines);
             return lines;
+        }
+
+        /// <summary>The minimap's circles (the gas, the safe area, the bombing zone) are 100 units in radius at scale 1, as the scripts scale them.</summary>
+        private const float CircleRadius = 100f;
+
+        /// <summary>
+        /// What the game camera's picture holds that a user acts on, at its screen point as `touch` takes it: items on
+        /// the ground, cars, air-drop crates, water and other humans ("seen AK47 at 700 420"); then the marks the
+        /// minimap's cameras look at, also outside the picture, a circle with its radius in pixels ("map safe area at
+        /// 900 1500 radius 2000").
+        /// </summary>
+        private static void Drawn(List<string> lines)
+        {
+            GameCamera gameCamera = Object.FindObjectOfType<GameCamera>();
+            Camera camera = gameCamera == null ? null : gameCamera.CameraMode == GameCamera.groundMode ? gameCamera.myCamera : gameCamera.parachutingCamera;
+            if (camera == null)
+            {
+                return;
+            }
+            foreach (GameItem item in Object.FindObjectsOfType<GameItem>())
+            {
+                Seen(lines, camera, item.gameItemName.ToString(), item.transform.position);
+            }
+            foreach (Car car in Object.FindObjectsOfType<Car>())
+            {
+                if (Member<GameObject>(car, "node").activeInHierarchy)
+                {
+                    Seen(lines, camera, "car " + Member<CarType>(car, "carType"), car.transform.position);
+                }
+            }
+            foreach (AirDrop airDrop in Object.FindObjectsOfType<AirDrop>())
+            {
+                Transform crate = Member<Transform>(airDrop, "airDropObj");
+                if (crate.gameObject.activeInHierarchy)
+                {
+                    Seen(lines, camera, "air drop", crate.position);
+                }
+            }
+            foreach (Water water in Object.FindObjectsOfType<Water>())
+            {
+                // At its point nearest the picture's centre.
+                BoxCollider box = water.GetComponent<BoxCollider>();
+                Vector3 a = water.transform.TransformPoint(box.center - box.size * 0.5f);
+                Vector3 b = water.transform.TransformPoint(box.center + box.size * 0.5f);
+                Vector3 centre = camera.transform.position;
+                Seen(lines, camera, "water", new Vector3(Mathf.Clamp(centre.x, Mathf.Min(a.x, b.x), Mathf.Max(a.x, b.x)), Mathf.Max(a.y, b.y),
+                    Mathf.Clamp(centre.z, Mathf.Min(a.z, b.z), Mathf.Max(a.z, b.z))));
+            }
+            foreach (Human human in Object.FindObjectsOfType<Human>())
+            {
+                if (human.transform != gameCamera.player)
+                {
+                    Seen(lines, camera, "human " + (string.IsNullOrEmpty(human.playerName) ? human.name : human.playerName), human.transform.position);
+                }
+            }
+            foreach (MiniMap_Sign sign in Object.FindObjectsOfType<MiniMap_Sign>())
+            {
+                Human player = gameCamera.player == null ? null : gameCamera.player.GetComponent<Human>();
+                Mark(lines, camera, player != null && player.miniMap_Sign_Player == sign.transform ? "player" : "sign", sign.transform, false);
+            }
+            foreach (PoisonGas gas in Object.FindObjectsOfType<PoisonGas>())
+            {
+                Mark(lines, camera, "safe area", Member<Transform>(gas, "poisonGas_SafeTexture"), true);
+                Mark(lines, camera, "poison gas", gas.transform, true);
+            }
+            foreach (AirDrop airDrop in Object.FindObjectsOfType<AirDrop>())
+            {
+                Mark(lines, camera, "air drop", Member<Transform>(airDrop, "airDropSign"), false);
+            }
+            foreach (BombingSystem bombing in Object.FindObjectsOfType<BombingSystem>())
+            {
+                Mark(lines, camera, "bombing zone", Member<Transform>(bombing, "bombingZone_Sign"), true);
+            }
+        }
+
+        /// <summary>"seen name at X Y" where the point lies in the camera's picture.</summary>
+        private static void Seen(List<string> lines, Camera camera, string name, Vector3 position)
+        {
+            Vector3 point = camera.WorldToScreenPoint(position);
+            if (point.x >= 0f && point.x <= camera.pixelWidth && point.y >= 0f && point.y <= camera.pixelHeight)
+            {
+                lines.Add("seen " + name + " at " + Mathf.RoundToInt(point.x) + " " + Mathf.RoundToInt(point.y));
+            }
+        }
+
+        /// <summary>"map name at X Y [radius R]" for an active mark, wherever it lies.</summary>
+        private static void Mark(List<string> lines, Camera camera, string name, Transform mark, bool circle)
+        {
+            if (mark == null || !mark.gameObject.activeInHierarchy)
+            {
+                return;
+            }
+            Vector3 point = camera.WorldToScreenPoint(mark.position);
+            string line = "map " + name + " at " + Mathf.RoundToInt(point.x) + " " + Mathf.RoundToInt(point.y);
+            if (circle)
+            {
+                Vector3 edge = camera.WorldToScreenPoint(mark.position + camera.transform.right * CircleRadius * mark.lossyScale.x);
+                line += " radius " + Mathf.RoundToInt((edge - point).magnitude);
+            }
+            lines.Add(line);
+        }
+
+        private static T Member<T>(object target, string field)
+        {
+            return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
         }
 
         private static string Shown(Component part, string text)

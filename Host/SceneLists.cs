@@ -61,6 +61,10 @@ namespace Host
             // (what it shows is what a fire control may aim at).
             "myCamera/Camera.orthographic=true",
             "myCamera/Transform.localEulerAngles=(90;45;0)",
+            // So does the parachuting camera, from its node high above the player.
+            "parachutingCamera/Transform.parent=#parachutingCameraNode",
+            "parachutingCamera/Camera.orthographic=true",
+            "parachutingCamera/Transform.localEulerAngles=(90;45;0)",
             "GameCamera.cloud+",
             "GameCamera.cloud!",
             "NGUICamera:UICamera",

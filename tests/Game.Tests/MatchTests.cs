@@ -181,6 +181,10 @@ namespace GameTests
 
             Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
             Assert.Null(Engine.LastException);
+            // The match leaves nothing running behind it: ten minutes of the menu pass in about a second, as before it.
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            GameHost.Wait(600f);
+            Assert.InRange(watch.Elapsed.TotalSeconds, 0, 10);
         }
 
         [Theory]
@@ -188,13 +192,23 @@ namespace GameTests
         [InlineData(true)]
         public void AMatchOfFiveMinutesEndsWithABoxOfferedForAnAdWhenOneIsReady(bool adReady)
         {
-            Human human = LandInTheLastSafeCircle();
+            Human human = LandInTheWhiteCircle();
             if (adReady)
             {
                 Ads.AdNetwork.LoadTestAd();
             }
-            StandUntilMatchTime(human, LastSafeSpot(), 300f);
-            StandFor(human, FarOutsideTheGas(), 120f);
+            // Kept in the white circle past five minutes of the match, then walked out of it into the gas (aside for a
+            // second when something stands in the way).
+            SteerTo("map safe area", 100f, () => MatchTime() >= 300f);
+            float last = 0f;
+            for (int second = 0; second < 300 && !human.dead; second++)
+            {
+                Vector2 way = Way("map safe area").Value;
+                bool blocked = way.magnitude - last < 1f;
+                Vector2 away = blocked ? new Vector2(way.y, -way.x) : -way;
+                last = blocked ? 0f : way.magnitude;
+                Walk(away.x / away.magnitude * 200f, away.y / away.magnitude * 200f, 1f);
+            }
             GameHost.Wait(1f);
 
             Assert.True(human.dead);
@@ -246,33 +260,95 @@ namespace GameTests
             GameHost.RunFrames(1);
         }
 
+        /// <summary>The point of a screen line "... at X Y[ radius R]".</summary>
+        private static Vector2 Point(string line)
+        {
+            string[] xy = line.Substring(line.LastIndexOf(" at ") + 4).Split(' ');
+            return new Vector2(float.Parse(xy[0]), float.Parse(xy[1]));
+        }
+
+        /// <summary>The way on the screen from the player's mark on the map to the nearest line "{mark} at X Y", or null.</summary>
+        private static Vector2? Way(string mark)
+        {
+            var screen = GameHost.Screen();
+            Vector2 player = Point(screen.First(line => line.StartsWith("map player at ")));
+            var shown = screen.Where(line => line.StartsWith(mark + " at ")).Select(Point).OrderBy(p => (p - player).sqrMagnitude).ToList();
+            return shown.Count > 0 ? shown[0] - player : (Vector2?)null;
+        }
+
         /// <summary>
-        /// A quick match as a user plays it: the player lands beside a weapon the map placed, picks it up (its slot
-        /// shows it) and fires it, then walks to a car the map placed and fires the pistol at it until it burns.
+        /// Drags the joystick, up to half a second at a time, toward the nearest "{mark}" the screen shows ("seen AK47",
+        /// "map safe area"; the same way while the picture, zooming in, does not hold it), until arrived says so,
+        /// waiting while the player is within the pixels of it.
+        /// </summary>
+        private static void SteerTo(string mark, float within, System.Func<bool> arrived)
+        {
+            Vector2 way = Vector2.zero;
+            for (int step = 0; step < 2000 && !arrived(); step++)
+            {
+                way = Way(mark) ?? way;
+                if (way.magnitude <= within)
+                {
+                    // A parachute drifts on a while after the finger lifts.
+                    GameHost.Wait(0.2f);
+                    continue;
+                }
+                Walk(way.x / way.magnitude * 200f, way.y / way.magnitude * 200f, Mathf.Clamp(way.magnitude / 300f, 0.1f, 0.5f));
+            }
+        }
+
+        /// <summary>
+        /// From the main menu into a quick match: the player jumps where the airplane passes nearest the white circle's
+        /// centre, as the minimap shows them, and steers the parachute into it.
+        /// </summary>
+        private static Human LandInTheWhiteCircle()
+        {
+            StartAtMainMenu();
+            Human human = EnterBattleRoyale();
+            float last = float.MaxValue;
+            for (int second = 0; second < 90 && Way("map safe area").Value.magnitude <= last; second++)
+            {
+                last = Way("map safe area").Value.magnitude;
+                GameHost.Wait(1f);
+            }
+            GameHost.Press("GameItemButtonCenter", "Parachuting");
+            SteerTo("map safe area", 20f, () => !human.isParachuting);
+            return human;
+        }
+
+        /// <summary>
+        /// A quick match as a user plays it from the screen: the player steers the parachute onto the weapon the screen
+        /// shows nearest, walks to it, picks it up (its slot shows it) and fires it, then walks to a car the map placed
+        /// and fires the pistol at it until it burns.
         /// </summary>
         [Fact]
         public void APlayerLandsBesideAnItemPicksItUpFiresItAndBurnsACarOfTheMap()
         {
             StartAtMainMenu();
             Human human = EnterBattleRoyale();
-            GameHost.Press("GameItemButtonCenter", "Parachuting");
-            GameItem weapon = Object.FindObjectsOfType<GameItem>().Where(i => i.gameItemName >= GameItemName.Shotgun && i.gameItemName <= GameItemName.SniperRifle2)
-                .OrderBy(i => (i.transform.position - human.transform.position).sqrMagnitude).First();
-            GameItemName name = weapon.gameItemName;
-            // Steered to land beside the nearest weapon the map placed; it can be picked up once it is near.
-            human.transform.position = new Vector3(weapon.transform.position.x + 1f, human.transform.position.y, weapon.transform.position.z);
-            Land(human);
-            var buttons = (GameItemButtonCenter)GameHost.Find("GameItemButtonCenter");
-            for (int second = 0; second < 40 && !buttons.pickItemButton.isShow; second++)
+            // Jumps once a weapon of the map shows near below the airplane (the parachute glides some 200 units, 240 pixels
+            // from that height), and steers onto it.
+            string[] weapons = Enumerable.Range((int)GameItemName.Shotgun, GameItemName.SniperRifle2 - GameItemName.Shotgun + 1).Select(n => "seen " + (GameItemName)n + " at ").ToArray();
+            string near = null;
+            for (int second = 0; second < 60 && near == null; second++)
             {
                 GameHost.Wait(1f);
+                var screen = GameHost.Screen();
+                Vector2 plane = Point(screen.First(line => line.StartsWith("map player at ")));
+                near = screen.FirstOrDefault(line => weapons.Any(line.StartsWith) && (Point(line) - plane).magnitude < 200f);
             }
+            GameHost.Press("GameItemButtonCenter", "Parachuting");
+            string name = near.Split(' ')[1];
+            SteerTo("seen " + name, 5f, () => !human.isParachuting);
+            Land(human);
+            var buttons = (GameItemButtonCenter)GameHost.Find("GameItemButtonCenter");
+            SteerTo("seen " + name, 10f, () => buttons.pickItemButton.isShow);
+            Assert.True(buttons.pickItemButton.isShow);
 
             GameHost.Press("GameItemButtonCenter", "PickItem");
             GameHost.RunFrames(1);
-            Assert.True(weapon == null);
             // The slot shows the weapon's picture (the sniper rifles' are AWP and SG550) and its one round.
-            Assert.Equal(name == GameItemName.SniperRifle ? "AWP" : name == GameItemName.SniperRifle2 ? "SG550" : name.ToString(),
+            Assert.Equal(name == "SniperRifle" ? "AWP" : name == "SniperRifle2" ? "SG550" : name,
                 buttons.gameItemButtons[1].GetComponentInChildren<UISprite>().spriteName);
             Assert.Contains("gameItemButtons1/itemCount_UILabel: 1/1", GameHost.Screen());
             // Fired, the empty weapon is thrown away and its slot emptied.

@@ -202,8 +202,8 @@ namespace UnityEngine
                     LifeCycle.Call(b, "OnDestroy");
                 }
             }
-            Forget(c);
             c.m_gameObject.m_components.Remove(c);
+            Forget(c);
         }
 
         private static void DestroyGameObject(GameObject go)
@@ -252,9 +252,9 @@ namespace UnityEngine
             go.transform.Link(null);
         }
 
+        // Marked destroyed last: a destroyed object equals nothing, so the lists could no longer remove it.
         private static void Forget(Component c)
         {
-            c.m_destroyed = true;
             Behaviour b = c as Behaviour;
             if ((object)b != null)
             {
@@ -266,6 +266,7 @@ namespace UnityEngine
                     CoroutineRunner.StopAll((MonoBehaviour)b);
                 }
             }
+            c.m_destroyed = true;
         }
     }
 }
