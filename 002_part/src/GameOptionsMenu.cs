@@ -663,7 +663,9 @@ public class GameOptionsMenu : MonoBehaviour
         PlayerPrefs.DeleteAll();
 
         // Reloading Login restarts the game from empty saved state, so no in-memory state from
-        // this session stays visible on screen.
+        // this session stays visible on screen. Chat is kept across scenes, so it is disconnected to
+        // connect again as the next player.
+        ChatHandler.Instance.Client.Disconnect();
         SceneManager.LoadScene("Login");
     }
 }

@@ -52,6 +52,24 @@ namespace GameTests
         }
 
         [Fact]
+        public void AfterALogOutChatRunsAsTheNextPlayer()
+        {
+            MainMenuStart.ByRegistering();
+            GameHost.Press("GameOptionsMenu", "DeleteAllData");
+            GameHost.Wait(2f);
+            GameHost.Press("LoginSystem", "MobileRegisterOrLogin", "13800000001");
+            GameHost.Wait(5f);
+            Assert.Contains("FriendsListMenu/myID_UILabel: YOUR ID : 2", GameHost.Screen());
+
+            GameHost.Press("AddFriendMenu", "OpenMenu");
+            GameHost.Press("AddFriendMenu", "Search", "2");
+            GameHost.Wait(1f);
+
+            Assert.DoesNotContain(GameHost.Screen(), l => l.StartsWith("searchFriendInfoUI_Prefab(Clone)/"));
+            Assert.True(ChatHandler.Instance.IsConnected());
+        }
+
+        [Fact]
         public void AcceptingAnIncomingRequestSavesTheFriendAndDeletingRemovesThem()
         {
             MainMenuStart.WithFriends();
