@@ -426,6 +426,13 @@ namespace Host
                     // Indexed by character number, as Buy, Get and CashPay read them: 2 to 11 are for sale, and the
                     // carousel starts on the first of them.
                     "GameShopMenu_Temp.shopCharacterInfos[12]",
+                    // Each item's name is a localization key, as the scene's; a price shows on its buy button.
+                    "GameShopMenu_Temp.shopCharacterInfos[2].characterName=Character2", "GameShopMenu_Temp.shopCharacterInfos[3].characterName=Character3", "GameShopMenu_Temp.shopCharacterInfos[4].characterName=Character4",
+                    "GameShopMenu_Temp.shopCharacterInfos[5].characterName=Character5", "GameShopMenu_Temp.shopCharacterInfos[6].characterName=Character6", "GameShopMenu_Temp.shopCharacterInfos[7].characterName=Character7",
+                    "GameShopMenu_Temp.shopCharacterInfos[8].characterName=Character8", "GameShopMenu_Temp.shopCharacterInfos[9].characterName=Character9", "GameShopMenu_Temp.shopCharacterInfos[10].characterName=Character10",
+                    "GameShopMenu_Temp.shopCharacterInfos[11].characterName=Character11",
+                    "GameShopMenu_Temp.money_UILabel=&GameShopMenu_Temp.buyGO/money_UILabel:UILabel",
+                    "GameShopMenu_Temp.cash_UILabel=&GameShopMenu_Temp.cashBuyGO/cash_UILabel:UILabel",
                     "GameShopMenu_Temp.lDrag.nowIndex=2",
                     "GameShopMenu_Temp>lDrag/LDrag.itemsCount=12",
                     "GameBoxesMenu.boxes[3]",

@@ -160,6 +160,74 @@ public class GameShopMenu_Temp : MonoBehaviour {
 
     private void UpdateUIsInfo()
     {
+        // The items are indexed by character number, as Buy and Get record them.
+        ShopCharacterInfo shopCharacterInfo = shopCharacterInfos[nowIndex];
+        string[] ownCharacterInfo = PlayerInformation.GetOwnCharacters().Split('/')[nowIndex].Split('|');
+
+        myMoney_UILabel.text = PlayerInformation.Money.ToString();
+        myDiamond_UILabel.text = PlayerInformation.Diamond.ToString();
+        name_UILabel.text = Localization.Get(shopCharacterInfo.characterName);
+        specialEffect_UILabel.gameObject.SetActive(shopCharacterInfo.specialEffect != string.Empty);
+        specialEffect_UILabel.text = Localization.Get(shopCharacterInfo.specialEffect);
+
+        usingGO.SetActive(PlayerInformation.UsingCharacter == nowIndex);
+        useGO.SetActive(PlayerInformation.UsingCharacter != nowIndex && ownCharacterInfo[0] != "0");
+        getGO.SetActive(false);
+        shareGO.SetActive(false);
+        buyGO.SetActive(false);
+        cashBuyGO.SetActive(false);
+        loginDays_UILabel.gameObject.SetActive(false);
+        leftUseOfDays.gameObject.SetActive(ownCharacterInfo[0] == "1" || ownCharacterInfo[0] == "2");
+
+        if (leftUseOfDays.gameObject.activeSelf)
+        {
+            // 限时7天或30天
+            int hadSecond = (int)(GameTime.Instance.NowTime() - TimeTools.StringToDateTime(ownCharacterInfo[1])).TotalSeconds;
+            int days = Mathf.CeilToInt(((ownCharacterInfo[0] == "1" ? 604800 : 2592000) - hadSecond) / 86400f);
+            if (Localization.language == "English")
+            {
+                leftUseOfDays.text = "Left " + days + " days can be used";
+            }
+            else
+            {
+                leftUseOfDays.text = "还剩" + days + "天可使用";
+            }
+        }
+        else if (ownCharacterInfo[0] == "0")
+        {
+            switch (shopCharacterInfo.characterGetWays)
+            {
+                case CommodityGetWays.Money:
+                    buyGO.SetActive(true);
+                    money_UILabel.text = shopCharacterInfo.money_Forever.ToString();
+                    break;
+                case CommodityGetWays.Cash:
+                    cashBuyGO.SetActive(true);
+                    cash_UILabel.text = "$" + (Localization.language == "English" ? shopCharacterInfo.cash_Forever_USD : shopCharacterInfo.cash_Forever);
+                    break;
+                case CommodityGetWays.Share:
+                    shareGO.SetActive(true);
+                    break;
+                case CommodityGetWays.TotalLogin:
+                    if (PlayerInformation.TotalLoginDays < shopCharacterInfo.totalLoginDays)
+                    {
+                        loginDays_UILabel.gameObject.SetActive(true);
+                        if (Localization.language == "English")
+                        {
+                            loginDays_UILabel.text = "Cumulative login " + shopCharacterInfo.totalLoginDays + " days(" + PlayerInformation.TotalLoginDays + "/" + shopCharacterInfo.totalLoginDays + ")";
+                        }
+                        else
+                        {
+                            loginDays_UILabel.text = "累计登录" + shopCharacterInfo.totalLoginDays + "天获得(" + PlayerInformation.TotalLoginDays + "/" + shopCharacterInfo.totalLoginDays + ")";
+                        }
+                    }
+                    else
+                    {
+                        getGO.SetActive(true);
+                    }
+                    break;
+            }
+        }
     }
 
     public void Use(int num)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Billing;
 using Host;
 using UnityEngine;
@@ -151,11 +152,21 @@ namespace GameTests
 
             GameHost.Press("GameShopMenu_Temp", "OpenMenu");
             GameHost.RunFrames(1);
+            Assert.Contains("GameShopMenu_Temp/name_UILabel: Character2", GameHost.Screen());
+            Assert.Contains("buyGO/money_UILabel: 6888", GameHost.Screen());
             GameHost.Press("GameShopMenu_Temp", "Buy");
 
             Assert.Equal(112, PlayerInformation.Money);
             Assert.StartsWith("1|", Record(PlayerInformation.GetOwnCharacters(), 2));
             Assert.StartsWith("3|", Record(PlayerInformation.GetOwnCharacters(), 0));
+            List<string> screen = GameHost.Screen();
+            Assert.Contains("GameShopMenu_Temp/leftUseOfDays: Left 7 days can be used", screen);
+            Assert.Contains("GameShopMenu_Temp/myMoney_UILabel: 112", screen);
+            Assert.DoesNotContain("buyGO/money_UILabel: 6888", screen);
+            GameHost.Press("GameShopMenu_Temp", "Use", "2");
+            Transform shop = GameHost.Find("GameShopMenu_Temp").transform;
+            Assert.True(shop.Find("usingGO").gameObject.activeSelf);
+            Assert.False(shop.Find("useGO").gameObject.activeSelf);
             Assert.Null(Engine.LastException);
         }
 
