@@ -38,11 +38,12 @@ namespace GameServer
         {
             public string ID;
             public string Name = string.Empty;
-            public int KilledEnemy;
-            public int SurvivedTimes;
-            public int TodayChiJi;
-            public int MonthChiJi;
-            public int Score;
+            // Null until the player posts to that board.
+            public int? KilledEnemy;
+            public int? SurvivedTimes;
+            public int? TodayChiJi;
+            public int? MonthChiJi;
+            public int? Score;
         }
 
         /// <summary>A notice: the pages its ad and notice pictures open (the pictures are served here).</summary>
@@ -463,14 +464,14 @@ namespace GameServer
             return rank;
         }
 
-        private IEnumerable<Rank> Sorted(Func<Rank, int> value)
+        private IEnumerable<Rank> Sorted(Func<Rank, int?> value)
         {
-            return ranks.Values.Where(r => r.ID.Length > 0 && value(r) > 0)
+            return ranks.Values.Where(r => r.ID.Length > 0 && value(r) != null)
                 .OrderByDescending(value).ThenBy(r => r.ID, StringComparer.Ordinal);
         }
 
         /// <summary>"rank|id|value/" records.</summary>
-        private string NumberedList(Func<Rank, int> value)
+        private string NumberedList(Func<Rank, int?> value)
         {
             var text = new StringBuilder();
             int number = 0;
@@ -483,7 +484,7 @@ namespace GameServer
         }
 
         /// <summary>"id|name|value/" records.</summary>
-        private string NamedList(Func<Rank, int> value, int length)
+        private string NamedList(Func<Rank, int?> value, int length)
         {
             var text = new StringBuilder();
             foreach (Rank r in Sorted(value).Take(length))

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using Host;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -20,12 +21,16 @@ namespace GameTests
             Assert.Null(new WWW(GameHost.Server.Address, form).error);
         }
 
-        /// <summary>The rows of the shown leaderboard as "number name id count", top first.</summary>
+        /// <summary>The rows of the total-score board as "number name id count", top first.</summary>
         private static List<string> Rows()
         {
             var rows = new List<string>();
             foreach (ChiJiPerWeekPlayerInfoUI row in Object.FindObjectsOfType<ChiJiPerWeekPlayerInfoUI>())
             {
+                if (row.transform.parent.name != "listRoot_TotalScore")
+                {
+                    continue;
+                }
                 var texts = new List<string>();
                 foreach (string part in new[] { "number_UILabel", "name_UILabel", "id_UILabel", "count_UILabel" })
                 {
@@ -89,6 +94,25 @@ namespace GameTests
         }
 
         [Fact]
+        public void TotalScoreLeaderboardListsPlayersWithNoScoreButNotThoseWhoNeverPostedIt()
+        {
+            MainMenuStart.WithFriends();
+            string me = PlayerInformation.GetPlayerNetworkID();
+            PostScore("77", "Zed", 0);
+            var form = new WWWForm();
+            form.AddField("method", "UpdateKilledEnemyRank");
+            form.AddField("id", "78");
+            form.AddField("killedEnemy", "5");
+            Assert.Null(new WWW(GameHost.Server.Address, form).error);
+
+            GameHost.Press("GameLeaderboardMenu", "OpenMenu");
+            GameHost.Press("GameLeaderboardMenu", "OpenTotalScore");
+            GameHost.Wait(1f);
+
+            Assert.Equal(new[] { "1 " + PlayerInformation.MyName + " " + me + " 0", "2 Zed 77 0" }, Rows());
+        }
+
+        [Fact]
         public void LeaderboardRefreshesAtMostEveryThirtySeconds()
         {
             MainMenuStart.WithFriends();
@@ -101,12 +125,13 @@ namespace GameTests
             GameHost.Press("GameLeaderboardMenu", "OpenMonthChiJi");
             GameHost.Press("GameLeaderboardMenu", "OpenTotalScore");
             GameHost.Wait(1f);
-            Assert.Equal(new[] { "1 Zed 77 900" }, Rows());
+            string me = PlayerInformation.MyName + " " + PlayerInformation.GetPlayerNetworkID() + " 0";
+            Assert.Equal(new[] { "1 Zed 77 900", "2 " + me }, Rows());
 
             GameHost.Wait(30f);
             GameHost.Press("GameLeaderboardMenu", "OpenTotalScore");
             GameHost.Wait(1f);
-            Assert.Equal(new[] { "1 Kim 79 950", "2 Zed 77 900" }, Rows());
+            Assert.Equal(new[] { "1 Kim 79 950", "2 Zed 77 900", "3 " + me }, Rows());
         }
 
         [Fact]
@@ -132,6 +157,20 @@ namespace GameTests
             Assert.Equal(60, Application.targetFrameRate);
             Assert.True(AudioListener.pause);
             Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
+        public void OptionsChosenBeforeQuitShowAtTheNextStart()
+        {
+            MainMenuStart.ByRegistering();
+            GameHost.Run(new StringReader("wait 3\npress GameOptionsMenu.OpenMenu\npress GameOptionsMenu.ShadowButton\nquit\n"), TextWriter.Null);
+            // The end of input quits as well.
+            GameHost.Run(new StringReader("wait 3\npress GameOptionsMenu.OpenMenu\npress GameOptionsMenu.FrameButton\n"), TextWriter.Null);
+            var output = new StringWriter();
+            GameHost.Run(new StringReader("wait 3\npress GameOptionsMenu.OpenMenu\nscreen\n"), output);
+
+            Assert.Contains("shadow_UIButtonEffect/uiSprite_OnTheButton: Shadows Close", output.ToString());
+            Assert.Contains("frameRate_UIButtonEffect/uiSprite_OnTheButton: FPS60", output.ToString());
         }
 
         [Fact]
