@@ -286,7 +286,7 @@ namespace Host
         /// <summary>
         /// Starts with the saved data of the runs before (<see cref="Resume"/>), loads "Login", runs a second of frames, then reads typed lines until "quit" or the end of input:
         /// "press Type[@name].Method [arguments]" and "touch began|moved|ended X Y" (then one frame runs), "wait N",
-        /// "screen", "quit".
+        /// "screen", "quit". Quitting, or the end of input, saves PlayerPrefs as Unity does when an app quits.
         /// </summary>
         public static void Run(TextReader input, TextWriter output)
         {
@@ -344,6 +344,7 @@ namespace Host
                             }
                             break;
                         case "quit":
+                            PlayerPrefs.Save();
                             output.Flush();
                             return;
                         default:
@@ -357,6 +358,7 @@ namespace Host
                 }
                 output.Flush();
             }
+            PlayerPrefs.Save();
             output.Flush();
         }
 
