@@ -81,8 +81,13 @@ namespace Host
             "WeaponsAndItemsDepot.virtualGameItems[20].gameItemName=Lv3_Shoes", "WeaponsAndItemsDepot.virtualGameItems[21].gameItemName=ArmourPiercingBullets", "WeaponsAndItemsDepot.virtualGameItems[22].gameItemName=ElectricShockBullets", "WeaponsAndItemsDepot.virtualGameItems[23].gameItemName=MercuryBullets",
             "WeaponsAndItemsDepot.virtualGameItems[24].gameItemName=GunGrip", "WeaponsAndItemsDepot.virtualGameItems[25].gameItemName=GunSight", "WeaponsAndItemsDepot.virtualGameItems[26].gameItemName=GunStock", "WeaponsAndItemsDepot.virtualGameItems[27].gameItemName=TacticalGloves",
             "WeaponsAndItemsDepot.virtualGameItems[28].gameItemName=Telescope",
-            // What a pick-up puts in the backpack: food and weapons carry their name, one item or round each.
+            // What a pick-up puts in the backpack: food and weapons carry their name; food and a Molotov one item each, a
+            // gun a magazine of rounds (as its description tells, within Backpack.GetItem's caps).
             "WeaponsAndItemsDepot.virtualGameItems[*].gameBackpackItemInfo.itemCountOrAmmo=1",
+            "WeaponsAndItemsDepot.virtualGameItems[3].gameBackpackItemInfo.itemCountOrAmmo=12", "WeaponsAndItemsDepot.virtualGameItems[4].gameBackpackItemInfo.itemCountOrAmmo=6",
+            "WeaponsAndItemsDepot.virtualGameItems[5].gameBackpackItemInfo.itemCountOrAmmo=2", "WeaponsAndItemsDepot.virtualGameItems[6].gameBackpackItemInfo.itemCountOrAmmo=2",
+            "WeaponsAndItemsDepot.virtualGameItems[7].gameBackpackItemInfo.itemCountOrAmmo=12", "WeaponsAndItemsDepot.virtualGameItems[8].gameBackpackItemInfo.itemCountOrAmmo=15",
+            "WeaponsAndItemsDepot.virtualGameItems[10].gameBackpackItemInfo.itemCountOrAmmo=10",
             "WeaponsAndItemsDepot.virtualGameItems[0].gameBackpackItemInfo.gameItemName=Medkit",
             "WeaponsAndItemsDepot.virtualGameItems[1].gameBackpackItemInfo.gameItemName=Bandage",
             "WeaponsAndItemsDepot.virtualGameItems[2].gameBackpackItemInfo.gameItemName=EnergyDrink",
@@ -119,19 +124,23 @@ namespace Host
             "CloudSystem.cloudPrefabs[1]=@Cloud",
             "GamePool",
             // In GamePool's order: bullet, spark, bullet smoke, explosion, HP bar, flag, tree, rocket, rocket smoke, spray of
-            // water, HP change text, bombing, xianYu, fire, chat bubble, bullet shell, score message, falcon hit.
+            // water, HP change text, bombing, xianYu, fire, chat bubble, bullet shell, score message, falcon hit. Each pool
+            // starts with 10 objects and keeps up to 30 sent back; each effect goes back to its own pool by its ParticleType.
             "GamePool.gameObjectPools[18]=+GameObjectPool",
-            "GamePool.gameObjectPools[0].objPrefab=@Bullet,Rigidbody,SphereCollider", "GamePool.gameObjectPools[1].objPrefab=@ParticleControl", "GamePool.gameObjectPools[2].objPrefab=@ParticleControl",
-            "GamePool.gameObjectPools[3].objPrefab=@ParticleControl", "GamePool.gameObjectPools[4].objPrefab=@HpUI", "GamePool.gameObjectPools[5].objPrefab=@FlagUI",
-            "GamePool.gameObjectPools[6].objPrefab=@ParticleControl", "GamePool.gameObjectPools[7].objPrefab=@Rocket,Rigidbody,SphereCollider", "GamePool.gameObjectPools[8].objPrefab=@ParticleControl",
-            "GamePool.gameObjectPools[9].objPrefab=@ParticleControl", "GamePool.gameObjectPools[10].objPrefab=@HpChangeValueText", "GamePool.gameObjectPools[11].objPrefab=@ParticleControl,BombExplosionArea",
-            "GamePool.gameObjectPools[12].objPrefab=@ParticleControl,XianYuObj", "GamePool.gameObjectPools[13].objPrefab=@Fire", "GamePool.gameObjectPools[14].objPrefab=@ChatBubble",
+            "GamePool.gameObjectPools[*].initializationCount=10", "GamePool.gameObjectPools[*].maxInitializationCount=30",
+            "GamePool.gameObjectPools[0].objPrefab=@Bullet,Rigidbody,SphereCollider", "GamePool.gameObjectPools[1].objPrefab=$Spark", "GamePool.gameObjectPools[2].objPrefab=$BulletSmoke",
+            "GamePool.gameObjectPools[3].objPrefab=$Explosion", "GamePool.gameObjectPools[4].objPrefab=@HpUI", "GamePool.gameObjectPools[5].objPrefab=@FlagUI",
+            "GamePool.gameObjectPools[6].objPrefab=@ParticleControl", "GamePool.gameObjectPools[7].objPrefab=@Rocket,Rigidbody,SphereCollider", "GamePool.gameObjectPools[8].objPrefab=$RocketSmoke",
+            "GamePool.gameObjectPools[9].objPrefab=$SprayOfWater", "GamePool.gameObjectPools[10].objPrefab=@HpChangeValueText", "GamePool.gameObjectPools[11].objPrefab=$BombingParticle",
+            "GamePool.gameObjectPools[12].objPrefab=@ParticleControl,XianYuObj", "GamePool.gameObjectPools[13].objPrefab=@Fire,BoxCollider", "GamePool.gameObjectPools[14].objPrefab=@ChatBubble",
             "GamePool.gameObjectPools[15].objPrefab=@BulletShell,Rigidbody,BoxCollider", "GamePool.gameObjectPools[16].objPrefab=@UILabel", "GamePool.gameObjectPools[17].objPrefab=@FalconBeHitEffect",
             // Bullets and rockets fly straight, as triggers on the projectiles' layer (14).
             "@Bullet/Rigidbody.useGravity=false", "@Bullet/SphereCollider.isTrigger=true", "@Bullet/SphereCollider.radius=0.1", "@Bullet/GameObject.layer=14",
             "@Rocket/Rigidbody.useGravity=false", "@Rocket/SphereCollider.isTrigger=true", "@Rocket/GameObject.layer=14",
             // A spent casing is a small falling box that bullets pass (layer 2).
             "@BulletShell/BoxCollider.size=(0.05;0.05;0.1)", "@BulletShell/GameObject.layer=2",
+            // A molotov's fire is a patch on the ground whose trigger burns the human bodies and cars in it; casts pass it (layer 2).
+            "@Fire/BoxCollider.isTrigger=true", "@Fire/BoxCollider.size=(2;1;2)", "@Fire/GameObject.layer=2",
             "CarsManager",
             // The car prefabs, the same ones that Photon loads by name.
             "CarsManager.carInfo=$carInfo0,$carInfo1,$carInfo2,$carInfo3,$carInfo4",
@@ -139,6 +148,8 @@ namespace Host
             "GamePlayingMenu.warning_LeaveThePoisonGas_UILabelOutLineColor+",
             "GamePlayingMenu.healing_ProgressBarUI+",
             "GamePlayingMenu.rescuing_ProgressBarUI+",
+            // The tip a full weapon slot (or a second Molotov) shows.
+            "GamePlayingMenu.tips_WeaponWasFull_TweenAlpha=+TweenAlpha,UILabel",
             "BroadcastSystem",
             "ScoreBroadcastSystem",
             "GameSyncTimer:GameSyncTimer,PhotonView",
@@ -202,6 +213,11 @@ namespace Host
             "!Helicopter",
             "!EquipmentBackpackMenu",
             "EquipmentBackpackMenu.equipmentBackpackUIs[6]",
+            // Each slot is its own root, holding its sprite and labels, which Close hides together.
+            "EquipmentBackpackUI.root=null",
+            "equipmentBackpackUIs0/EquipmentBackpackUI.root=#equipmentBackpackUIs0", "equipmentBackpackUIs1/EquipmentBackpackUI.root=#equipmentBackpackUIs1",
+            "equipmentBackpackUIs2/EquipmentBackpackUI.root=#equipmentBackpackUIs2", "equipmentBackpackUIs3/EquipmentBackpackUI.root=#equipmentBackpackUIs3",
+            "equipmentBackpackUIs4/EquipmentBackpackUI.root=#equipmentBackpackUIs4", "equipmentBackpackUIs5/EquipmentBackpackUI.root=#equipmentBackpackUIs5",
             "ADSystem",
             "ShareSystem:ShareSystem,cn.sharesdk.unity3d.ShareSDK",
             // The chat panel, its shortcut messages (as many as PlayerInformation's defaults) and the reply list.
@@ -280,8 +296,9 @@ namespace Host
             Concat(CreatePoints("randomItemsCreatePoints_3", "RandomItemsCreatePoint", 200), CreatePoints("randomCarsCreatePoints_1", "RandomCarsCreatePoint", 400))));
 
         /// <summary>
-        /// The capture and battlefield matches' honor shop (its button opens the closed menu; one commodity a tab, each
-        /// under its tab) with its backpack slots, and the battlefield's intro panel.
+        /// The capture and battlefield matches' honor shop (its button opens the closed menu; its commodities, each under
+        /// its tab: the AK47 and the Molotov, a helmet, a bandage, a car) with its backpack slots, and the battlefield's
+        /// intro panel.
         /// </summary>
         private static readonly string[] SuppliesShop =
         {
@@ -295,6 +312,7 @@ namespace Host
             "suppliesBackpackEquipmentUIs4/SuppliesBackpackUI.index=4", "suppliesBackpackEquipmentUIs5/SuppliesBackpackUI.index=5",
             "suppliesBackpackMedcineUIs1/SuppliesBackpackUI.index=1", "suppliesBackpackMedcineUIs2/SuppliesBackpackUI.index=2",
             "Supplies_AK47:SuppliesCommodityInfo", "Supplies_AK47/SuppliesCommodityInfo.gameItemName=AK47", "Supplies_AK47/Transform.parent=#weaponMenu",
+            "Supplies_Molotov:SuppliesCommodityInfo", "Supplies_Molotov/SuppliesCommodityInfo.gameItemName=Molotov", "Supplies_Molotov/Transform.parent=#weaponMenu",
             "Supplies_Lv1_Cap:SuppliesCommodityInfo", "Supplies_Lv1_Cap/SuppliesCommodityInfo.gameItemName=Lv1_Cap", "Supplies_Lv1_Cap/Transform.parent=#equipmentMenu",
             "Supplies_Bandage:SuppliesCommodityInfo", "Supplies_Bandage/SuppliesCommodityInfo.gameItemName=Bandage", "Supplies_Bandage/Transform.parent=#medicalMenu",
             "Supplies_Small4x4:SuppliesCommodityInfo", "Supplies_Small4x4/SuppliesCommodityInfo.carNum=2", "Supplies_Small4x4/Transform.parent=#vehicleMenu",
@@ -642,7 +660,7 @@ namespace Host
         };
 
         /// <summary>
-        /// The prefabs the scripts load by name (Resources.Load, PhotonNetwork.Instantiate). A GameItemName not
+        /// The prefabs the scripts load by name (Resources.Load, PhotonNetwork.Instantiate) and those the lists name with "$". A GameItemName not
         /// listed here is a pick-up item: <see cref="Item"/>.
         /// </summary>
         public static readonly Dictionary<string, string[]> Prefabs = new Dictionary<string, string[]>
@@ -735,6 +753,13 @@ namespace Host
             { "carInfo3", Car(25, "Evo", 80, "CarTurbo") },
             { "carInfo4", Car(26, "Leap", 80, "CarJump") },
             { "HumanPhotonVoice", new[] { "PhotonView", "HumanPhotonVoice" } },
+            // GamePool's effects, each sent back to its pool by its type (the tree's is the default).
+            { "Spark", new[] { "ParticleControl", "ParticleControl.particleType=Spark" } },
+            { "BulletSmoke", new[] { "ParticleControl", "ParticleControl.particleType=BulletSmoke" } },
+            { "Explosion", new[] { "ParticleControl", "ParticleControl.particleType=Explosion" } },
+            { "RocketSmoke", new[] { "ParticleControl", "ParticleControl.particleType=RocketSmoke" } },
+            { "SprayOfWater", new[] { "ParticleControl", "ParticleControl.particleType=SprayOfWater" } },
+            { "BombingParticle", new[] { "ParticleControl", "BombExplosionArea", "ParticleControl.particleType=BombingParticle" } },
         };
 
         public static readonly string[] Item =
@@ -745,9 +770,11 @@ namespace Host
 
         /// <summary>
         /// A car prefab of that number and type, parked (kinematic until a driver gets on): under its node (which a car
-        /// kept asleep until its air drop lands hides) a solid body on the car bodies' layer (11) holding the core
-        /// trigger, tagged Car, that the search sphere and water find; the driver's voice, the crash sound and the
-        /// body's tilt; then the parts given.
+        /// kept asleep until its air drop lands hides) a solid body on the car bodies' layer (11) and the core trigger,
+        /// tagged Car, that the search sphere and water find (Car.carCore, at the body's middle where weapons aim; aim
+        /// reads the car two levels above it); a
+        /// seat whose get-off point stands beside the body; the driver's voice, the crash sound and the body's tilt;
+        /// then the parts given.
         /// </summary>
         private static string[] Car(int carNum, string carType, int hp, params string[] parts)
         {
@@ -759,8 +786,8 @@ namespace Host
                 "Car.carSeatAndTurrets[1]", "ItemDescription.itemDescriptionUI=@ItemDescriptionUI", "PersonSpeak.voice_Normal[1]=new",
                 "/Rigidbody.isKinematic=true", "Car.node=null", "/Car.node=#node",
                 "node>CarBody:BoxCollider", "CarBody/GameObject.layer=11", "CarBody/BoxCollider.center=(0;0.75;0)", "CarBody/BoxCollider.size=(2.5;1.5;5)",
-                "node>CarBody>Car:BoxCollider", "Car/GameObject.layer=24", "Car/BoxCollider.isTrigger=true", "Car/BoxCollider.center=(0;0.75;0)",
-                "Car/BoxCollider.size=(2.5;1.5;5)",
+                "node>Car:BoxCollider", "Car/GameObject.layer=24", "Car/BoxCollider.isTrigger=true", "Car/Transform.localPosition=(0;0.75;0)",
+                "Car/BoxCollider.size=(2.5;1.5;5)", "Car.carCore=null", "/Car.carCore=#Car", "getOffPoint/Transform.localPosition=(2.5;0;0)",
             }, parts);
         }
 

@@ -56,6 +56,15 @@ namespace GameTests
             return MyHuman();
         }
 
+        /// <summary>A capture match, its first occupy point taken for honour (East from Blue's start, as a user walks).</summary>
+        private static void EarnHonourInCapture()
+        {
+            StartInMainMenu();
+            JoinCaptureMatch();
+            MatchTests.Walk(100f, 100f, 12.5f);
+            GameHost.Wait(12f);
+        }
+
         private static Transform Child(Component owner, string name)
         {
             return owner.transform.Find(name);
@@ -230,6 +239,45 @@ namespace GameTests
             Assert.False(human.dead);
             Assert.Same(Child(GameHost.Find("InstantiateScene_BattlefieldMode"), "helicopter_RespawnPoint_Blue"), human.transform.parent);
             Assert.Equal((int)human.humanProperty.maxHp, (int)human.humanProperty.nowHp);
+            Assert.Null(Engine.LastException);
+        }
+    
+        [Fact]
+        public void AMolotovFromTheHonourShopIsThrownAndBurnsAndASecondIsRefused()
+        {
+            EarnHonourInCapture();
+            int honour = PlayerInformation.Honor;
+            GameHost.Press("SuppliesShopMenu", "OpenMenu");
+            GameHost.Press("SuppliesCommodityInfo@Supplies_Molotov", "Buy");
+            GameHost.Press("SuppliesCommodityInfo@Supplies_Molotov", "Buy");
+            Assert.Contains("suppliesBackpackWeaponUIs1/count_UILabel: 1/1", GameHost.Screen());
+            Assert.Contains("GamePlayingMenu/tips_WeaponWasFull_TweenAlpha: Only one Molotov can be carried", GameHost.Screen());
+            Assert.Equal(honour - 10, PlayerInformation.Honor);
+            GameHost.Press("SuppliesShopMenu", "CloseMenu");
+
+            // Thrown a short way, its fire burns the thrower beside it.
+            GameHost.Press("GameItemButtonCenter", "PressButton", "1");
+            GameHost.Press("GameItemButtonCenter", "ReleaseButton", "1 true 0.1");
+            GameHost.Wait(1f);
+            Assert.DoesNotContain(GameHost.Screen(), line => line.StartsWith("gameItemButtons1/"));
+            Assert.Contains("objPrefab(Clone)/textMeshPro: -10", GameHost.Screen());
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
+        public void ADroppedEquipmentLeavesTheEquipmentBackpack()
+        {
+            EarnHonourInCapture();
+            GameHost.Press("SuppliesShopMenu", "OpenMenu");
+            GameHost.Press("SuppliesShopMenu", "OpenEquipmentMenu");
+            GameHost.Press("SuppliesCommodityInfo@Supplies_Lv1_Cap", "Buy");
+            GameHost.Press("SuppliesShopMenu", "CloseMenu");
+            GameHost.Press("EquipmentBackpackMenu", "OpenMenu");
+            Assert.Contains("equipmentBackpackUIs0/equipmentName_UILabel: [b]Lv1 Helmet[/b]", GameHost.Screen());
+
+            GameHost.Press("EquipmentBackpackMenu", "UnloadEquipment", "0");
+            GameHost.RunFrames(1);
+            Assert.DoesNotContain(GameHost.Screen(), line => line.StartsWith("equipmentBackpackUIs0/"));
             Assert.Null(Engine.LastException);
         }
     }

@@ -74,6 +74,49 @@ namespace GameTests
             Assert.Null(Engine.LastException);
         }
 
+        /// <summary>
+        /// In the tutorial a player walks to its car (north to the wall, east along it to the corner, past the enemy,
+        /// back west and south), drives it a little, gets off and fires at it; then drives on towards the enemy.
+        /// </summary>
+        [Fact]
+        public void TheTutorialCarLeftStandsOnTheLawnAndTheEnemyFiresAtItsDriver()
+        {
+            GameHost.Start();
+            GameHost.LoadScene("MainMenu");
+            GameHost.Wait(5f);
+            GameHost.Press("GameMainMenu", "EnterTutorialScene");
+            GameHost.Wait(5f);
+            MatchTests.Walk(-100f, 100f, 6f);
+            MatchTests.Walk(100f, 100f, 7f);
+            MatchTests.Walk(-100f, -100f, 3.7f);
+            MatchTests.Walk(100f, -100f, 8f);
+            Car car = Object.FindObjectOfType<Car>();
+            GameHost.Press("GameItemButtonCenter", "GetOnCar");
+            GameHost.Press("MobileController", "ButtonDown_Up");
+            GameHost.Wait(1f);
+            GameHost.Press("MobileController", "ButtonUp_Up");
+            GameHost.Wait(3f);
+
+            // Got off beside the car, the player turns to it (west) and fires the pistol: the car stays on the lawn and is hit.
+            GameHost.Press("GameItemButtonCenter", "GetOffCar");
+            GameHost.Wait(1f);
+            Assert.Equal(0f, car.transform.position.y, 2);
+            MatchTests.Walk(-100f, -100f, 0.2f);
+            GameHost.Press("GameItemButtonCenter", "ReleaseButton", "0 true 0");
+            GameHost.RunFrames(3);
+            Assert.Contains("objPrefab(Clone)/textMeshPro: -20", GameHost.Screen());
+            Assert.Equal(80, (int)car.nowHp);
+
+            // Driven on to within the enemy's 40 units, the car is what the enemy fires at.
+            GameHost.Press("GameItemButtonCenter", "GetOnCar");
+            GameHost.Press("MobileController", "ButtonDown_Up");
+            GameHost.Wait(1f);
+            GameHost.Press("MobileController", "ButtonUp_Up");
+            GameHost.Wait(1f);
+            Assert.True((int)car.nowHp < 80);
+            Assert.Null(Engine.LastException);
+        }
+
         [Fact]
         public void ACarInThePoisonGasTakesTheDamageUntilItExplodesAndThrowsItsDriverOut()
         {

@@ -119,5 +119,18 @@ namespace GameTests
 
             Assert.Equal(1, PlayerInformation.TestPass);
         }
+    
+        [Fact]
+        public void EachEffectGoesBackToItsOwnPoolAndIsUsedAgain()
+        {
+            StartBattleRoyale();
+            foreach (GameObjectPool pool in new[] { GamePool.sparkParticlePool, GamePool.bulletSmokePool, GamePool.explosionPool, GamePool.rocketSmokePool,
+                GamePool.sprayOfWaterPool, GamePool.bombingPool })
+            {
+                GameObject effect = pool.Spawn();
+                effect.GetComponent<ParticleControl>().Recycle();
+                Assert.Same(effect, pool.Spawn());
+            }
+        }
     }
 }

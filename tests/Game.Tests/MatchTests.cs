@@ -271,13 +271,17 @@ namespace GameTests
             GameHost.Press("GameItemButtonCenter", "PickItem");
             GameHost.RunFrames(1);
             Assert.True(weapon == null);
-            // The slot shows the weapon's picture (the sniper rifles' are AWP and SG550) and its one round.
+            // The slot shows the weapon's picture (the sniper rifles' are AWP and SG550) and the magazine it came with.
             Assert.Equal(name == GameItemName.SniperRifle ? "AWP" : name == GameItemName.SniperRifle2 ? "SG550" : name.ToString(),
                 buttons.gameItemButtons[1].GetComponentInChildren<UISprite>().spriteName);
-            Assert.Contains("gameItemButtons1/itemCount_UILabel: 1/1", GameHost.Screen());
-            // Fired, the empty weapon is thrown away and its slot emptied.
-            buttons.ReleaseButton(1, true, 0f);
-            GameHost.Wait(1f);
+            int rounds = name == GameItemName.Shotgun ? 2 : name == GameItemName.AK47 ? 12 : name == GameItemName.GatlingGun ? 15 : name == GameItemName.SniperRifle ? 1 : 10;
+            Assert.Contains("gameItemButtons1/itemCount_UILabel: " + Mathf.Min(rounds, 12) + "/" + rounds, GameHost.Screen());
+            // Fired until empty, the weapon is thrown away and its slot emptied.
+            for (int shot = 0; shot < 30 && GameHost.Screen().Any(line => line.StartsWith("gameItemButtons1/")); shot++)
+            {
+                buttons.ReleaseButton(1, true, 0f);
+                GameHost.Wait(1f);
+            }
             Assert.DoesNotContain(GameHost.Screen(), line => line.StartsWith("gameItemButtons1/"));
 
             // Walked to the nearest car, the player faces it: the pistol's bullets hit it, their damage shows over it (once
