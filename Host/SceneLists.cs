@@ -82,12 +82,13 @@ namespace Host
             "WeaponsAndItemsDepot.virtualGameItems[24].gameItemName=GunGrip", "WeaponsAndItemsDepot.virtualGameItems[25].gameItemName=GunSight", "WeaponsAndItemsDepot.virtualGameItems[26].gameItemName=GunStock", "WeaponsAndItemsDepot.virtualGameItems[27].gameItemName=TacticalGloves",
             "WeaponsAndItemsDepot.virtualGameItems[28].gameItemName=Telescope",
             // What a pick-up puts in the backpack: food and weapons carry their name; food and a Molotov one item each, a
-            // gun a magazine of rounds (as its description tells, within Backpack.GetItem's caps).
+            // gun the magazine a dropped one carries (Backpack.UnloadWeapon's count; the pistol, never dropped, its 12),
+            // within Backpack.GetItem's caps.
             "WeaponsAndItemsDepot.virtualGameItems[*].gameBackpackItemInfo.itemCountOrAmmo=1",
             "WeaponsAndItemsDepot.virtualGameItems[3].gameBackpackItemInfo.itemCountOrAmmo=12", "WeaponsAndItemsDepot.virtualGameItems[4].gameBackpackItemInfo.itemCountOrAmmo=6",
             "WeaponsAndItemsDepot.virtualGameItems[5].gameBackpackItemInfo.itemCountOrAmmo=2", "WeaponsAndItemsDepot.virtualGameItems[6].gameBackpackItemInfo.itemCountOrAmmo=2",
             "WeaponsAndItemsDepot.virtualGameItems[7].gameBackpackItemInfo.itemCountOrAmmo=12", "WeaponsAndItemsDepot.virtualGameItems[8].gameBackpackItemInfo.itemCountOrAmmo=15",
-            "WeaponsAndItemsDepot.virtualGameItems[10].gameBackpackItemInfo.itemCountOrAmmo=10",
+            "WeaponsAndItemsDepot.virtualGameItems[9].gameBackpackItemInfo.itemCountOrAmmo=2", "WeaponsAndItemsDepot.virtualGameItems[10].gameBackpackItemInfo.itemCountOrAmmo=3",
             "WeaponsAndItemsDepot.virtualGameItems[0].gameBackpackItemInfo.gameItemName=Medkit",
             "WeaponsAndItemsDepot.virtualGameItems[1].gameBackpackItemInfo.gameItemName=Bandage",
             "WeaponsAndItemsDepot.virtualGameItems[2].gameBackpackItemInfo.gameItemName=EnergyDrink",

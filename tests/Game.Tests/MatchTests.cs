@@ -274,7 +274,7 @@ namespace GameTests
             // The slot shows the weapon's picture (the sniper rifles' are AWP and SG550) and the magazine it came with.
             Assert.Equal(name == GameItemName.SniperRifle ? "AWP" : name == GameItemName.SniperRifle2 ? "SG550" : name.ToString(),
                 buttons.gameItemButtons[1].GetComponentInChildren<UISprite>().spriteName);
-            int rounds = name == GameItemName.Shotgun ? 2 : name == GameItemName.AK47 ? 12 : name == GameItemName.GatlingGun ? 15 : name == GameItemName.SniperRifle ? 1 : 10;
+            int rounds = name == GameItemName.Shotgun ? 2 : name == GameItemName.AK47 ? 12 : name == GameItemName.GatlingGun ? 15 : name == GameItemName.SniperRifle ? 2 : 3;
             Assert.Contains("gameItemButtons1/itemCount_UILabel: " + Mathf.Min(rounds, 12) + "/" + rounds, GameHost.Screen());
             // Fired until empty, the weapon is thrown away and its slot emptied.
             for (int shot = 0; shot < 30 && GameHost.Screen().Any(line => line.StartsWith("gameItemButtons1/")); shot++)
