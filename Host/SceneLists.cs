@@ -127,8 +127,10 @@ namespace Host
             // In GamePool's order: bullet, spark, bullet smoke, explosion, HP bar, flag, tree, rocket, rocket smoke, spray of
             // water, HP change text, bombing, xianYu, fire, chat bubble, bullet shell, score message, falcon hit. Each pool
             // starts with 10 objects and keeps up to 30 sent back; each effect goes back to its own pool by its ParticleType.
+            // Shells are made as they are fired: a shell's OnEnable sends it back after 5 s, even one waiting in the pool.
             "GamePool.gameObjectPools[18]=+GameObjectPool",
             "GamePool.gameObjectPools[*].initializationCount=10", "GamePool.gameObjectPools[*].maxInitializationCount=30",
+            "GamePool.gameObjectPools[15].initializationCount=0",
             "GamePool.gameObjectPools[0].objPrefab=@Bullet,Rigidbody,SphereCollider", "GamePool.gameObjectPools[1].objPrefab=$Spark", "GamePool.gameObjectPools[2].objPrefab=$BulletSmoke",
             "GamePool.gameObjectPools[3].objPrefab=$Explosion", "GamePool.gameObjectPools[4].objPrefab=@HpUI", "GamePool.gameObjectPools[5].objPrefab=@FlagUI",
             "GamePool.gameObjectPools[6].objPrefab=@ParticleControl", "GamePool.gameObjectPools[7].objPrefab=@Rocket,Rigidbody,SphereCollider", "GamePool.gameObjectPools[8].objPrefab=$RocketSmoke",
