@@ -288,9 +288,9 @@ namespace Host
         /// "press Type[@name].Method [arguments]" and "touch began|moved|ended X Y" (then one frame runs), "wait N",
         /// "screen", "quit".
         /// </summary>
-        public static void Run(TextReader input, TextWriter output)
+        public static void Run(TextReader input, TextWriter output, params string[] serverVersions)
         {
-            Resume();
+            Resume(serverVersions);
             LoadScene("Login");
             Wait(1f);
             string line;

@@ -6,7 +6,7 @@ namespace Host
     {
         public static int Main(string[] args)
         {
-            GameHost.Run(Console.In, Console.Out);
+            GameHost.Run(Console.In, Console.Out, args);
             return 0;
         }
     }

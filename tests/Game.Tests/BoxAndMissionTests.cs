@@ -47,7 +47,7 @@ namespace GameTests
             Assert.Equal(20 - 18 + 5, PlayerInformation.Diamond);
             Assert.Equal(300, PlayerInformation.Money);
             Assert.StartsWith("0|", BoxesSystem.GetBoxesData());
-            Assert.Contains("GameBoxesMenu/rewardMoney_UILabel: +300", GameHost.Screen());
+            Assert.Contains("rewards/rewardMoney_UILabel: +300", GameHost.Screen());
             Assert.Null(GameHost.Find("UnlockBoxByDiamondWindows"));
             Assert.Null(Engine.LastException);
         }
@@ -98,8 +98,9 @@ namespace GameTests
             Claim(18);
 
             Assert.Equal(200, PlayerInformation.Money);
-            Assert.Contains("ActiveValueMenu/rewardMoney_UILabel: +200", GameHost.Screen());
+            Assert.Contains("rewards/rewardMoney_UILabel: +200", GameHost.Screen());
             GameHost.Press("ActiveValueMenu", "CloseRewards");
+            Assert.DoesNotContain("rewards/rewardMoney_UILabel: +200", GameHost.Screen());
             Assert.False(ClaimShown(18));
             Assert.Contains("activeValueMissions18/progress_UILabel: COMPLETED", GameHost.Screen());
             Assert.Equal(1, PlayerActiveValueInformation.IsGetActiveValue30ByToday_ActiveValue);

@@ -253,5 +253,16 @@ namespace GameTests
             Assert.Equal("friendldForceRoot", Object.FindObjectOfType<PlayerBattleDataUI>().transform.parent.name);
             Assert.Null(Engine.LastException);
         }
+
+        [Fact]
+        public void MenuMusicPlaysFromTheMainMenusStart()
+        {
+            MainMenuStart.ByRegistering();
+
+            var music = (GameBGM)GameHost.Find("GameBGM");
+            Assert.True(music.GetComponent<AudioSource>().isPlaying);
+            Assert.Equal("menuBGM", music.GetComponent<AudioSource>().clip.name);
+            Assert.Null(GameHost.Find("GameOptionsMenu"));
+        }
     }
 }

@@ -144,31 +144,28 @@ namespace GameTests
         public void UncheckingTheAgreementHidesTheGuestAndPhoneButtons()
         {
             GameHost.Start();
-            GameLoginMenu menu = OpenLogin();
-            Transform buttons = menu.loginButtons.transform;
-            Assert.True(buttons.Find("guestGO").gameObject.activeInHierarchy);
-            Assert.True(buttons.Find("mobileGO").gameObject.activeInHierarchy);
+            OpenLogin();
+            string[] buttons = { "loginButtons/guestGO: Guest Login", "loginButtons/mobileGO: Phone Login" };
+            Assert.Equal(buttons, GameHost.Screen().Intersect(buttons));
 
             GameHost.Press("UIToggle", "OnClick");
-            Assert.False(buttons.Find("guestGO").gameObject.activeSelf);
-            Assert.False(buttons.Find("mobileGO").gameObject.activeSelf);
+            Assert.Empty(GameHost.Screen().Intersect(buttons));
 
             GameHost.Press("UIToggle", "OnClick");
-            Assert.True(buttons.Find("guestGO").gameObject.activeInHierarchy);
-            Assert.True(buttons.Find("mobileGO").gameObject.activeInHierarchy);
+            Assert.Equal(buttons, GameHost.Screen().Intersect(buttons));
         }
 
         [Fact]
         public void LoginAsksForAnUpdateWhenTheServerDropsThisVersion()
         {
-            GameHost.Start("0");
+            GameHost.Start();
             PlayerInformation.PhoneNumber = Phone;
 
-            GameLoginMenu menu = OpenLogin();
-            GameHost.Wait(8f);
+            var output = new StringWriter();
+            GameHost.Run(new StringReader("wait 8\nscreen\n"), output, "0");
 
-            Assert.True(menu.pleaseUpdateGame.activeSelf);
-            Assert.False(menu.loginButtons.activeSelf);
+            Assert.Contains("GameLoginMenu/pleaseUpdateGame: A new version is out: please update the game", output.ToString());
+            Assert.False(((GameLoginMenu)GameHost.Find("GameLoginMenu")).loginButtons.activeSelf);
             Assert.Equal("Login", SceneManager.GetActiveScene().name);
         }
     }

@@ -28,10 +28,12 @@ namespace GameTests
 
             GameHost.Press("GameShopMenu", "OpenMenu");
             GameHost.Press("ShopCharacterInfo", "UpdateUI");
-            Assert.Contains("CharactersShopMenu/money_Forever_UILabel: 6888", GameHost.Screen());
+            Assert.Contains("moneyBuy_ForeverGO/money_Forever_UILabel: 6888", GameHost.Screen());
             GameHost.Press("CharactersShopMenu", "MoneyBuyForever");
             GameHost.Press("CharactersShopMenu", "Use");
             GameHost.RunFrames(1);
+
+            Assert.DoesNotContain("moneyBuy_ForeverGO/money_Forever_UILabel: 6888", GameHost.Screen());
 
             Assert.Equal(112, PlayerInformation.Money);
             Assert.StartsWith("3|", Record(PlayerInformation.GetOwnCharacters(), 1));
@@ -67,8 +69,8 @@ namespace GameTests
             GameHost.Press("GameShopMenu", "OpenMenu");
             GameHost.Press("GameShopMenu", "OpenParachutesShopMenu");
             GameHost.Press("ShopParachuteInfo", "UpdateUI");
-            Assert.Contains("ParachutesShopMenu/money_7Day_UILabel: 1000", GameHost.Screen());
-            Assert.Contains("ParachutesShopMenu/money_30Day_UILabel: 3000", GameHost.Screen());
+            Assert.Contains("moneyBuy_7DayGO/money_7Day_UILabel: 1000", GameHost.Screen());
+            Assert.Contains("moneyBuy_30DayGO/money_30Day_UILabel: 3000", GameHost.Screen());
             GameHost.Press("ParachutesShopMenu", "MoneyBuy7Day");
             GameHost.Press("ParachutesShopMenu", "Use");
 
@@ -92,7 +94,7 @@ namespace GameTests
 
             Assert.StartsWith("0|", Record(PlayerInformation.GetOwnParachutes(), 1));
             Assert.Equal(0, PlayerInformation.UsingParachute);
-            Assert.Contains("ParachutesShopMenu/money_7Day_UILabel: 1000", GameHost.Screen());
+            Assert.Contains("moneyBuy_7DayGO/money_7Day_UILabel: 1000", GameHost.Screen());
         }
 
         [Fact]
@@ -120,7 +122,7 @@ namespace GameTests
             GameHost.Press("GameShopMenu", "OpenMenu");
             GameHost.Press("GameShopMenu", "OpenPetsShopMenu");
             GameHost.Press("ShopPetInfo", "UpdateUI");
-            Assert.Contains("PetsShopMenu/diamond_Forever_UILabel: 600", GameHost.Screen());
+            Assert.Contains("diamondBuy_ForeverGO/diamond_Forever_UILabel: 600", GameHost.Screen());
             GameHost.Press("PetsShopMenu", "DiamondBuyForever");
             GameHost.Press("PetsShopMenu", "Use");
 
