@@ -407,6 +407,10 @@ namespace Host
                     "GameLeaderboardMenu.uiCullContent_TodayChiJi+",
                     "GameLeaderboardMenu.uiCullContent_MonthChiJi+",
                     "GameLeaderboardMenu.uiCullContent_TotalScore+",
+                    // Each board's rows lie in its tab, which shows while the tab is chosen.
+                    "listRoot_TodayChiJi/Transform.parent=#todayChiJi",
+                    "listRoot_MonthChiJi/Transform.parent=#monthChiJi",
+                    "listRoot_TotalScore/Transform.parent=#totalScore",
                     "Leaderboard.leaderboardPlayerInfo_Prefab=@LeaderboardPlayerInfo",
                     "Leaderboard.myLeaderboardPlayerInfo+",
                     "Leaderboard.connecting_UILabel=&Leaderboard.bgs/connecting_UILabel:UILabel,UILocalize",

@@ -21,16 +21,12 @@ namespace GameTests
             Assert.Null(new WWW(GameHost.Server.Address, form).error);
         }
 
-        /// <summary>The rows of the total-score board as "number name id count", top first.</summary>
+        /// <summary>The rows of the shown leaderboard as "number name id count", top first.</summary>
         private static List<string> Rows()
         {
             var rows = new List<string>();
             foreach (ChiJiPerWeekPlayerInfoUI row in Object.FindObjectsOfType<ChiJiPerWeekPlayerInfoUI>())
             {
-                if (row.transform.parent.name != "listRoot_TotalScore")
-                {
-                    continue;
-                }
                 var texts = new List<string>();
                 foreach (string part in new[] { "number_UILabel", "name_UILabel", "id_UILabel", "count_UILabel" })
                 {
