@@ -331,9 +331,9 @@ namespace Host
                     Seen(lines, camera, "human " + (string.IsNullOrEmpty(human.playerName) ? human.name : human.playerName), human.transform.position);
                 }
             }
+            Human player = gameCamera.player == null ? null : gameCamera.player.GetComponent<Human>();
             foreach (MiniMap_Sign sign in Object.FindObjectsOfType<MiniMap_Sign>())
             {
-                Human player = gameCamera.player == null ? null : gameCamera.player.GetComponent<Human>();
                 Mark(lines, camera, player != null && player.miniMap_Sign_Player == sign.transform ? "player" : "sign", sign.transform, false);
             }
             foreach (PoisonGas gas in Object.FindObjectsOfType<PoisonGas>())

@@ -306,9 +306,14 @@ namespace GameTests
             StartAtMainMenu();
             Human human = EnterBattleRoyale();
             float last = float.MaxValue;
-            for (int second = 0; second < 90 && Way("map safe area").Value.magnitude <= last; second++)
+            for (int second = 0; second < 90; second++)
             {
-                last = Way("map safe area").Value.magnitude;
+                float left = Way("map safe area").Value.magnitude;
+                if (left > last)
+                {
+                    break;
+                }
+                last = left;
                 GameHost.Wait(1f);
             }
             GameHost.Press("GameItemButtonCenter", "Parachuting");
