@@ -268,32 +268,44 @@ namespace GameTests
         }
 
         /// <summary>The way on the screen from the player's mark on the map to the nearest line "{mark} at X Y", or null.</summary>
-        private static Vector2? Way(string mark)
+        private static Vector2? Way(string mark, System.Collections.Generic.List<string> screen = null)
         {
-            var screen = GameHost.Screen();
+            screen = screen ?? GameHost.Screen();
             Vector2 player = Point(screen.First(line => line.StartsWith("map player at ")));
             var shown = screen.Where(line => line.StartsWith(mark + " at ")).Select(Point).OrderBy(p => (p - player).sqrMagnitude).ToList();
             return shown.Count > 0 ? shown[0] - player : (Vector2?)null;
         }
 
+        /// <summary>The way from the red circle's centre to the player while a bomb there can reach the player, or null.</summary>
+        private static Vector2? InTheBombingZone(System.Collections.Generic.List<string> screen)
+        {
+            string zone = screen.FirstOrDefault(line => line.StartsWith("map bombing zone at "));
+            Vector2? way = zone == null ? null : Way("map bombing zone", screen);
+            // A bomb reaches 10 units, about 200 pixels, beyond the circle.
+            return way != null && way.Value.magnitude < float.Parse(zone.Substring(zone.LastIndexOf(' ') + 1)) + 200f ? -way : null;
+        }
+
         /// <summary>
         /// Drags the joystick, up to half a second at a time, toward the nearest "{mark}" the screen shows ("seen AK47",
         /// "map safe area"; the same way while the picture, zooming in, does not hold it), until arrived says so,
-        /// waiting while the player is within the pixels of it.
+        /// waiting while the player is within the pixels of it. Out of a red circle on the map first, as its warning asks.
         /// </summary>
         private static void SteerTo(string mark, float within, System.Func<bool> arrived)
         {
             Vector2 way = Vector2.zero;
             for (int step = 0; step < 2000 && !arrived(); step++)
             {
-                way = Way(mark) ?? way;
-                if (way.magnitude <= within)
+                var screen = GameHost.Screen();
+                way = Way(mark, screen) ?? way;
+                Vector2? away = InTheBombingZone(screen);
+                if (away == null && way.magnitude <= within)
                 {
                     // A parachute drifts on a while after the finger lifts.
                     GameHost.Wait(0.2f);
                     continue;
                 }
-                Walk(way.x / way.magnitude * 200f, way.y / way.magnitude * 200f, Mathf.Clamp(way.magnitude / 300f, 0.1f, 0.5f));
+                Vector2 go = away ?? way;
+                Walk(go.x / go.magnitude * 200f, go.y / go.magnitude * 200f, away != null ? 0.5f : Mathf.Clamp(way.magnitude / 300f, 0.1f, 0.5f));
             }
         }
 

@@ -1,6 +1,6 @@
 // Stand-in for Unity's CharacterController: a capsule (taken as its box) that Move slides over the solid colliders:
-// it stops on what is below (isGrounded, CollisionFlags.Below), steps onto what is lower than its step offset and
-// stops at what is higher.
+// it stops on what is below (isGrounded, CollisionFlags.Below), steps onto what is lower than its step offset, slides
+// along the side of what is higher, and walks out of what it already stands in (away from its middle).
 namespace UnityEngine
 {
     public enum CollisionFlags

@@ -104,6 +104,11 @@ namespace UnityEngine
                 && aMin.z < bMax.z - Skin && aMax.z > bMin.z + Skin;
         }
 
+        private static float Across(Vector3 offset)
+        {
+            return offset.x * offset.x + offset.z * offset.z;
+        }
+
         // The live colliders with their boxes, in the order they were made.
         private static List<Shape> Shapes()
         {
@@ -238,31 +243,38 @@ namespace UnityEngine
             var across = new Vector3(motion.x, 0f, motion.z);
             if (across.sqrMagnitude > 0f)
             {
-                Vector3 next = pos + across;
-                float feet = next.y + low.y;
-                float climb = 0f;
-                bool blocked = false;
-                foreach (Shape s in solids)
+                // Blocked across the way, it slides along the side it met (the boxes' faces lie along x and z).
+                var ways = Math.Abs(across.x) >= Math.Abs(across.z)
+                    ? new[] { across, new Vector3(across.x, 0f, 0f), new Vector3(0f, 0f, across.z) }
+                    : new[] { across, new Vector3(0f, 0f, across.z), new Vector3(across.x, 0f, 0f) };
+                foreach (Vector3 way in ways)
                 {
-                    if (Overlap(next + low, next + high, s.Min, s.Max))
+                    Vector3 next = pos + way;
+                    float feet = next.y + low.y;
+                    float climb = 0f;
+                    bool blocked = false;
+                    foreach (Shape s in solids)
                     {
-                        if (s.Max.y <= feet + controller.stepOffset)
+                        // What the controller already stands in (a car pushed onto it) lets it walk away from its middle, not in.
+                        if (Overlap(next + low, next + high, s.Min, s.Max)
+                            && (!Overlap(pos + low, pos + high, s.Min, s.Max) || Across(next - (s.Min + s.Max) / 2f) < Across(pos - (s.Min + s.Max) / 2f)))
                         {
-                            climb = Math.Max(climb, s.Max.y - feet);
-                        }
-                        else
-                        {
-                            blocked = true;
+                            if (s.Max.y <= feet + controller.stepOffset)
+                            {
+                                climb = Math.Max(climb, s.Max.y - feet);
+                            }
+                            else
+                            {
+                                blocked = true;
+                            }
                         }
                     }
-                }
-                if (blocked)
-                {
+                    if (!blocked)
+                    {
+                        pos = next + Vector3.up * climb;
+                        break;
+                    }
                     flags |= CollisionFlags.Sides;
-                }
-                else
-                {
-                    pos = next + Vector3.up * climb;
                 }
             }
             if (motion.y != 0f)
