@@ -104,16 +104,21 @@ namespace GameTests
             MatchTests.Walk(-100f, -100f, 0.2f);
             GameHost.Press("GameItemButtonCenter", "ReleaseButton", "0 true 0");
             GameHost.RunFrames(3);
-            Assert.Contains("objPrefab(Clone)/textMeshPro: -20", GameHost.Screen());
-            Assert.Equal(80, (int)car.nowHp);
+            // The pistol's 20, or 24 on a critical hit.
+            int shot = (int)car.nowHp;
+            Assert.InRange(shot, 76, 80);
+            Assert.Contains("objPrefab(Clone)/textMeshPro: -" + (100 - shot), GameHost.Screen());
 
-            // Driven on to within the enemy's 40 units, the car is what the enemy fires at.
+            // Driven on to within the enemy's 40 units, the car is what the enemy fires at (a shot may miss).
             GameHost.Press("GameItemButtonCenter", "GetOnCar");
             GameHost.Press("MobileController", "ButtonDown_Up");
             GameHost.Wait(1f);
             GameHost.Press("MobileController", "ButtonUp_Up");
-            GameHost.Wait(1f);
-            Assert.True((int)car.nowHp < 80);
+            for (int second = 0; second < 10 && (int)car.nowHp == shot; second++)
+            {
+                GameHost.Wait(1f);
+            }
+            Assert.True((int)car.nowHp < shot);
             Assert.Null(Engine.LastException);
         }
 
