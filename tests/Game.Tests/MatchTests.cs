@@ -205,7 +205,7 @@ namespace GameTests
             {
                 Vector2 way = Way("map safe area").Value;
                 bool blocked = way.magnitude - last < 1f;
-                Vector2 away = blocked ? new Vector2(way.y, -way.x) : -way;
+                Vector2 away = AroundWater((blocked ? new Vector2(way.y, -way.x) : -way).normalized * 1000f);
                 last = blocked ? 0f : way.magnitude;
                 Walk(away.x / away.magnitude * 200f, away.y / away.magnitude * 200f, 1f);
             }
@@ -248,7 +248,7 @@ namespace GameTests
                     break;
                 }
                 Vector2 toward = new Vector2(way.x - way.z, way.x + way.z).normalized;
-                finger = new Vector2(639f, 359f) + (last - left < 1f ? new Vector2(-toward.y, toward.x) : toward) * 200f;
+                finger = new Vector2(639f, 359f) + AroundWater((last - left < 1f ? new Vector2(-toward.y, toward.x) : toward) * left * 20f).normalized * 200f;
                 last = left;
                 GameHost.Touch(TouchPhase.Moved, finger.x, finger.y);
                 for (int frame = 0; frame < 30 && new Vector2(spot.x - human.transform.position.x, spot.z - human.transform.position.z).magnitude > within; frame++)
@@ -258,6 +258,22 @@ namespace GameTests
             }
             GameHost.Touch(TouchPhase.Ended, finger.x, finger.y);
             GameHost.RunFrames(1);
+        }
+
+        /// <summary>
+        /// The way turned along the shore while the water the screen shows lies close ahead and before the way's end (the
+        /// lake drowns a human), to the side nearer the way.
+        /// </summary>
+        private static Vector2 AroundWater(Vector2 way, System.Collections.Generic.List<string> screen = null)
+        {
+            string water = (screen ?? GameHost.Screen()).FirstOrDefault(line => line.StartsWith("seen water at "));
+            Vector2 shore = water == null ? Vector2.zero : Point(water) - new Vector2(640f, 360f);
+            if (water == null || shore.magnitude > Mathf.Min(200f, way.magnitude) || Vector2.Dot(shore, way) <= 0f)
+            {
+                return way;
+            }
+            Vector2 along = new Vector2(-shore.y, shore.x);
+            return Vector2.Dot(along, way) >= 0f ? along : -along;
         }
 
         /// <summary>The point of a screen line "... at X Y[ radius R]".</summary>
@@ -304,7 +320,7 @@ namespace GameTests
                     GameHost.Wait(0.2f);
                     continue;
                 }
-                Vector2 go = away ?? way;
+                Vector2 go = AroundWater(away ?? way, screen);
                 Walk(go.x / go.magnitude * 200f, go.y / go.magnitude * 200f, away != null ? 0.5f : Mathf.Clamp(way.magnitude / 300f, 0.1f, 0.5f));
             }
         }
