@@ -203,9 +203,10 @@ namespace GameTests
             float last = 0f;
             for (int second = 0; second < 300 && !human.dead; second++)
             {
-                Vector2 way = Way("map safe area").Value;
+                var screen = GameHost.Screen();
+                Vector2 way = Way("map safe area", screen).Value;
                 bool blocked = way.magnitude - last < 1f;
-                Vector2 away = AroundWater((blocked ? new Vector2(way.y, -way.x) : -way).normalized * 1000f);
+                Vector2 away = AroundWater((blocked ? new Vector2(way.y, -way.x) : -way).normalized * 1000f, screen);
                 last = blocked ? 0f : way.magnitude;
                 Walk(away.x / away.magnitude * 200f, away.y / away.magnitude * 200f, 1f);
             }
