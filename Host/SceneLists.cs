@@ -294,6 +294,9 @@ namespace Host
             "AirDropSystem.airDropZones[1]",
             "AirDropSystem.airDropZones[0].rangeX=(0;4000)",
             "AirDropSystem.airDropZones[0].rangeZ=(0;4000)",
+            // The crate and its map sign show from the drop's release (AirDrop switches them on then).
+            "AirDrop.airDropObj!",
+            "AirDrop.airDropSign!",
             // A lake (deep water, layer 4, where humans and cars drown) and the river beside it (shallow, layer 12: the
             // cars' spray and bubbles), between the create points.
             "Lake:BoxCollider,Water,WaterSimulation",
@@ -497,10 +500,19 @@ namespace Host
                     "GameShopMenu_Temp.money_UILabel=&GameShopMenu_Temp.buyGO/money_UILabel:UILabel",
                     "GameShopMenu_Temp.cash_UILabel=&GameShopMenu_Temp.cashBuyGO/cash_UILabel:UILabel",
                     "GameShopMenu_Temp.lDrag.nowIndex=2",
+                    // The buttons the shops switch on and off by what is owned and in use, each with its label.
+                    "CharactersShopMenu.useGO=+UILabel", "CharactersShopMenu.usingGO=+UILabel", "CharactersShopMenu.getGO=+UILabel", "CharactersShopMenu.shareGO=+UILabel",
+                    "ParachutesShopMenu.useGO=+UILabel", "ParachutesShopMenu.usingGO=+UILabel", "ParachutesShopMenu.getGO=+UILabel", "ParachutesShopMenu.shareGO=+UILabel",
+                    "PetsShopMenu.useGO=+UILabel", "PetsShopMenu.usingGO=+UILabel", "PetsShopMenu.getGO=+UILabel", "PetsShopMenu.shareGO=+UILabel",
+                    "GameShopMenu_Temp.useGO=+UILabel", "GameShopMenu_Temp.usingGO=+UILabel", "GameShopMenu_Temp.getGO=+UILabel", "GameShopMenu_Temp.shareGO=+UILabel",
+                    "useGO/UILabel.text=Use", "usingGO/UILabel.text=Using", "getGO/UILabel.text=Get", "shareGO/UILabel.text=Share",
                     "GameShopMenu_Temp>lDrag/LDrag.itemsCount=12",
                     "GameBoxesMenu.boxes[3]",
                     "GameBoxesMenu.box_UISprites[3]",
                     "GameBoxesMenu.time_UILabels[3]",
+                    // Each slot's sprite and time lie in its box, which hides once the slot is empty.
+                    "box_UISprites0/Transform.parent=#boxes0", "box_UISprites1/Transform.parent=#boxes1", "box_UISprites2/Transform.parent=#boxes2",
+                    "time_UILabels0/Transform.parent=#boxes0", "time_UILabels1/Transform.parent=#boxes1", "time_UILabels2/Transform.parent=#boxes2",
                     // A reward's money and diamonds show in its window, which CloseRewards hides.
                     "GameBoxesMenu.rewardMoney_UILabel=&GameBoxesMenu.rewards/rewardMoney_UILabel:UILabel",
                     "GameBoxesMenu.rewardDiamond_UILabel=&GameBoxesMenu.rewards/rewardDiamond_UILabel:UILabel",
@@ -538,6 +550,10 @@ namespace Host
                     "IxvatixInternalADAndNoticeWindows.noticeWindows!",
                     "GiftSystem",
                     "GameResolutionSetting",
+                    // The tips' keys (Localization shows a key where its table has no text) and their label.
+                    "GameTips",
+                    "GameTips.tips=Stay inside the white circle: the poison gas closes in,Cars drown in deep water: drive around the lake,"
+                        + "Tap Pick up beside an item to put it in your backpack,A medkit heals more than a bandage",
                     "IntroAndGuideView",
                     "IntroAndGuideView.views[2]",
                     "Live",

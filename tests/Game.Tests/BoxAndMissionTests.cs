@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using cn.sharesdk.unity3d;
 using Host;
 using UnityEngine;
@@ -39,7 +40,7 @@ namespace GameTests
             PlayerInformation.Diamond = 20;
 
             GameHost.Press("GameBoxesMenu", "OpenMenu");
-            Assert.Contains("GameBoxesMenu/time_UILabels0: 03:00:00", GameHost.Screen());
+            Assert.Contains("boxes0/time_UILabels0: 03:00:00", GameHost.Screen());
             GameHost.Press("GameBoxesMenu", "ClickBox1");
             Assert.Contains("UnlockBoxByDiamondWindows/needDiamond_UILabel: 18", GameHost.Screen());
             GameHost.Press("UnlockBoxByDiamondWindows", "Use");
@@ -63,7 +64,7 @@ namespace GameTests
             PlayerInformation.Diamond = 10;
 
             GameHost.Press("GameBoxesMenu", "OpenMenu");
-            Assert.Contains("GameBoxesMenu/time_UILabels0: Open", GameHost.Screen());
+            Assert.Contains("boxes0/time_UILabels0: Open", GameHost.Screen());
             Assert.True(Shown("GameBoxesMenu", "redPoint"));
 
             // Twelve hours at ten minutes a diamond; too few diamonds leave the box and the window.
@@ -75,12 +76,15 @@ namespace GameTests
             Assert.NotNull(GameHost.Find("UnlockBoxByDiamondWindows"));
             GameHost.Press("UnlockBoxByDiamondWindows", "Cancel");
 
-            // The ready box opens for free.
+            // The ready box opens for free and leaves its slot empty; the waiting one keeps its time.
             GameHost.Press("GameBoxesMenu", "ClickBox1");
             Assert.Equal(10 + 5, PlayerInformation.Diamond);
             Assert.Equal(300, PlayerInformation.Money);
             Assert.StartsWith("0|", BoxesSystem.GetBoxesData());
             Assert.False(Shown("GameBoxesMenu", "redPoint"));
+            List<string> screen = GameHost.Screen();
+            Assert.DoesNotContain(screen, line => line.StartsWith("boxes0/"));
+            Assert.Contains("boxes1/time_UILabels1: 12:00:00", screen);
         }
 
         [Fact]

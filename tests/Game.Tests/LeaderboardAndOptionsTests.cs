@@ -7,7 +7,7 @@ using Xunit;
 
 namespace GameTests
 {
-    /// <summary>Leaderboards, options, personal data and custom rooms of the main menu.</summary>
+    /// <summary>Leaderboards, options, personal data, custom rooms and tips of the main menu.</summary>
     public class LeaderboardAndOptionsTests
     {
         /// <summary>Another device posts its total score, as its leaderboard menu does.</summary>
@@ -298,6 +298,19 @@ namespace GameTests
             Assert.True(music.GetComponent<AudioSource>().isPlaying);
             Assert.Equal("menuBGM", music.GetComponent<AudioSource>().clip.name);
             Assert.Null(GameHost.Find("GameOptionsMenu"));
+        }
+
+        [Fact]
+        public void MainMenuShowsATipThatNextAndPreviousTurnRoundTheList()
+        {
+            MainMenuStart.ByRegistering();
+            Assert.Contains("GameTips/tips_UILabel: Stay inside the white circle: the poison gas closes in", GameHost.Screen());
+
+            GameHost.Press("GameTips", "Next");
+            Assert.Contains("GameTips/tips_UILabel: Cars drown in deep water: drive around the lake", GameHost.Screen());
+            GameHost.Press("GameTips", "Previous");
+            GameHost.Press("GameTips", "Previous");
+            Assert.Contains("GameTips/tips_UILabel: A medkit heals more than a bandage", GameHost.Screen());
         }
     }
 }

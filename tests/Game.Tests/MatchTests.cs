@@ -229,6 +229,32 @@ namespace GameTests
         }
 
         /// <summary>
+        /// Kept in the white circle, the player sees no air drop on the screen or the map from its broadcast until it is
+        /// released; then the map's sign stands where the crate is seen falling.
+        /// </summary>
+        [Fact]
+        public void TheAirDropShowsFromItsReleaseAndItsSignMarksTheCrate()
+        {
+            LandInTheWhiteCircle();
+            bool announced = false;
+            bool released = false;
+            SteerTo("map safe area", 100f, () =>
+            {
+                var screen = GameHost.Screen();
+                announced |= screen.Any(line => line.EndsWith("空投飞机正在接近，请留意小地图"));
+                released |= screen.Any(line => line.EndsWith("Air-drop has been released"));
+                Assert.True(released || !screen.Any(line => line.Contains(" air drop at ")));
+                return released;
+            });
+            Assert.True(announced);
+
+            SteerTo("map air drop", 20f, () => GameHost.Screen().Any(line => line.StartsWith("seen air drop at ")));
+            var shown = GameHost.Screen();
+            Vector2 crate = Point(shown.First(line => line.StartsWith("seen air drop at ")));
+            Assert.Contains(shown.Where(line => line.StartsWith("map air drop at ")).Select(Point), sign => (sign - crate).magnitude < 2f);
+        }
+
+        /// <summary>
         /// Puts a finger on the joystick at its rest point (the screen's centre) and drags it toward the spot as the
         /// screen shows it (the screen's right is the world's +x -z, its top +x +z: the camera's 45 degrees), each
         /// second again, or aside for a second when something stands in the way, until the player is within the

@@ -31,6 +31,7 @@ namespace GameTests
             GameHost.Press("ShopCharacterInfo", "UpdateUI");
             Assert.Contains("moneyBuy_ForeverGO/money_Forever_UILabel: 6888", GameHost.Screen());
             GameHost.Press("CharactersShopMenu", "MoneyBuyForever");
+            Assert.Contains("CharactersShopMenu/useGO: Use", GameHost.Screen());
             GameHost.Press("CharactersShopMenu", "Use");
             GameHost.RunFrames(1);
 
@@ -40,6 +41,8 @@ namespace GameTests
             Assert.StartsWith("3|", Record(PlayerInformation.GetOwnCharacters(), 1));
             Assert.Equal(1, PlayerInformation.UsingCharacter);
             Assert.Contains("CharactersShopMenu/myMoney_UILabel: 112", GameHost.Screen());
+            Assert.Contains("CharactersShopMenu/usingGO: Using", GameHost.Screen());
+            Assert.DoesNotContain("CharactersShopMenu/useGO: Use", GameHost.Screen());
             Assert.Null(Engine.LastException);
         }
 
@@ -165,10 +168,11 @@ namespace GameTests
             Assert.Contains("GameShopMenu_Temp/leftUseOfDays: Left 7 days can be used", screen);
             Assert.Contains("GameShopMenu_Temp/myMoney_UILabel: 112", screen);
             Assert.DoesNotContain("buyGO/money_UILabel: 6888", screen);
+            Assert.Contains("GameShopMenu_Temp/useGO: Use", screen);
             GameHost.Press("GameShopMenu_Temp", "Use", "2");
-            Transform shop = GameHost.Find("GameShopMenu_Temp").transform;
-            Assert.True(shop.Find("usingGO").gameObject.activeSelf);
-            Assert.False(shop.Find("useGO").gameObject.activeSelf);
+            screen = GameHost.Screen();
+            Assert.Contains("GameShopMenu_Temp/usingGO: Using", screen);
+            Assert.DoesNotContain("GameShopMenu_Temp/useGO: Use", screen);
             Assert.Null(Engine.LastException);
         }
 
