@@ -199,7 +199,7 @@ namespace GameTests
             }
             // Kept in the white circle past five minutes of the match, then walked out of it into the gas (aside for a
             // second when something stands in the way).
-            SteerTo("map safe area", 100f, () => MatchTime() >= 300f);
+            SteerTo("map safe area", 100f, _ => MatchTime() >= 300f);
             float last = 0f;
             for (int second = 0; second < 300 && !human.dead; second++)
             {
@@ -238,9 +238,8 @@ namespace GameTests
             LandInTheWhiteCircle();
             bool announced = false;
             bool released = false;
-            SteerTo("map safe area", 100f, () =>
+            SteerTo("map safe area", 100f, screen =>
             {
-                var screen = GameHost.Screen();
                 announced |= screen.Any(line => line.EndsWith("空投飞机正在接近，请留意小地图"));
                 released |= screen.Any(line => line.EndsWith("Air-drop has been released"));
                 Assert.True(released || !screen.Any(line => line.Contains(" air drop at ")));
@@ -248,7 +247,7 @@ namespace GameTests
             });
             Assert.True(announced);
 
-            SteerTo("map air drop", 20f, () => GameHost.Screen().Any(line => line.StartsWith("seen air drop at ")));
+            SteerTo("map air drop", 20f, screen => screen.Any(line => line.StartsWith("seen air drop at ")));
             var shown = GameHost.Screen();
             Vector2 crate = Point(shown.First(line => line.StartsWith("seen air drop at ")));
             Assert.Contains(shown.Where(line => line.StartsWith("map air drop at ")).Select(Point), sign => (sign - crate).magnitude < 2f);
@@ -332,13 +331,18 @@ namespace GameTests
         /// Drags the joystick, up to half a second at a time, toward the nearest "{mark}" the screen shows ("seen AK47",
         /// "map safe area"; the same way while the picture, zooming in, does not hold it), until arrived says so,
         /// waiting while the player is within the pixels of it. Out of a red circle on the map first, as its warning asks.
+        /// Each step reads the screen once, for arrived and the way.
         /// </summary>
-        private static void SteerTo(string mark, float within, System.Func<bool> arrived)
+        private static void SteerTo(string mark, float within, System.Func<System.Collections.Generic.List<string>, bool> arrived)
         {
             Vector2 way = Vector2.zero;
-            for (int step = 0; step < 2000 && !arrived(); step++)
+            for (int step = 0; step < 2000; step++)
             {
                 var screen = GameHost.Screen();
+                if (arrived(screen))
+                {
+                    break;
+                }
                 way = Way(mark, screen) ?? way;
                 Vector2? away = InTheBombingZone(screen);
                 if (away == null && way.magnitude <= within)
@@ -372,7 +376,7 @@ namespace GameTests
                 GameHost.Wait(1f);
             }
             GameHost.Press("GameItemButtonCenter", "Parachuting");
-            SteerTo("map safe area", 20f, () => !human.isParachuting);
+            SteerTo("map safe area", 20f, _ => !human.isParachuting);
             return human;
         }
 
@@ -399,10 +403,10 @@ namespace GameTests
             }
             GameHost.Press("GameItemButtonCenter", "Parachuting");
             string name = near.Split(' ')[1];
-            SteerTo("seen " + name, 5f, () => !human.isParachuting);
+            SteerTo("seen " + name, 5f, _ => !human.isParachuting);
             Land(human);
             var buttons = (GameItemButtonCenter)GameHost.Find("GameItemButtonCenter");
-            SteerTo("seen " + name, 10f, () => buttons.pickItemButton.isShow);
+            SteerTo("seen " + name, 10f, _ => buttons.pickItemButton.isShow);
             Assert.True(buttons.pickItemButton.isShow);
 
             GameHost.Press("GameItemButtonCenter", "PickItem");

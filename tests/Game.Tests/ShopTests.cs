@@ -40,9 +40,10 @@ namespace GameTests
             Assert.Equal(112, PlayerInformation.Money);
             Assert.StartsWith("3|", Record(PlayerInformation.GetOwnCharacters(), 1));
             Assert.Equal(1, PlayerInformation.UsingCharacter);
-            Assert.Contains("CharactersShopMenu/myMoney_UILabel: 112", GameHost.Screen());
-            Assert.Contains("CharactersShopMenu/usingGO: Using", GameHost.Screen());
-            Assert.DoesNotContain("CharactersShopMenu/useGO: Use", GameHost.Screen());
+            List<string> screen = GameHost.Screen();
+            Assert.Contains("CharactersShopMenu/myMoney_UILabel: 112", screen);
+            Assert.Contains("CharactersShopMenu/usingGO: Using", screen);
+            Assert.DoesNotContain("CharactersShopMenu/useGO: Use", screen);
             Assert.Null(Engine.LastException);
         }
 
