@@ -508,6 +508,7 @@ public class ActiveValueMission : MonoBehaviour {
 			break;
 		case ActiveValueType.IsGet750PoisonDamageByToday:
 			PlayerActiveValueInformation.TodayActiveValue += 20;
+			PlayerActiveValueInformation.WeekActiveValue += 20;
 			PlayerActiveValueInformation.IsGet750PoisonDamageByToday_ActiveValue = 1;
 			break;
 		case ActiveValueType.IsGet500BurningDamageByToday:
