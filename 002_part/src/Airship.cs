@@ -266,6 +266,7 @@ public class Airship : Photon.PunBehaviour {
         isActive = true;
         startPosition = endPosition;
         endPosition = FindAirDropPoint(centerPoint, 400);
+        foundAirDropPoint = false;
         startPosToEndPosDistance = (endPosition - startPosition).magnitude;
         // endTime = travel time plus 60 s on the ground. Example: a 400-unit route at speed 5
         // gives startTime + 80 + 60.
