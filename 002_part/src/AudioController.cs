@@ -7,6 +7,8 @@ public class AudioController : MonoBehaviour
 
     private bool isVolumeUping;
     private bool isVolumeDowning;
+    private Coroutine volumeUpCoroutine;
+    private Coroutine volumeDownCoroutine;
 
     void Awake()
     {
@@ -17,7 +19,7 @@ public class AudioController : MonoBehaviour
     {
         if (isVolumeUping == false)
         {
-            StartCoroutine(VolumeUpToMax2(maxVolume));
+            volumeUpCoroutine = StartCoroutine(VolumeUpToMax2(maxVolume));
         }
     }
 
@@ -25,7 +27,7 @@ public class AudioController : MonoBehaviour
     {
         if (isVolumeDowning == false)
         {
-            StartCoroutine(VolumeDownToMin2(minVolume, finishedToDestroy));
+            volumeDownCoroutine = StartCoroutine(VolumeDownToMin2(minVolume, finishedToDestroy));
         }
     }
 
@@ -36,9 +38,8 @@ public class AudioController : MonoBehaviour
     {
         if (isVolumeDowning == true)
         {
-            // StopCoroutine by name only stops coroutines started by name; these are started by
-            // IEnumerator.
-            StopCoroutine("VolumeDownToMin2");
+            // The fade-out is stopped through the handle returned when it was started.
+            StopCoroutine(volumeDownCoroutine);
             isVolumeDowning = false;
         }
 
@@ -62,7 +63,7 @@ public class AudioController : MonoBehaviour
     {
         if (isVolumeUping == true)
         {
-            StopCoroutine("VolumeUpToMax2");
+            StopCoroutine(volumeUpCoroutine);
             isVolumeUping = false;
         }
 
