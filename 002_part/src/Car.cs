@@ -86,6 +86,7 @@ public class Car : Photon.PunBehaviour {
 	void Awake ()
 	{
 		carAudio = GetComponent<CarAudio>();
+		personSpeak = GetComponent<PersonSpeak>();
 
 		myRig = GetComponent<Rigidbody>();
 
