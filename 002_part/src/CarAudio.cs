@@ -50,6 +50,9 @@ public class CarAudio : MonoBehaviour
             brake_AudioSource.loop = true;
             brake_AudioSource.minDistance = 1;
             brake_AudioSource.volume = 0.2f;
+        }
+        if (!brake_AudioSource.isPlaying)
+        {
             brake_AudioSource.Play();
         }
     }
