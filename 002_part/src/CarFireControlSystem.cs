@@ -47,6 +47,10 @@ public class CarFireControlSystem : MonoBehaviour
             CheckOutRangeEnemy();
             GetEnemy();
             ReactionTime();
+            if (wasReaction)
+            {
+                AimTarget();
+            }
         }
     }
     public void Initialize_BYOWeapon(int id, bool isAI, int hitRate)
@@ -305,6 +309,10 @@ public class CarFireControlSystem : MonoBehaviour
         Vector3 directionOfEnemy = target.TransformDirection(Vector3.forward);//公式的D
         float angleBetweenPlayerAndDirection = Vector3.Angle(selfToTarget, directionOfEnemy);//算出E,D夾角 公式中的A
         float distance = selfToTarget.magnitude;//E長度 公式中的K
+        if (Mathf.Approximately(targetVelocity, 0f))
+        {
+            return target.position;
+        }
         float a = (1.0f - Mathf.Pow(bulletVelocity / targetVelocity, 2));//被開根號的左邊 公式中的Y
         float b = -2.0f * distance * Mathf.Cos(angleBetweenPlayerAndDirection * Mathf.Deg2Rad);//被開根號的右邊 公式中的V
         float c = distance* distance;//被開根號的右邊 公式中的X
