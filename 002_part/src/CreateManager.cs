@@ -182,11 +182,11 @@ public class CreateManager : MonoBehaviour
 
 	public GameItem InstantiateItem(int gameItemId, GameItemName gameItemName, Vector3 position)
 	{
-		// Adopts an id given by the caller and leaves itemsID at that value, so the next auto id
-		// from the other overload reuses it unless the caller moves past it.
+		// Adopts an id given by the caller and moves itemsID just past it, so the next auto id
+		// from the other overload follows it.
 		itemsID = gameItemId;
 		gameItemList.Add(GameObject.FindWithTag("WeaponsAndItemsDepot").GetComponent<WeaponsAndItemsDepot>().GetVirtualItems(gameItemName, position, Quaternion.identity).GetComponent<GameItem>());
-		gameItemList[gameItemList.Count - 1].id = itemsID;
+		gameItemList[gameItemList.Count - 1].id = itemsID ++;
 		return gameItemList[gameItemList.Count - 1];
 	}
 
