@@ -3,7 +3,7 @@ using ExitGames.Client.Photon;
 using System;
 
 /// <summary>
-/// Skill settings for equipment; isActiveSkill, lastTime and index are not set by
+/// Skill settings for equipment; lastTime and index are not set by
 /// SetEquipmentProperty.
 /// </summary>
 [Serializable]
@@ -59,9 +59,9 @@ public class Equipment : MonoBehaviour
 		base_viewPercent = _base_viewPercent;
 		base_hitRatePercent = _base_hitRatePercent;
 
-		// Replaces the skill object, so isActiveSkill, lastTime and index go back to defaults and
-		// the _isActiveSkill argument is not stored.
+		// Replaces the skill object, so lastTime and index go back to defaults.
 		skillProprety = new SkillProprety();
+		skillProprety.isActiveSkill = _isActiveSkill;
 		skillProprety.skillType = (SkillType)_skillType;
 		skillProprety.damage = _damage;
 		skillProprety.slowDonwPercent = _slowDonwPercent;
