@@ -202,7 +202,7 @@ public class Flag : MonoBehaviour {
 			temp =  Screen.width * 0.5f *  Mathf.Tan (Mathf.Deg2Rad * (  90 -  nowAngle));
 			t = new Vector3 (0, Screen.height * 0.5f +  temp, 0 );
 		} else if (nowAngle > 90 && nowAngle <  90 + centerToBottomAngle){
-			temp = Screen.width * 0.5f * Mathf.Tan (Mathf.Deg2Rad * ( 90 + centerToBottomAngle  -  nowAngle));
+			temp = Screen.height * 0.5f - Screen.width * 0.5f * Mathf.Tan (Mathf.Deg2Rad * ( nowAngle - 90));
 			t = new Vector3 (0, Screen.height * 0.5f - (Screen.height * .5f - temp) , 0 );
 		}else if (nowAngle > 90 + centerToBottomAngle && nowAngle < 180) {
 			temp = Screen.height * 0.5f* Mathf.Tan (Mathf.Deg2Rad * (180 -  nowAngle));
