@@ -96,9 +96,8 @@ public class FlagUI : MonoBehaviour {
 		case FlagType.Airship:
 			return "Airship_UI";
 		default:
-			// Except for Airship, the sprite name comes from this GameObject's name, not from the
-			// flag type.
-			return name + "_UI";
+			// Except for Airship, the sprite name comes from the flag type's name.
+			return flagType.ToString() + "_UI";
 		}
 	}
 
