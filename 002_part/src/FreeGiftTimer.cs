@@ -24,6 +24,9 @@ public class FreeGiftTimer : MonoBehaviour
     // 只是辅助使用 为了 update方法对倒计时的秒处理效率
     private float time;
 
+    // 获取网络时间时的本地运行时间
+    private float gotDateTimeRealtime;
+
     private void Start()
     {
         GetNetworkTime();
@@ -51,6 +54,8 @@ public class FreeGiftTimer : MonoBehaviour
         if (time != string.Empty)
         {
             lastGotDateTime = Convert.ToDateTime(time);
+
+            gotDateTimeRealtime = Time.realtimeSinceStartup;
 
             getNetworkTimeCompleted = true;
 
@@ -109,6 +114,8 @@ public class FreeGiftTimer : MonoBehaviour
         {
             needGetNewTime = false;
 
+            getNetworkTimeCompleted = false;
+
             GetNetworkTime();
         }
         TimeBackwards();
@@ -121,7 +128,7 @@ public class FreeGiftTimer : MonoBehaviour
 
     public void CalculateTheLastGotFreeGiftDateTime()
     {
-        PlayerInformation.SetFreeGiftTime(lastGotDateTime.AddSeconds(Mathf.Abs(leftSecond)).ToString());
+        PlayerInformation.SetFreeGiftTime(lastGotDateTime.AddSeconds(Time.realtimeSinceStartup - gotDateTimeRealtime).ToString());
         
         leftSecond = 10800;
         canGetGift = false;

@@ -204,6 +204,14 @@ namespace GameTests
             GameHost.Wait(3f * 3600f);
             GameHost.Press("GameGiftMenu", "GetGift");
             Assert.InRange(PlayerInformation.Money - coins, 150, 399);
+
+            // The main menu loaded again (as after a match) counts the three hours from this second gift.
+            coins = PlayerInformation.Money;
+            GameHost.LoadScene("MainMenu");
+            GameHost.Wait(3f);
+            GameHost.Press("GameGiftMenu", "OpenMenu");
+            GameHost.Press("GameGiftMenu", "GetGift");
+            Assert.Equal(coins, PlayerInformation.Money);
             Assert.Null(Engine.LastException);
         }
 
