@@ -140,7 +140,7 @@ public class FriendsListMenu : MonoBehaviour
                         if (friendInfoUIList_Online[k].playerID == _playerInfo[0])
                         {
                             friendInfoUIList_Online[k].SetPlayerName(_playerInfo[1]);
-                            return;
+                            break;
 
                         }
                     }
@@ -149,7 +149,7 @@ public class FriendsListMenu : MonoBehaviour
                         if (friendInfoUIList_Playing[k].playerID == _playerInfo[0])
                         {
                             friendInfoUIList_Playing[k].SetPlayerName(_playerInfo[1]);
-                            return;
+                            break;
                         }
                     }
                     for (int k = 0; k < friendInfoUIList_Offline.Count; ++k)
@@ -157,7 +157,7 @@ public class FriendsListMenu : MonoBehaviour
                         if (friendInfoUIList_Offline[k].playerID == _playerInfo[0])
                         {
                             friendInfoUIList_Offline[k].SetPlayerName(_playerInfo[1]);
-                            return;
+                            break;
                         }
                     }
                 }
