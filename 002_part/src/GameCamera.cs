@@ -109,9 +109,9 @@ public class GameCamera : MonoBehaviour {
 				//攝影機移動
 				{
 					if(!oldEffect) {
-						// kmh is only updated in CalculateSpeed, so on foot the lead keeps the
-						// last value. At 50 km/h the target sits 15.5 units ahead.
-						targetPosition = player.position + player.forward * kmh * 0.31f;
+						// kmh is only updated in CalculateSpeed, so the lead only applies while
+						// in a car. At 50 km/h the target sits 15.5 units ahead.
+						targetPosition = player.position + player.forward * (getOnCar ? kmh : 0) * 0.31f;
 						transform.position = Vector3.Lerp(transform.position, targetPosition, Time.deltaTime * followSpeed); //應該是看比較漂亮(鏡頭較慢跟上)
 					} else {
 						targetPosition = player.position;
