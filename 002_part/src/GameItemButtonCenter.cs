@@ -517,6 +517,20 @@ public class GameItemButtonCenter : MonoBehaviour {
                         }
                     }
                     break;
+                case TouchPhase.Canceled:
+                    if (Input.GetTouch(i).fingerId == touchingButtonID) {
+                        if (nowTouchButtonIndex >= 0 && nowTouchButtonIndex < 4) {
+                            if (humanPlayerControl.backpack.IsGrenade(nowTouchButtonIndex)) {
+                                HideParabola();
+                            }
+                            else {
+                                StopSearchEnemy();
+                            }
+                        }
+
+                        ClearTouchingButton();
+                    }
+                    break;
             }
         }
     }
@@ -605,7 +619,7 @@ public class GameItemButtonCenter : MonoBehaviour {
     public void CloseEquipmentBackpackMenuAndSuppliesShopMenu() {
         equipmentBackpackMenu.CloseMenu();
         if (suppliesShopMenu) {
-            equipmentBackpackMenu.CloseMenu();
+            suppliesShopMenu.CloseMenu();
         }
     }
 
