@@ -86,7 +86,7 @@ public class GameLeaderboardMenu : MonoBehaviour
         // removing.
         for (int i = listRoot_TodayChiJi.childCount - 1; i >= 0; i--)
         {
-            Destroy(listRoot_TodayChiJi.GetChild(i).gameObject);
+            DestroyImmediate(listRoot_TodayChiJi.GetChild(i).gameObject);
         }
     }    
     void Wait_TotalChiJi()
@@ -146,7 +146,7 @@ public class GameLeaderboardMenu : MonoBehaviour
     {
         for (int i = listRoot_MonthChiJi.childCount - 1; i >= 0; i--)
         {
-            Destroy(listRoot_MonthChiJi.GetChild(i).gameObject);
+            DestroyImmediate(listRoot_MonthChiJi.GetChild(i).gameObject);
         }
     }    
     void Wait_MonthChiJi()
@@ -202,7 +202,7 @@ public class GameLeaderboardMenu : MonoBehaviour
     {
         for (int i = listRoot_TotalScore.childCount - 1; i >= 0; i--)
         {
-            Destroy(listRoot_TotalScore.GetChild(i).gameObject);
+            DestroyImmediate(listRoot_TotalScore.GetChild(i).gameObject);
         }
     }    
     void Wait_TotalScore()
