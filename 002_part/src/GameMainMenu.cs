@@ -246,6 +246,7 @@ public class GameMainMenu : Photon.PunBehaviour
                                         string[] errorRoomsList = errorRooms.Split('|');
 
                                         string newErrorRoom = string.Empty;
+                                        bool isErrorRoom = false;
 
                                         for (int iiii = 0; iiii < errorRoomsList.Length; iiii++)
                                         {
@@ -280,14 +281,21 @@ public class GameMainMenu : Photon.PunBehaviour
                                                 }
                                             }
 
-                                            // The room is added once for every ErrorRooms entry
-                                            // that does not name it, so with three unrelated
-                                            // entries it appears three times in the candidate
-                                            // list.
-                                            if (!errorOK)
+                                            // An entry that names the room marks it so it is
+                                            // not added as a candidate.
+                                            if (errorOK)
                                             {
-                                                nearestlyCreatedRooms.Add(roomList[i]);
+                                                isErrorRoom = true;
                                             }
+                                        }
+
+                                        newErrorRoom = newErrorRoom.TrimEnd('|');
+
+                                        // The room is added once, and only when no ErrorRooms
+                                        // entry names it.
+                                        if (!isErrorRoom)
+                                        {
+                                            nearestlyCreatedRooms.Add(roomList[i]);
                                         }
 
                                         // PlayerPrefs is written back only when pruning changed
@@ -750,6 +758,7 @@ public class GameMainMenu : Photon.PunBehaviour
     {
         Debug.Log("OnJoinedRoom-----------------------------------------");
         isJoiningRoom = false;
+        isJoinAssignRoom = false;
 
         //按模式加载对应场景
         switch ((string)PhotonNetwork.room.CustomProperties["GameMode"])
