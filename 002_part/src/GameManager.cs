@@ -545,7 +545,7 @@ public class GameManager : Photon.PunBehaviour
     {
         Time.timeScale = 1;//时间恢复
 
-        gameState = GameState.WaittingRoom;
+        gameState = GameState.Playing;
 
         gameCamera.CloseBlur();//  关闭模糊
 
@@ -618,8 +618,9 @@ public class GameManager : Photon.PunBehaviour
 
                 if (!isCustomRoom)
                 {
-                    getMoney += Mathf.CeilToInt((int)playerBattleData.score * 0.01f);
-                    PlayerInformation.Money += getMoney;
+                    int scoreMoney = Mathf.CeilToInt((int)playerBattleData.score * 0.01f);
+                    getMoney += scoreMoney;
+                    PlayerInformation.Money += scoreMoney;
                 }
                 gameOverMenu_BattlefieldMode.SetGetMoney((int)getMoney);
                 int diamond = 0;
@@ -878,8 +879,9 @@ public class GameManager : Photon.PunBehaviour
 
             if (!isCustomRoom)
             {
-                getMoney += Mathf.CeilToInt((int)playerBattleData.score * 0.01f);
-                PlayerInformation.Money += getMoney;
+                int scoreMoney = Mathf.CeilToInt((int)playerBattleData.score * 0.01f);
+                getMoney += scoreMoney;
+                PlayerInformation.Money += scoreMoney;
             }
             gameOverMenu_BattlefieldMode.SetGetMoney((int)getMoney);
             int diamond = 0;
@@ -1510,7 +1512,7 @@ public class GameManager : Photon.PunBehaviour
             {
                 SceneManager.LoadScene("MainMenu");
             }
-            else if (gameState == GameState.Playing)
+            else if (gameState == GameState.Playing || gameState == GameState.WaittingRoom)
             {
                 if (gameState == GameState.WaittingRoom || gameMode == GameMode.Tutorial)
                 {

@@ -164,6 +164,9 @@ namespace GameTests
             human.transform.position = new Vector3(LastSafeSpot().x, human.transform.position.y, LastSafeSpot().z);
             Land(human);
             Assert.Equal(100, (int)human.humanProperty.nowHp);
+            GameHost.Press("GameManager", "GamePause");
+            GameHost.Press("GameManager", "GameResume");
+            Assert.Equal(GameState.Playing, GameManager.gameState);
 
             StandFor(human, FarOutsideTheGas(), 200f);
             GameHost.Wait(3f);
@@ -557,6 +560,20 @@ namespace GameTests
             // One who leaves still counts among the survivors.
             Assert.Contains("GameOverMenu/survivor_UILabel: " + (leaveEarly ? "2th" : "1th"), screen);
             Assert.Contains("GameOverMenu/score_UILabel: Score:  " + (leaveEarly ? -6 : 0), screen);
+        }
+
+        [Fact]
+        public void LeavingTheWaitingRoomGoesBackToTheMainMenu()
+        {
+            StartAtMainMenu();
+            GameHost.Press("GameMainMenu", "FastMatch_BattleRoyaleMode_OnePlayerPerTeam");
+            GameHost.Wait(8f);
+            Assert.Equal("WaittingRoom", SceneManager.GetActiveScene().name);
+
+            GameHost.Press("GameManager", "LeaveRoom");
+            GameHost.Wait(3f);
+
+            Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
         }
 
         [Fact]
