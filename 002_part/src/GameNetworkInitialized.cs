@@ -179,7 +179,7 @@ public class GameNetworkInitialized : Photon.PunBehaviour
         // dropped and the scene is reloaded.
         if (PlayerInformation.ServerIPs != serverIPs)
         {
-            PlayerInformation.ServerIPs = serverIPs;
+            serverIPs = PlayerInformation.ServerIPs;
 
             // Repeating checks are cancelled before the reload so none of them fires against the
             // disconnected client.
