@@ -174,10 +174,10 @@ public class GameNetworkInitialized_Login : Photon.PunBehaviour
     private void CheckServerIP()
     {
         // serverIPs holds the value read in Awake. If PlayerInformation.ServerIPs changes later,
-        // the field is written back to that value and the scene reloads.
+        // the field takes the new value and the scene reloads.
         if (PlayerInformation.ServerIPs != serverIPs)
         {
-            PlayerInformation.ServerIPs = serverIPs;
+            serverIPs = PlayerInformation.ServerIPs;
             CancelInvoke("CheckPhotonConnect");
             CancelInvoke("CheckPlayerNetworkID");
             CancelInvoke("CheckConnectStatus");
