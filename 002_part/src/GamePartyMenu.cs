@@ -56,6 +56,7 @@ public class GamePartyMenu : MonoBehaviour
 
         // 中斷派隊長檢查隊員是否Ready
         CancelInvoke("CheckIsAllReady");
+        CancelInvoke("FindLeader");
 
         readyStatus = false;
         lastReadyStatus = false;
@@ -228,14 +229,14 @@ public class GamePartyMenu : MonoBehaviour
     {
         if (TeamInfosManager.IsLeader(PlayerInformation.GetPlayerNetworkID()))
         {
-            // Every teammate is counted, including the leader, and each ready UI slot subtracts
+            // Every teammate is counted, including the leader, and each visible ready UI slot subtracts
             // one. The start option appears only when the two counts match exactly; for example, 3
             // teammates with 3 ready slots gives 0.
             int playerNum = TeamInfosManager.myTeamInfo.teammateInfoList.Count;
 
             for (int i = 0; i < teammateInfoUIs.Length; i++)
             {
-                if (teammateInfoUIs[i].isReady)
+                if (teammateInfoUIs[i].gameObject.activeSelf && teammateInfoUIs[i].isReady)
                 {
                     playerNum -= 1;
                 }
