@@ -97,7 +97,7 @@ public class GameSyncTimer : Photon.PunBehaviour
     [PunRPC]
     void Sync_Request(PhotonMessageInfo info)
     {
-        if (PhotonNetwork.isMasterClient)
+        if (PhotonNetwork.isMasterClient && isInitialized)
         {
             photonView.RPC("RPCSyncNetworkTime", info.sender, startTime);
         }
@@ -157,9 +157,9 @@ public class GameSyncTimer : Photon.PunBehaviour
                 if (PhotonNetwork.time - lastNetworkTime < 0)
                 {
                     double delta = PhotonNetwork.time - lastNetworkTime;
-                    if (delta < (-1.5f))
+                    if (delta > (-1.5f))
                     {
-                        lastNetworkTime = lastNetworkTime - delta;
+                        lastNetworkTime = lastNetworkTime + delta;
                         realTotalPassTime = PhotonNetwork.time - lastNetworkTime;
                     }
                     else
@@ -197,9 +197,9 @@ public class GameSyncTimer : Photon.PunBehaviour
                 if (PhotonNetwork.time - lastNetworkTime < 0)
                 {
                     double delta = PhotonNetwork.time - lastNetworkTime;
-                    if (delta < (-1.5f))
+                    if (delta > (-1.5f))
                     {
-                        lastNetworkTime = lastNetworkTime - delta;
+                        lastNetworkTime = lastNetworkTime + delta;
                         realTotalPassTime = PhotonNetwork.time - lastNetworkTime;
                     }
                     else
