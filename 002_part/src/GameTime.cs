@@ -107,9 +107,9 @@ public class GameTime : MonoBehaviour
             if (isSyncNetworkTime)
             {
                 DateTime tempDateTime = nowDateTime.AddSeconds(Time.realtimeSinceStartup - lastSyncTime);
-                // Whole days since the last sync; at least 86400 seconds must pass before this
-                // reaches 1.
-                int tempInt = (tempDateTime - nowDateTime).Days;
+                // Calendar days crossed since the last sync; this reaches 1 once midnight
+                // passes.
+                int tempInt = (tempDateTime.Date - nowDateTime.Date).Days;
                 if (tempInt >= 1)
                 {
                     InvokeRepeating("GetNetworkTime", 0, 15);
