@@ -692,7 +692,7 @@ public class HumanFireControlSystem : Photon.PunBehaviour
                     if (enemyList[i] != nowGetOn_CarCode && distance <= 1600)
                     {
                         Car car = enemyList[i].GetComponentInParent<Car>();
-                        if (!car.beDestroy && car.IsEnemyInCar(human.teamID))
+                        if (!car.beDestroy && car.IsEnemyInCar(human.armyGroupID))
                         {
                             if (count == -1 || distance < count)
                             {
@@ -736,8 +736,8 @@ public class HumanFireControlSystem : Photon.PunBehaviour
     }
 
     /// <summary>
-    /// Removes only leading entries that are gone, inactive or out of range. It stops at the first
-    /// entry that is still valid.
+    /// Removes every entry that is gone, inactive or out of range. Entries that are still valid
+    /// are kept.
     /// </summary>
     private void CheckOutRangeEnemy()
     {
@@ -752,7 +752,7 @@ public class HumanFireControlSystem : Photon.PunBehaviour
             }
             else
             {
-                break;
+                continue;
             }
         }
     }
