@@ -67,6 +67,7 @@ public class HumanRoofTrigger : MonoBehaviour
 						}
 
 						if (!isAdd) {
+							gameObject.Add (rayHits [i].collider.gameObject);
 							nowFloorNum2++;
 						}
 					} else {
