@@ -91,6 +91,7 @@ public class LastTeammateMenu : MonoBehaviour
         {
             Destroy(lastTeammateListRoot.GetChild(i).gameObject);
         }
+        lastTeammateListRoot.DetachChildren();
     }
     /// <summary>
     /// 好友申请
