@@ -77,6 +77,7 @@ public class Leaderboard : MonoBehaviour
         canUpdate = false;
         CancelInvoke("Wait");
         Invoke("Wait", 10f);
+        ClearPlayerInfos();
         InstantiatePlayerInfos(playerInfos);
         switch (leaderboardNum)
         {
