@@ -170,7 +170,7 @@ public class LoginSystem : MonoBehaviour
 
     private void GetPlayerAllDataCompleted(string text)
     {
-        if(!isGetPlayerAllData)
+        if(!isGetPlayerAllData && text != string.Empty)
         {
             isGetPlayerAllData = true;
             CancelInvoke("GetPlayerAllData");
