@@ -154,8 +154,8 @@ public class Map : MonoBehaviour
             Show();
         }
         // wasInstantiated is set before the coroutine starts, so a second call during the build
-        // cannot start a duplicate build.
-        if (!wasInstantiated )
+        // cannot start a duplicate build. An inactive chunk waits until it is shown to build.
+        if (!wasInstantiated && gameObject.activeInHierarchy)
         {
             wasInstantiated = true;
             StartCoroutine(InstantiateObjs2(instantiateOneByOne));
