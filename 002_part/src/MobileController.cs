@@ -283,12 +283,12 @@ public class MobileController : MonoBehaviour
                            joystick.UpdateJoystick_Moved(nguiCamera.ScreenToWorldPoint(Input.GetTouch(i).position)); 
                     } 
             } 
-            else if (Input.GetTouch(i).phase == TouchPhase.Ended)                   //Ended touch   
+            else if (Input.GetTouch(i).phase == TouchPhase.Ended || Input.GetTouch(i).phase == TouchPhase.Canceled)   //Ended touch   
             { 
                 if (Input.GetTouch(i).fingerId == touchingJoystickID)               //when finger Index match. 
                 { 
-                    // Only the Ended phase frees the stick; a Canceled touch leaves
-                    // touchingJoystickID set, and no new touch can take the stick after that.
+                    // Both the Ended and Canceled phases free the stick, so a new touch can take
+                    // it afterwards.
                     isTouchingJoystick = false;                                     //Joystick setting. 
                     touchingJoystickID = 99; 
                     joystick.ResetPosition(); 
