@@ -40,6 +40,7 @@ public class NGUIGameObject : MonoBehaviour
     public void Show()
     {
         isShow = true;
+        Initialized_NGUIGameObject();
         this.transform.localPosition = _originPosition;
     }
 
