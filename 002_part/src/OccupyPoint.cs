@@ -331,7 +331,7 @@ public class OccupyPoint : Photon.PunBehaviour
         occupyState = OccupyState.Pause;
 
 
-        if (owner != _owner)
+        if (owner != _owner && myHuman != null)
         {
             switch (_owner)
             {
@@ -391,7 +391,7 @@ public class OccupyPoint : Photon.PunBehaviour
                     {
                         blueOccupyValue = 10;
 
-                        owner = owner_Blue;
+                        if (PhotonNetwork.isMasterClient) owner = owner_Blue;
                         occupyState = OccupyState.Pause;
 
                         if (PhotonNetwork.isMasterClient)
@@ -453,7 +453,7 @@ public class OccupyPoint : Photon.PunBehaviour
                     {
                         redOccupyValue = 10;
 
-                        owner = owner_Red;
+                        if (PhotonNetwork.isMasterClient) owner = owner_Red;
                         occupyState = OccupyState.Pause;
 
                         if (PhotonNetwork.isMasterClient)
