@@ -180,7 +180,11 @@ public class ParachutesShopMenu : MonoBehaviour {
         nowShopParachuteInfo.ShowYellowBG();
 
         if(shopCharactersInstantiatePoint.childCount > 0)
-            Destroy(shopCharactersInstantiatePoint.GetChild(0).gameObject);
+        {
+            GameObject oldCharacter = shopCharactersInstantiatePoint.GetChild(0).gameObject;
+            oldCharacter.transform.SetParent(null);
+            Destroy(oldCharacter);
+        }
 
         GameObject ggg = Instantiate(shopParachuteInfo.character_Prefab, shopCharactersInstantiatePoint) as GameObject;
         ggg.transform.localPosition = Vector3.zero;
