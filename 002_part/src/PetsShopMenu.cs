@@ -277,8 +277,8 @@ public class PetsShopMenu : MonoBehaviour
 		}
 		nowShopPetInfo = shopPetInfo;
 		nowShopPetInfo.ShowYellowBG();
-		if (shopCharactersInstantiatePoint.childCount > 0) {
-			Destroy(shopCharactersInstantiatePoint.GetChild(0).gameObject);
+		for (int i = shopCharactersInstantiatePoint.childCount - 1; i >= 0; i--) {
+			Destroy(shopCharactersInstantiatePoint.GetChild(i).gameObject);
 		}
 		
 		if (shopPetInfo.character_Prefab != null) {
