@@ -20,9 +20,9 @@ public class PlayerActiveValueInformation
 
     /// <summary>
     /// Resets the daily counters and flags to 0. Each assignment goes through its setter, so this
-    /// raises the upload flag and calls ObscuredPrefs.Save once per field, about 27 times.
-    /// IsGet50KillsByToday_ActiveValue is not among the fields reset here, so it keeps its value
-    /// across this call.
+    /// raises the upload flag and calls ObscuredPrefs.Save once per field, about 28 times.
+    /// IsGet50KillsByToday_ActiveValue is among the fields reset here, together with the other
+    /// daily flags.
     /// </summary>
     public static void ClearTodayData()
     {
@@ -38,6 +38,7 @@ public class PlayerActiveValueInformation
         PlayerActiveValueInformation.ACritDamageTo100Damage_ActiveValue = 0;
         PlayerActiveValueInformation.KnockDownEnemy50MetersAway_ActiveValue = 0;
         PlayerActiveValueInformation.ReducesEnemyMovementSpeedBy60Percent_ActiveValue = 0;
+        PlayerActiveValueInformation.IsGet50KillsByToday_ActiveValue = 0;
         PlayerActiveValueInformation.IsGet750PoisonDamageByToday_ActiveValue = 0;
         PlayerActiveValueInformation.IsGet500BurningDamageByToday_ActiveValue = 0;
         PlayerActiveValueInformation.IsGet5000CritDamageByToday_ActiveValue = 0;
@@ -266,8 +267,8 @@ public class PlayerActiveValueInformation
     }
 
     /// <summary>
-    /// This key is packed and restored at index 14 like the other flags, but ClearTodayData leaves
-    /// it alone.
+    /// This key is packed and restored at index 14 like the other flags, and ClearTodayData resets
+    /// it with them.
     /// </summary>
     public static int IsGet50KillsByToday_ActiveValue
     {
