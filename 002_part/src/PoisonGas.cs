@@ -422,9 +422,9 @@ public class PoisonGas : MonoBehaviour
             poisonGasTextures_Safe.SetStep(safeAreaStep - 1);
             if (safeAreaStep != 1)
             {
-                // If the pause is at least 60 seconds, the 60-second warning is skipped, because
-                // the broadcast below already announces the full pause length.
-                if (pauseTimeOfStep[safeAreaStep - 2] < 60f)
+                // If the pause is not longer than 60 seconds, the 60-second warning is skipped,
+                // because the broadcast below already announces the full pause length.
+                if (pauseTimeOfStep[safeAreaStep - 2] > 60f)
                 {
                     wasShow60 = false;
                 }
@@ -432,7 +432,7 @@ public class PoisonGas : MonoBehaviour
                 {
                     wasShow60 = true;
                 }
-                if (pauseTimeOfStep[safeAreaStep - 2] < 30f)
+                if (pauseTimeOfStep[safeAreaStep - 2] > 30f)
                 {
                     wasShow30 = false;
                 }
@@ -440,7 +440,7 @@ public class PoisonGas : MonoBehaviour
                 {
                     wasShow30 = true;
                 }
-                if (pauseTimeOfStep[safeAreaStep - 2] < 15f)
+                if (pauseTimeOfStep[safeAreaStep - 2] > 15f)
                 {
                     wasShow15 = false;
                 }
