@@ -112,7 +112,7 @@ public struct TeamInfo
             }
         }
 
-        leaderID = teammateInfoList[0].playerId;
+        leaderID = teammateInfoList.Count > 0 ? teammateInfoList[0].playerId : string.Empty;
     }
 
     public string DebugList()
