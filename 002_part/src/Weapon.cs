@@ -273,6 +273,7 @@ public class Weapon : MonoBehaviour
 		buttonNum = _buttonNum;
 		if (!reloading && CheckIsReady())
 		{
+			lastShotTime = Time.time;
 			ThrowGrenade(force);
 			PlayThrowGrenadeSound();
 			bandolierAmmunitionQuantity--;
@@ -536,6 +537,10 @@ public class Weapon : MonoBehaviour
 			bandolierAmmunitionQuantity--;
 			ownAmmunitionQuantity--;
 			CheckAmmunitionQuantity();
+			if ((int)bandolierAmmunitionQuantity <= 0)
+			{
+				ak47ShotCount = 0;
+			}
 		}
 		ak47ShotCount--;
 		if (ak47ShotCount > 0)
