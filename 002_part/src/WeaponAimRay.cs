@@ -32,7 +32,7 @@ public class WeaponAimRay : MonoBehaviour
 
 	public void ShowRayLightPoint(Vector3 normal)
 	{
-		if (!base.gameObject.activeSelf)
+		if (!rayLightPoint.activeSelf)
 		{
 			rayLightPoint.SetActive(true);
 		}
@@ -40,7 +40,7 @@ public class WeaponAimRay : MonoBehaviour
 
 	public void HideRayLightPoint()
 	{
-		if (!base.gameObject.activeSelf)
+		if (rayLightPoint.activeSelf)
 		{
 			rayLightPoint.SetActive(false);
 		}
