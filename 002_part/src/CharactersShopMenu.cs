@@ -235,9 +235,9 @@ public class CharactersShopMenu : MonoBehaviour
         nowShopCharacterInfo = shopCharacterInfo;
         nowShopCharacterInfo.ShowYellowBG();
 
-        if (shopCharactersInstantiatePoint.childCount > 0)
+        for (int i = shopCharactersInstantiatePoint.childCount - 1; i >= 0; i--)
         {
-            Destroy(shopCharactersInstantiatePoint.GetChild(0).gameObject);
+            Destroy(shopCharactersInstantiatePoint.GetChild(i).gameObject);
         }
         GameObject newCharactor = (GameObject)Instantiate(shopCharacterInfo.character_Prefab, shopCharactersInstantiatePoint);
         newCharactor.transform.localPosition = Vector3.zero;
