@@ -36,10 +36,10 @@ public class AddFriendMenu : MonoBehaviour {
 				lastSearchIdOrNickname = idOrNickname;
 				lastSearchFriendsTime = Time.time;
 				ClearSearchFriendInfoUIs();
-				UIPanel uiPanel = searchFriendInfoUIs_InstantiatePoint.GetComponentInParent<UIPanel>();
+				UIPanel scrollViewPanel = searchFriendInfoUIs_InstantiatePoint.GetComponentInParent<UIPanel>();
 				// Resets the scroll view to its top so the new results start in view.
-				uiPanel.clipOffset = new Vector2(0f,0f);
-				uiPanel.transform.localPosition = new Vector3(-7f,-270f,0f);
+				scrollViewPanel.clipOffset = new Vector2(0f,0f);
+				scrollViewPanel.transform.localPosition = new Vector3(-7f,-270f,0f);
 				// The search is sent as a chat message on the "MainMenu" channel. Replies come
 				// back asynchronously.
 				ChatHandler.Instance.Client.PublishMessage("MainMenu", "#SearchPlayer/" + idOrNickname, false);
