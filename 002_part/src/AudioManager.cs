@@ -7,7 +7,7 @@ public class AudioManager : MonoBehaviour
     {
         GameObject oneShotAudio = new GameObject("One shot audio");
         oneShotAudio.transform.position = position;
-        AudioSource aSource = oneShotAudio.AddComponent<AudioSource>() as AudioSource;
+        AudioSource aSource = oneShotAudio.AddComponent<AudioSource>();
         aSource.clip = clip;
         aSource.minDistance = minDistance;
         aSource.maxDistance = maxDistance;
@@ -36,7 +36,7 @@ public class AudioManager : MonoBehaviour
             GameObject oneShotAudio = new GameObject("One shot audio");
             oneShotAudio.transform.position = father.position;
             oneShotAudio.transform.parent = father;
-            AudioSource aSource = oneShotAudio.AddComponent<AudioSource>() as AudioSource;
+            AudioSource aSource = oneShotAudio.AddComponent<AudioSource>();
             aSource.clip = clip;
             aSource.minDistance = minDistance;
             aSource.maxDistance = maxDistance;
@@ -69,7 +69,7 @@ public class AudioManager : MonoBehaviour
             GameObject oneShotAudio = new GameObject("One shot audio");
             oneShotAudio.transform.position = father.position;
             oneShotAudio.transform.parent = father;
-            AudioSource aSource = oneShotAudio.AddComponent<AudioSource>() as AudioSource;
+            AudioSource aSource = oneShotAudio.AddComponent<AudioSource>();
             aSource.clip = clip;
             aSource.minDistance = minDistance;
             aSource.maxDistance = maxDistance;
@@ -96,7 +96,7 @@ public class AudioManager : MonoBehaviour
     public static AudioSource PlayAudioClip_2D(AudioClip clip, float volume)
     {
         GameObject oneShotAudio = new GameObject("One shot audio");
-        AudioSource aSource = oneShotAudio.AddComponent<AudioSource>() as AudioSource;
+        AudioSource aSource = oneShotAudio.AddComponent<AudioSource>();
         aSource.clip = clip;
         aSource.volume = volume;
 
