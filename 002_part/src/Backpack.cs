@@ -1066,16 +1066,16 @@ public class Backpack : Photon.PunBehaviour {
 
 		if(photonView.isMine){
 
-			int num=0;
+			int unloadedCount=0;
 
 			for(int i=0;i<equipments.Length;i++){
-				num+=UnloadEquipment(i,num,false)?1:0;
+				unloadedCount+=UnloadEquipment(i,unloadedCount,false)?1:0;
 			}
 			for(int i=0;i<gameBackpackItemInfos_Weapon.Length;i++){//武器欄
-				num+=UnloadWeapon(i,true,num,false)?1:0;
+				unloadedCount+=UnloadWeapon(i,true,unloadedCount,false)?1:0;
 			}
 			for(int i=0;i<gameBackpackItemInfos_Heal.Length;i++){//回復欄
-				num+=UnloadHeal(i,true,num,false)?1:0;
+				unloadedCount+=UnloadHeal(i,true,unloadedCount,false)?1:0;
 			}
 
 		}
