@@ -107,7 +107,7 @@ public class Car : Photon.PunBehaviour {
 		Invoke("CheckVisible", 1.0f);
 
 		if(GameManager.gameState == GameState.Playing){
-			if((int)GameManager.gameMode == 0 || GameManager.gameMode == GameMode.BattlefieldMode){
+			if(GameManager.gameMode == GameMode.BattleRoyaleMode || GameManager.gameMode == GameMode.BattlefieldMode){
 				poisonGas = GameObject.FindWithTag("PoisonGas").GetComponent<PoisonGas>();
 				
 				InvokeRepeating("CheckIsEnterPoisonGas", Random.Range(0.11f, 1.01f), 1.0f);
@@ -183,7 +183,7 @@ public class Car : Photon.PunBehaviour {
 		if(_beDestroy){
 			myRig.isKinematic = false;
 
-			GameObject go = (GameObject)Instantiate(ignitionPoint_Prefab, ignitionPoint.position, Quaternion.identity);
+			GameObject go = Instantiate(ignitionPoint_Prefab, ignitionPoint.position, Quaternion.identity);
 			go.transform.parent = ignitionPoint;
 
 			beDestroy = true;
@@ -227,7 +227,7 @@ public class Car : Photon.PunBehaviour {
 		CancelInvoke("CheckVisible");
 
 		//determine poisonGas
-		if((int)GameManager.gameMode == 0 || GameManager.gameMode == GameMode.BattlefieldMode){
+		if(GameManager.gameMode == GameMode.BattleRoyaleMode || GameManager.gameMode == GameMode.BattlefieldMode){
 			CancelInvoke("CheckIsEnterPoisonGas");
 		}
 	}
@@ -239,7 +239,7 @@ public class Car : Photon.PunBehaviour {
 		Invoke("CheckVisible", 1.0f);
 
 		//determine poisonGas
-		if((int)GameManager.gameMode == 0 || GameManager.gameMode == GameMode.BattlefieldMode){
+		if(GameManager.gameMode == GameMode.BattleRoyaleMode || GameManager.gameMode == GameMode.BattlefieldMode){
 			InvokeRepeating("CheckIsEnterPoisonGas", Random.Range(0.11f, 1.01f), 1.0f);
 		}
 	}
