@@ -39,7 +39,7 @@ public class CarSprayOfWaterTrigger : MonoBehaviour
                 myRig.drag = 3;
             }
             GameObject spObj;
-            spObj = Instantiate(sprayOfWater_Prefab, transform.position, transform.rotation) as GameObject;
+            spObj = Instantiate(sprayOfWater_Prefab, transform.position, transform.rotation);
             sprayOfWater = spObj.transform;
             sprayOfWater.parent = transform;
             audioController = AudioManager.PlayAudioClip_LoopAsChild(audioClip2, transform, 1f, 100, 0.5f, 1).gameObject.AddComponent<AudioController>();
