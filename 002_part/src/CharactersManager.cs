@@ -11,7 +11,7 @@ public class CharactersManager : MonoBehaviour
     {
         InstantiateCharacter(PlayerInformation.UsingCharacter, myCharacterPoint);
     }
-    public void InstantiateCharacter(int num, Transform parent)
+    public void InstantiateCharacter(int characterIndex, Transform parent)
     {
         // Only the first child is removed, so each point holds one character.
         if(parent.childCount > 0)
@@ -19,9 +19,9 @@ public class CharactersManager : MonoBehaviour
             Destroy(parent.GetChild(0).gameObject);
         }
         GameObject g;
-        g = Instantiate(characters[num], Vector3.zero, Quaternion.identity, parent);
+        g = Instantiate(characters[characterIndex], Vector3.zero, Quaternion.identity, parent);
         g.transform.localPosition = Vector3.zero;
         // Copies the prefab's rotation, because instantiating with identity would discard it.
-        g.transform.localEulerAngles = characters[num].transform.localEulerAngles;
+        g.transform.localEulerAngles = characters[characterIndex].transform.localEulerAngles;
     }
 }
