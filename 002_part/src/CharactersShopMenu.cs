@@ -239,7 +239,7 @@ public class CharactersShopMenu : MonoBehaviour
         {
             Destroy(shopCharactersInstantiatePoint.GetChild(i).gameObject);
         }
-        GameObject newCharactor = (GameObject)Instantiate(shopCharacterInfo.character_Prefab, shopCharactersInstantiatePoint);
+        GameObject newCharactor = Instantiate(shopCharacterInfo.character_Prefab, shopCharactersInstantiatePoint);
         newCharactor.transform.localPosition = Vector3.zero;
         newCharactor.GetComponent<TweenRotation>().PlayForward();
 
