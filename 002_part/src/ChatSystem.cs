@@ -48,18 +48,18 @@ public class ChatSystem : MonoBehaviour
 		{
 			if (senderTeamID == PlayerInformation.MyTeamID)
 			{
-				HumanIdNameColor humanIdNameColor2 = teammateManager.FindHumanIdNameColorByID(senderID);
-				chatWindow.AddMessage_Public(humanIdNameColor2.textColor, senderName, message);
+				HumanIdNameColor humanIdNameColor = teammateManager.FindHumanIdNameColorByID(senderID);
+				chatWindow.AddMessage_Public(humanIdNameColor.textColor, senderName, message);
 			}
 			else if (senderArmyGroupID == PlayerInformation.MyArmyGroupID)
 			{
 				chatWindow.AddMessage_Public("[006CFFFF]", senderName, message);
 			}
-			Human human2 = gameManager.FindHumanByID(senderID);
+			Human human = gameManager.FindHumanByID(senderID);
 			// During play a sender on the plane also gets a bubble, unlike the waiting room.
-			if (human2 != null && (human2.isShowUI || human2.nowCar != null || human2.onPlane))
+			if (human != null && (human.isShowUI || human.nowCar != null || human.onPlane))
 			{
-				human2.Say(message);
+				human.Say(message);
 			}
 		}
 	}
