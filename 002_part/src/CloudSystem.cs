@@ -46,8 +46,8 @@ public class CloudSystem : MonoBehaviour
 	{
 		// Pre-placing tries 1 to 3 clouds (Range upper bound excluded); a try may place nothing if
 		// too close to another.
-		int num = Random.Range(1, 4);
-		for (int i = 0; i < num; i++)
+		int tryCount = Random.Range(1, 4);
+		for (int i = 0; i < tryCount; i++)
 		{
 			PersetInstantiateCloud();
 		}
@@ -72,8 +72,8 @@ public class CloudSystem : MonoBehaviour
 		position.x -= 30f;
 		position.z -= 30f;
 		GameObject obj = Object.Instantiate(cloudPrefabs[Random.Range(0, cloudPrefabs.Length)], position, Quaternion.Euler(new Vector3(0f, isRandomRotation ? Random.Range(0, 360) : 0, 0f)));
-		Cloud component = obj.GetComponent<Cloud>();
-		component.Active(2f, cloudColor);
+		Cloud cloud = obj.GetComponent<Cloud>();
+		cloud.Active(2f, cloudColor);
 		clouds.Add(obj.transform);
 	}
 
@@ -91,8 +91,8 @@ public class CloudSystem : MonoBehaviour
 		position.x -= 30f;
 		position.z -= 30f;
 		GameObject obj = Object.Instantiate(cloudPrefabs[Random.Range(0, cloudPrefabs.Length)], position, Quaternion.Euler(new Vector3(0f, isRandomRotation ? Random.Range(0, 360) : 0, 0f)));
-		Cloud component = obj.GetComponent<Cloud>();
-		component.Active(2f, cloudColor);
+		Cloud cloud = obj.GetComponent<Cloud>();
+		cloud.Active(2f, cloudColor);
 		clouds.Add(obj.transform);
 	}
 
@@ -116,21 +116,21 @@ public class CloudSystem : MonoBehaviour
 		position.x -= 30f;
 		position.z -= 30f;
 		GameObject obj = Object.Instantiate(cloudPrefabs[Random.Range(0, cloudPrefabs.Length)], position, Quaternion.Euler(new Vector3(0f, isRandomRotation ? Random.Range(0, 360) : 0, 0f)));
-		Cloud component = obj.GetComponent<Cloud>();
-		component.Active(2f, cloudColor);
+		Cloud cloud = obj.GetComponent<Cloud>();
+		cloud.Active(2f, cloudColor);
 		clouds.Add(obj.transform);
 	}
 
 	private void CheckDistance()
 	{
-		for (int num = clouds.Count - 1; num >= 0; num--)
+		for (int i = clouds.Count - 1; i >= 0; i--)
 		{
 			// Culls clouds more than destroyDistance away; iterating backwards keeps indices valid
 			// while removing.
-			if ((clouds[num].position - gameCamera.position).sqrMagnitude > destroyDistance * destroyDistance)
+			if ((clouds[i].position - gameCamera.position).sqrMagnitude > destroyDistance * destroyDistance)
 			{
-				Object.Destroy(clouds[num].gameObject);
-				clouds.RemoveAt(num);
+				Object.Destroy(clouds[i].gameObject);
+				clouds.RemoveAt(i);
 			}
 		}
 	}
