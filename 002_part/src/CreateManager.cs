@@ -78,12 +78,12 @@ public class CreateManager : MonoBehaviour
 				Vector3 position = poisonGas.targetPositionOfStep[1];
 				// Holds the squared radius, to compare against sqrMagnitude without a square root:
 				// a step size of 0.5 gives 100*0.5 = 50 units, stored as 2500.
-				float radius = 100 * poisonGas.sizeOfStep[1] * 100 * poisonGas.sizeOfStep[1];
+				float sqrRadius = 100 * poisonGas.sizeOfStep[1] * 100 * poisonGas.sizeOfStep[1];
 				for(int i = 0; i < randomItemsCreatePoints_2.Length; i ++)
 				{
 					// Only horizontal distance counts; the point's height is zeroed before the
 					// test.
-					if((new Vector3(randomItemsCreatePoints_2[i].transform.position.x, 0, randomItemsCreatePoints_2[i].transform.position.z) - position).sqrMagnitude < radius)
+					if((new Vector3(randomItemsCreatePoints_2[i].transform.position.x, 0, randomItemsCreatePoints_2[i].transform.position.z) - position).sqrMagnitude < sqrRadius)
 					{
 						gameItemList.Add(randomItemsCreatePoints_2[i].InstantiateItem(gameCamera));
 						gameItemList[gameItemList.Count - 1].id = itemsID ++;
@@ -93,10 +93,10 @@ public class CreateManager : MonoBehaviour
 			else
 			{
 				Vector3 position = poisonGas.targetPositionOfStep[2];
-				float radius = 100 * poisonGas.sizeOfStep[2] * 100 * poisonGas.sizeOfStep[2];
+				float sqrRadius = 100 * poisonGas.sizeOfStep[2] * 100 * poisonGas.sizeOfStep[2];
 				for(int i = 0; i < randomItemsCreatePoints_3.Length; i ++)
 				{
-					if((new Vector3(randomItemsCreatePoints_3[i].transform.position.x, 0, randomItemsCreatePoints_3[i].transform.position.z) - position).sqrMagnitude < radius)
+					if((new Vector3(randomItemsCreatePoints_3[i].transform.position.x, 0, randomItemsCreatePoints_3[i].transform.position.z) - position).sqrMagnitude < sqrRadius)
 					{
 						gameItemList.Add(randomItemsCreatePoints_3[i].InstantiateItem(gameCamera));
 						gameItemList[gameItemList.Count - 1].id = itemsID ++;
@@ -137,11 +137,11 @@ public class CreateManager : MonoBehaviour
 			else if(PlayerInformation.StartGamePlayersCount >= 10)
 			{
 				Vector3 position = poisonGas.targetPositionOfStep[1];
-				float radius = 100 * poisonGas.sizeOfStep[1] * 100 * poisonGas.sizeOfStep[1];
+				float sqrRadius = 100 * poisonGas.sizeOfStep[1] * 100 * poisonGas.sizeOfStep[1];
 				// Cars always use the first point set, even when items use the second or third.
 				for(int i = 0; i < randomCarsCreatePoints_1.Length; i ++)
 				{
-					if((new Vector3(randomCarsCreatePoints_1[i].transform.position.x, 0, randomCarsCreatePoints_1[i].transform.position.z) - position).sqrMagnitude < radius)
+					if((new Vector3(randomCarsCreatePoints_1[i].transform.position.x, 0, randomCarsCreatePoints_1[i].transform.position.z) - position).sqrMagnitude < sqrRadius)
 					{
 						randomCarsCreatePoints_1[i].InstantiateItem(carsViewID ++, 80);
 					}
@@ -150,10 +150,10 @@ public class CreateManager : MonoBehaviour
 			else
 			{
 				Vector3 position = poisonGas.targetPositionOfStep[2];
-				float radius = 100 * poisonGas.sizeOfStep[2] * 100 * poisonGas.sizeOfStep[2];
+				float sqrRadius = 100 * poisonGas.sizeOfStep[2] * 100 * poisonGas.sizeOfStep[2];
 				for(int i = 0; i < randomCarsCreatePoints_1.Length; i ++)
 				{
-					if((new Vector3(randomCarsCreatePoints_1[i].transform.position.x, 0, randomCarsCreatePoints_1[i].transform.position.z) - position).sqrMagnitude < radius)
+					if((new Vector3(randomCarsCreatePoints_1[i].transform.position.x, 0, randomCarsCreatePoints_1[i].transform.position.z) - position).sqrMagnitude < sqrRadius)
 					{
 						randomCarsCreatePoints_1[i].InstantiateItem(carsViewID ++, 90);
 					}
