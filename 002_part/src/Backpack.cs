@@ -201,7 +201,7 @@ public class Backpack : Photon.PunBehaviour {
 				ownBaseHp+=equipments[i].base_hp;
 			}
 		}
-		if((int)ownBaseHp!=humanProperty.maxHp || (int)humanProperty.nowHp>(int)humanProperty.maxHp){
+		if(ownBaseHp!=humanProperty.maxHp || (int)humanProperty.nowHp>(int)humanProperty.maxHp){
 			CancelInvoke("CheckEquipmentBaseHp");
 			human.gameManager.Cheat(11);
 		}
