@@ -223,8 +223,7 @@ public class Flag : MonoBehaviour {
 		}
 
 		// t is in screen pixels; the NGUI camera turns it into a UI world position.
-		Vector3 z = nguiCamera.ScreenToWorldPoint (t);
-		flagUITransform.position = z;
+		flagUITransform.position = nguiCamera.ScreenToWorldPoint (t);
 
 	}
 
