@@ -130,7 +130,7 @@ public class FreeGiftTimer : MonoBehaviour
     {
         PlayerInformation.SetFreeGiftTime(lastGotDateTime.AddSeconds(Time.realtimeSinceStartup - gotDateTimeRealtime).ToString());
         
-        leftSecond = 10800;
+        leftSecond = PlayerInformation.nextFreeGiftNeedSecond;
         canGetGift = false;
     } 
 }
