@@ -166,17 +166,17 @@ public class GameItem : MonoBehaviour
                     {
                         if (gos.Count > 0)
                         {
-                            bool _bool = false;
+                            bool alreadyListed = false;
                             for (int n = 0; n < gos.Count; n++)
                             {
                                 if (rayHits[i].collider.gameObject == gos[n])
                                 {
-                                    _bool = true;
+                                    alreadyListed = true;
                                     break;
                                 }
 
                             }
-                            if (_bool == false)
+                            if (alreadyListed == false)
                             {
                                 floorNum++;
                             }
