@@ -70,8 +70,8 @@ public class GameLeaderboardMenu : MonoBehaviour
     {
         // The network component is looked up by tag at fetch time rather than through the
         // serialized gameNetwork field.
-        var test = GameObject.FindWithTag("GameNetwork").GetComponent<GameNetwork>();
-        test.StartCoroutine(test.GetTodayBestRank(GetPlayerInfoFromNetwork_TotalChiJi));
+        var taggedGameNetwork = GameObject.FindWithTag("GameNetwork").GetComponent<GameNetwork>();
+        taggedGameNetwork.StartCoroutine(taggedGameNetwork.GetTodayBestRank(GetPlayerInfoFromNetwork_TotalChiJi));
     }
     public void GetPlayerInfoFromNetwork_TotalChiJi(string playerInfoss)
     {
@@ -134,8 +134,8 @@ public class GameLeaderboardMenu : MonoBehaviour
     }
     void GetPlayerInfoFromNetwork_MonthChiJi()
     {
-        var test = GameObject.FindWithTag("GameNetwork").GetComponent<GameNetwork>();
-        test.StartCoroutine(test.GetMonthBestRank(GetPlayerInfoFromNetwork_MonthChiJi));
+        var taggedGameNetwork = GameObject.FindWithTag("GameNetwork").GetComponent<GameNetwork>();
+        taggedGameNetwork.StartCoroutine(taggedGameNetwork.GetMonthBestRank(GetPlayerInfoFromNetwork_MonthChiJi));
     }
     public void GetPlayerInfoFromNetwork_MonthChiJi(string playerInfoss)
     {
@@ -190,8 +190,8 @@ public class GameLeaderboardMenu : MonoBehaviour
     }
     void GetPlayerInfoFromNetwork_TotalScore()
     {
-        var test = GameObject.FindWithTag("GameNetwork").GetComponent<GameNetwork>();
-        test.StartCoroutine(test.GetScoreBestRank(GetPlayerInfoFromNetwork_TotalScore));
+        var taggedGameNetwork = GameObject.FindWithTag("GameNetwork").GetComponent<GameNetwork>();
+        taggedGameNetwork.StartCoroutine(taggedGameNetwork.GetScoreBestRank(GetPlayerInfoFromNetwork_TotalScore));
     }
     public void GetPlayerInfoFromNetwork_TotalScore(string playerInfoss)
     {
