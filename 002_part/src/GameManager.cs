@@ -622,7 +622,7 @@ public class GameManager : Photon.PunBehaviour
                     getMoney += scoreMoney;
                     PlayerInformation.Money += scoreMoney;
                 }
-                gameOverMenu_BattlefieldMode.SetGetMoney((int)getMoney);
+                gameOverMenu_BattlefieldMode.SetGetMoney(getMoney);
                 int diamond = 0;
                 if (PlayerInformation.UsingPet == 0)
                 {
@@ -684,7 +684,7 @@ public class GameManager : Photon.PunBehaviour
                 gameOverMenu.SetEncourage(Localization.Get("Disconnect from server"));
                 gameOverMenu.SetSurvivor(gameOverPlayerCount);
                 gameOverMenu.SetKill(myGamePlayerDatas.kill);
-                gameOverMenu.SetGetMoney((int)getMoney);
+                gameOverMenu.SetGetMoney(getMoney);
                 gameOverMenu.SetDamage(myGamePlayerDatas.damage);
                 gameOverMenu.SetScore((int)(myGamePlayerDatas.score + myGamePlayerDatas.takeOffScore));
                 int diamond = 0;
@@ -796,7 +796,7 @@ public class GameManager : Photon.PunBehaviour
         gameOverMenu.SetEncourage(Localization.Get("Winner winner Chicken dinner"));
         gameOverMenu.SetSurvivor(1);
         gameOverMenu.SetKill(myGamePlayerDatas.kill);
-        gameOverMenu.SetGetMoney((int)getMoney);
+        gameOverMenu.SetGetMoney(getMoney);
         gameOverMenu.SetDamage(myGamePlayerDatas.damage);
         gameOverMenu.SetScore((int)myGamePlayerDatas.score);
         if (!isCustomRoom)
@@ -883,7 +883,7 @@ public class GameManager : Photon.PunBehaviour
                 getMoney += scoreMoney;
                 PlayerInformation.Money += scoreMoney;
             }
-            gameOverMenu_BattlefieldMode.SetGetMoney((int)getMoney);
+            gameOverMenu_BattlefieldMode.SetGetMoney(getMoney);
             int diamond = 0;
             if (PlayerInformation.UsingPet == 0)
             {
@@ -1048,7 +1048,7 @@ public class GameManager : Photon.PunBehaviour
         gameOverMenu.SetEncourage(Localization.Get("Good luck next time"));
         gameOverMenu.SetSurvivor(gameOverPlayerCount);
         gameOverMenu.SetKill(myGamePlayerDatas.kill);
-        gameOverMenu.SetGetMoney((int)getMoney);
+        gameOverMenu.SetGetMoney(getMoney);
         gameOverMenu.SetDamage(myGamePlayerDatas.damage);
         gameOverMenu.SetScore((int)myGamePlayerDatas.score);
         if (!isCustomRoom)
