@@ -299,27 +299,27 @@ public class GameNetworkInitialized_Login : Photon.PunBehaviour
             {
                 // Each of the three steps adds a third to the bar, so two of three done gives
                 // about 0.67. In offline mode only two steps count, each worth 0.5.
-                float a = 1f / 3;
-                float b = 0f;
+                float maxValuePerConnectStep = 1f / 3;
+                float currentValue = 0f;
 
-                b += gotServerVersion ? a : 0;
-                b += gotPlayerNetworkID ? a : 0;
-                b += connectedToPhoton ? a : 0;
+                currentValue += gotServerVersion ? maxValuePerConnectStep : 0;
+                currentValue += gotPlayerNetworkID ? maxValuePerConnectStep : 0;
+                currentValue += connectedToPhoton ? maxValuePerConnectStep : 0;
 
-                networkProgressBarUI.SetTargetSliderValue(b);
+                networkProgressBarUI.SetTargetSliderValue(currentValue);
             }
         }
         else
         {
             if (networkProgressBarUI.gameObject.activeSelf)
             {
-                float a = 0.5f;
-                float b = 0f;
+                float maxValuePerConnectStep = 0.5f;
+                float currentValue = 0f;
 
-                b += gotServerVersion ? a : 0;
-                b += gotPlayerNetworkID ? a : 0;
+                currentValue += gotServerVersion ? maxValuePerConnectStep : 0;
+                currentValue += gotPlayerNetworkID ? maxValuePerConnectStep : 0;
 
-                networkProgressBarUI.SetTargetSliderValue(b);
+                networkProgressBarUI.SetTargetSliderValue(currentValue);
             }
         }
 
