@@ -7,8 +7,7 @@ public class GameOptions : MonoBehaviour {
 		get
 		{
 			// Any stored value other than 1 reads as off. Sound is on by default.
-			int b = PlayerPrefs.GetInt("Sound", 1);
-			return b == 1 ? true : false;
+			return PlayerPrefs.GetInt("Sound", 1) == 1 ? true : false;
 		}
 		
 		set 
