@@ -639,10 +639,10 @@ public class GameNetworkInitialized : Photon.PunBehaviour
                     PhotonNetwork.networkingPeer.NameServerHost = "ns-cn.exitgames.com";
                     // ServerIPs must hold at least "host|port" with a numeric port, e.g.
                     // "host|5055". Empty entries are dropped before indexing.
-                    string[] s1 = PlayerInformation.ServerIPs.Split(new char[] { '|' }, System.StringSplitOptions.RemoveEmptyEntries);
+                    string[] serverInfo = PlayerInformation.ServerIPs.Split(new char[] { '|' }, System.StringSplitOptions.RemoveEmptyEntries);
                     // RoomVersion is passed as Photon's game version, which keeps clients with
                     // different room versions apart.
-                    PhotonNetwork.ConnectToMaster(s1[0], int.Parse(s1[1]), string.Empty, PlayerInformation.RoomVersion);
+                    PhotonNetwork.ConnectToMaster(serverInfo[0], int.Parse(serverInfo[1]), string.Empty, PlayerInformation.RoomVersion);
                     break;
                 case "us":
                     Debug.Log("连接美国服务器");
