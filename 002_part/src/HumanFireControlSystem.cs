@@ -173,9 +173,9 @@ public class HumanFireControlSystem : Photon.PunBehaviour
                 weaponAimRay.SetColor_Orange();
                 // With no target the ray is levelled by zeroing pitch and runs up to 110 units,
                 // ending at the first hit.
-                Vector3 adfgv = weapon.firePoint.eulerAngles;
-                adfgv.x = 0;
-                weaponAimRay.transform.SetPositionAndRotation(weapon.firePoint.position, Quaternion.Euler(adfgv));
+                Vector3 levelEulerAngles = weapon.firePoint.eulerAngles;
+                levelEulerAngles.x = 0;
+                weaponAimRay.transform.SetPositionAndRotation(weapon.firePoint.position, Quaternion.Euler(levelEulerAngles));
                 Vector3 dir2 = weaponAimRay.transform.forward;
                 if (Physics.Raycast(weaponAimRay.transform.position, dir2, out rayHit, 110, 8390657))
                 {
@@ -551,7 +551,7 @@ public class HumanFireControlSystem : Photon.PunBehaviour
     /// </summary>
     private void GetEnemyByDirection()
     {
-        int z = -1;
+        int closestIndex = -1;
         float maxAngle = 360;
         Vector3 vector3D = myTransform.position;
         for (int j = 0; j < enemyList.Count; j++)
@@ -574,20 +574,20 @@ public class HumanFireControlSystem : Photon.PunBehaviour
                             {
                                 if (h.humanFireControlSystem.nowGetOn_CarCode == null||(h.humanFireControlSystem.nowGetOn_CarCode!=null&&h.humanFireControlSystem.nowGetOn_CarCode!=nowGetOn_CarCode))
                                 {
-                                    if (z == -1 || angleEnemy < maxAngle)
+                                    if (closestIndex == -1 || angleEnemy < maxAngle)
                                     {
                                         maxAngle = angleEnemy;
-                                        z = j;
+                                        closestIndex = j;
                                     }
                                 }
                             }
                         }
                         else if(enemyList[j]!=nowGetOn_CarCode)
                         {
-                            if (z == -1 || angleEnemy < maxAngle)
+                            if (closestIndex == -1 || angleEnemy < maxAngle)
                             {
                                 maxAngle = angleEnemy;
-                                z = j;
+                                closestIndex = j;
                             }
                         }
                     }
@@ -595,9 +595,9 @@ public class HumanFireControlSystem : Photon.PunBehaviour
             }
         }
 
-        if (z != -1)
+        if (closestIndex != -1)
         {
-            targetInfo.SetTarget(enemyList[z], enemyList[z].tag);
+            targetInfo.SetTarget(enemyList[closestIndex], enemyList[closestIndex].tag);
         }
         else
         {
@@ -611,8 +611,8 @@ public class HumanFireControlSystem : Photon.PunBehaviour
     /// </summary>
     public void GetNearestEnemy()
     {
-        int z = -1;
-        float count = -1;
+        int nearestIndex = -1;
+        float nearestDistanceSqr = -1;
         Vector3 vector3D = myTransform.position;
         for (int i = 0; i < enemyList.Count; i++)
         {
@@ -625,10 +625,10 @@ public class HumanFireControlSystem : Photon.PunBehaviour
                     if (!h.dead && h.armyGroupID != human.armyGroupID && GameCommonlyMethod.CheckVisible(enemyList[i])&&h.humanFireControlSystem.nowGetOn_CarCode==null)
                     {
                         float distance = (enemyList[i].position - myTransform.position).sqrMagnitude;
-                        if (count == -1 || distance < count)
+                        if (nearestDistanceSqr == -1 || distance < nearestDistanceSqr)
                         {
-                            count = distance;
-                            z = i;
+                            nearestDistanceSqr = distance;
+                            nearestIndex = i;
                         }
                     }
                 }
@@ -640,19 +640,19 @@ public class HumanFireControlSystem : Photon.PunBehaviour
                         if (!car.beDestroy&& car.IsEnemyInCar(human.armyGroupID))
                         {
                             float distance = (enemyList[i].position - myTransform.position).sqrMagnitude;
-                            if (count == -1 || distance < count)
+                            if (nearestDistanceSqr == -1 || distance < nearestDistanceSqr)
                             {
-                                count = distance;
-                                z = i;
+                                nearestDistanceSqr = distance;
+                                nearestIndex = i;
                             }
                         }
                     }
                 }
             }
         }
-        if (z != -1)
+        if (nearestIndex != -1)
         {
-            targetInfo.SetTarget(enemyList[z], enemyList[z].tag);
+            targetInfo.SetTarget(enemyList[nearestIndex], enemyList[nearestIndex].tag);
         }
         else
         {
@@ -662,8 +662,8 @@ public class HumanFireControlSystem : Photon.PunBehaviour
 
     public void GetNearestEnemy_AI()
     {
-        int z = -1;
-        float count = -1;
+        int nearestIndex = -1;
+        float nearestDistanceSqr = -1;
         Vector3 vector3D = myTransform.position;
         for (int i = 0; i < enemyList.Count; i++)
         {
@@ -679,10 +679,10 @@ public class HumanFireControlSystem : Photon.PunBehaviour
                     // visibility is not checked.
                     if (!h.dead && h.armyGroupID != human.armyGroupID &&distance <= 1600&& h.humanFireControlSystem.nowGetOn_CarCode == null)
                     {
-                        if (count == -1 || distance < count)
+                        if (nearestDistanceSqr == -1 || distance < nearestDistanceSqr)
                         {
-                            count = distance;
-                            z = i;
+                            nearestDistanceSqr = distance;
+                            nearestIndex = i;
                         }
                     }
                 }
@@ -694,19 +694,19 @@ public class HumanFireControlSystem : Photon.PunBehaviour
                         Car car = enemyList[i].GetComponentInParent<Car>();
                         if (!car.beDestroy && car.IsEnemyInCar(human.armyGroupID))
                         {
-                            if (count == -1 || distance < count)
+                            if (nearestDistanceSqr == -1 || distance < nearestDistanceSqr)
                             {
-                                count = distance;
-                                z = i;
+                                nearestDistanceSqr = distance;
+                                nearestIndex = i;
                             }
                         }
                     }
                 }
             }
         }
-        if (z != -1)
+        if (nearestIndex != -1)
         {
-            targetInfo.SetTarget(enemyList[z], enemyList[z].tag);
+            targetInfo.SetTarget(enemyList[nearestIndex], enemyList[nearestIndex].tag);
         }
         else
         {
