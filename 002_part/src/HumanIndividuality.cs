@@ -8,19 +8,19 @@ public class HumanIndividuality : MonoBehaviour {
     public GameObject[] pets;
 
     /// <summary>
-    /// num must be a valid index into characters. The local position and rotation are reset, so the
-    /// model sits at the parent's origin.
+    /// characterIndex must be a valid index into characters. The local position and rotation are
+    /// reset, so the model sits at the parent's origin.
     /// </summary>
-    public void InstantiateCharacter(int num,Transform parent)
+    public void InstantiateCharacter(int characterIndex,Transform parent)
     {
-        GameObject go = Instantiate(characters[num], Vector3.zero, Quaternion.identity, parent);
+        GameObject go = Instantiate(characters[characterIndex], Vector3.zero, Quaternion.identity, parent);
         go.transform.localPosition = Vector3.zero;
         go.transform.localEulerAngles = Vector3.zero;
     }
 
-    public void InstantiateParachute(int num, Transform parent)
+    public void InstantiateParachute(int parachuteIndex, Transform parent)
     {
-        GameObject go = Instantiate(parachutes[num], Vector3.zero, Quaternion.identity, parent);
+        GameObject go = Instantiate(parachutes[parachuteIndex], Vector3.zero, Quaternion.identity, parent);
         go.transform.localPosition = Vector3.zero;
         go.transform.localEulerAngles = Vector3.zero;
     }
@@ -29,11 +29,11 @@ public class HumanIndividuality : MonoBehaviour {
     /// -1 means no pet. The pet is not parented; it spawns here and PetFollow is given the parent
     /// to follow.
     /// </summary>
-    public void InstantiatePet(int num, Transform parent,Human human)
+    public void InstantiatePet(int petIndex, Transform parent,Human human)
     {
-        if (num != -1)
+        if (petIndex != -1)
         {
-            GameObject go = Instantiate(pets[num], transform.position, Quaternion.identity);
+            GameObject go = Instantiate(pets[petIndex], transform.position, Quaternion.identity);
             go.GetComponent<PetFollow>().Initialized(parent,human);
         }
     }
