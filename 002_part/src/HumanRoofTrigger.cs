@@ -51,28 +51,28 @@ public class HumanRoofTrigger : MonoBehaviour
 			// 또한 뚜껑이라고 체크된 물체도 감지하게 만들어 실내 판단시 이용한다.
 			rayHits = Physics.RaycastAll (transform.position + Vector3.up * 0.5f, Vector3.down, 50f, 67108864);
 
-			List<GameObject> gameObject = new List<GameObject> ();
-			int nowFloorNum2 = 1;
+			List<GameObject> roofsBelow = new List<GameObject> ();
+			int newFloorNum = 1;
 
 			if (rayHits.Length > 0) {	// 아래에 뭔가 있으면 뚜껑(지붕)이 있다는 소리니 이건 실내다.
 				for (int i = 0; i < rayHits.Length; i++) {
-					if (gameObject.Count > 0) {
+					if (roofsBelow.Count > 0) {
 						bool isAdd = false;
 
-						for (int j = 0; j < gameObject.Count; j++) {
-							if (rayHits [i].collider.gameObject == gameObject [j]) {
+						for (int j = 0; j < roofsBelow.Count; j++) {
+							if (rayHits [i].collider.gameObject == roofsBelow [j]) {
 								isAdd = true;
 								break;
 							}
 						}
 
 						if (!isAdd) {
-							gameObject.Add (rayHits [i].collider.gameObject);
-							nowFloorNum2++;
+							roofsBelow.Add (rayHits [i].collider.gameObject);
+							newFloorNum++;
 						}
 					} else {
-						gameObject.Add (rayHits [i].collider.gameObject);
-						nowFloorNum2++;
+						roofsBelow.Add (rayHits [i].collider.gameObject);
+						newFloorNum++;
 					}
 				}
 				isIndoor = true;
@@ -110,8 +110,8 @@ public class HumanRoofTrigger : MonoBehaviour
 					// 서로 다른 실내에 있는 경우 뚜껑을 비교해도 같은 건물로 판단이 안된다.
 					// 따라서 서로의 실내에서 시야를 못가렸을 때에도 위아래 정보가 나오게 하기 위해 서로의 시야가 아닌 층을 뚜껑을 비교해 파악한다.
 					for (int i = 0; i < PlayerFloorManager.goCollider.Count; i++) {
-						for (int j = 0; j < gameObject.Count; j++) {
-							if (PlayerFloorManager.goCollider [i] != null && PlayerFloorManager.goCollider [i].gameObject == gameObject [j]) {
+						for (int j = 0; j < roofsBelow.Count; j++) {
+							if (PlayerFloorManager.goCollider [i] != null && PlayerFloorManager.goCollider [i].gameObject == roofsBelow [j]) {
 								inSameBuilding = true;
 								break;
 							}
@@ -120,7 +120,7 @@ public class HumanRoofTrigger : MonoBehaviour
 				}
 			}
 
-			nowFloorNum = nowFloorNum2;
+			nowFloorNum = newFloorNum;
 		}
 
 		if (!isMine) {
@@ -134,13 +134,12 @@ public class HumanRoofTrigger : MonoBehaviour
 				} else if (!PlayerFloorManager.playerIsIndoor && isIndoor) {	// 플레이어가 밖에 있는데 원격 캐릭터는 실내에 있으면
 					if (isOpenAir) {	// 다른 실내에 있을 경우 서로의 시야에 가려진 물체로 인해 오판했다손 치더라도 다른 층에 있으므로 가려주는 것은 변함이 없다.
 						human.OpenUI ();
-					} else {	// 리드 Plan.txt 12번 참고
+					} else {
 						human.CloseUI ();
 					}
 
 					human.OpenBodyRenderer ();
 				} else if (PlayerFloorManager.playerIsIndoor && isIndoor) {	// 플레이어가 실내에 있는데 원격 캐릭터도 실내에 있을 경우
-					// 리드 Plan.txt 13번 참고
 					if (inSameBuilding) {	// 같은 건물 안에 있으면
 						if (PlayerFloorManager.playerFloorNum == nowFloorNum) {	// 같은 층에 있는지도 판단해 같은 층에 있으면 숨기지 않는다.
 							human.OpenBodyRenderer ();
