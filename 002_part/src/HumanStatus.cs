@@ -87,7 +87,7 @@ public class HumanStatus : MonoBehaviour {
 		// The owner runs its own ticks; otherwise the master client runs them unless the character
 		// judges its own damage.
 		if (human.isMine) {
-			if (isPoison && (PhotonNetwork.time - lastPoisonTime >= 2)) {	// 리드 Plan.txt 23번 참고
+			if (isPoison && (PhotonNetwork.time - lastPoisonTime >= 2)) {
 				lastPoisonTime = (float)PhotonNetwork.time;
 				human.Poison (poisonDamage, attackerID, attackEffect);
 
@@ -97,7 +97,7 @@ public class HumanStatus : MonoBehaviour {
 				}
 			}
 
-			if (isBurn && (PhotonNetwork.time - lastBurnTime >= 1)) {	// 리드 Plan.txt 23번 참고
+			if (isBurn && (PhotonNetwork.time - lastBurnTime >= 1)) {
 				lastBurnTime = (float)PhotonNetwork.time;
 				// Burn damage falls 100, 80, 60, 40, 20 percent per tick, rounded up; 7 damage
 				// gives 7, 6, 5, 3, 2. Ticks after the fifth deal nothing.
@@ -128,7 +128,7 @@ public class HumanStatus : MonoBehaviour {
 				}
 			}
 
-			if (isSlowDown && (PhotonNetwork.time - lastSlowDownTime >= 1)) {	// 리드 Plan.txt 23번 참고
+			if (isSlowDown && (PhotonNetwork.time - lastSlowDownTime >= 1)) {
 				lastSlowDownTime = (float)PhotonNetwork.time;
 
 				if (PhotonNetwork.time - startSlowDownTime >= 3) {
@@ -137,7 +137,7 @@ public class HumanStatus : MonoBehaviour {
 				}
 			}
 		} else if (!human.selfJudgmentDamage && PhotonNetwork.isMasterClient) {
-			if (isPoison && (PhotonNetwork.time - lastPoisonTime >= 2)) {	// 리드 Plan.txt 23번 참고
+			if (isPoison && (PhotonNetwork.time - lastPoisonTime >= 2)) {
 				lastPoisonTime = (float)PhotonNetwork.time;
 				human.Poison (poisonDamage, attackerID, attackEffect);
 
@@ -147,7 +147,7 @@ public class HumanStatus : MonoBehaviour {
 				}
 			}
 
-			if (isBurn && (PhotonNetwork.time - lastBurnTime >= 1)) {	// 리드 Plan.txt 23번 참고
+			if (isBurn && (PhotonNetwork.time - lastBurnTime >= 1)) {
 				lastBurnTime = (float)PhotonNetwork.time;
 				switch (burnCount) {
 				case 0:
@@ -174,7 +174,7 @@ public class HumanStatus : MonoBehaviour {
 				}
 			}
 
-			if (isSlowDown && (PhotonNetwork.time - lastSlowDownTime >= 1)) {	// 리드 Plan.txt 23번 참고
+			if (isSlowDown && (PhotonNetwork.time - lastSlowDownTime >= 1)) {
 				lastSlowDownTime = (float)PhotonNetwork.time;
 
 				if (PhotonNetwork.time - startSlowDownTime >= 3) {
