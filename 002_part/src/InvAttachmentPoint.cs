@@ -29,7 +29,7 @@ public class InvAttachmentPoint : MonoBehaviour
 			if (mPrefab != null)
 			{
 				Transform t = transform;
-				mChild = (GameObject)Instantiate(mPrefab, t.position, t.rotation);
+				mChild = Instantiate(mPrefab, t.position, t.rotation);
 				Transform ct = mChild.transform;
 				ct.parent = t;
 				ct.localPosition = Vector3.zero;
