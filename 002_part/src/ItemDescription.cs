@@ -17,7 +17,7 @@ public class ItemDescription : MonoBehaviour
 		{
 				// The label is created once per Initialized call; calling it again leaves the
 				// earlier label in the scene.
-				nowItemDescriptionUI = (ItemDescriptionUI)Instantiate(itemDescriptionUI, transform.position + Vector3.up * height, transform.rotation);
+				nowItemDescriptionUI = Instantiate(itemDescriptionUI, transform.position + Vector3.up * height, transform.rotation);
 				Hide();
 				nowItemDescriptionUI.transform.parent = GameObject.FindWithTag("ItemDescriptionRoot").transform;
 				nowItemDescriptionUI.transform.localScale = Vector3.one;
@@ -30,7 +30,7 @@ public class ItemDescription : MonoBehaviour
 
 		public void Initialized(GameItemName gameItemName, Equipment equipment)
 		{
-				nowItemDescriptionUI = (ItemDescriptionUI)Instantiate(itemDescriptionUI, transform.position + Vector3.up * height, transform.rotation);
+				nowItemDescriptionUI = Instantiate(itemDescriptionUI, transform.position + Vector3.up * height, transform.rotation);
 				Hide();
 				nowItemDescriptionUI.transform.parent = GameObject.FindWithTag("ItemDescriptionRoot").transform;
 				nowItemDescriptionUI.transform.localScale = Vector3.one;
@@ -44,7 +44,7 @@ public class ItemDescription : MonoBehaviour
 
 		public void Initialized(CarType carType)
 		{
-				nowItemDescriptionUI = (ItemDescriptionUI)Instantiate(itemDescriptionUI, transform.position + Vector3.up * height, transform.rotation);
+				nowItemDescriptionUI = Instantiate(itemDescriptionUI, transform.position + Vector3.up * height, transform.rotation);
 				Hide();
 				nowItemDescriptionUI.transform.parent = GameObject.FindWithTag("ItemDescriptionRoot").transform;
 				nowItemDescriptionUI.transform.localScale = Vector3.one;
