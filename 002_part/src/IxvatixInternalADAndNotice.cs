@@ -173,19 +173,19 @@ public class IxvatixInternalADAndNotice : MonoBehaviour
     {
         if (CheckGameState() == true)
         {
-            GameObject ff;
+            GameObject windowsObject;
             if (isHorizontal == true)
             {
-                ff = Instantiate(ixvatixInternalADAndNoticeWindows_Horizontal_Prefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
+                windowsObject = Instantiate(ixvatixInternalADAndNoticeWindows_Horizontal_Prefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             }
             else
             {
-                ff = Instantiate(ixvatixInternalADAndNoticeWindows_Vertical_Prefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
+                windowsObject = Instantiate(ixvatixInternalADAndNoticeWindows_Vertical_Prefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             }
 
-            ff.transform.position = instantiatePosition;
+            windowsObject.transform.position = instantiatePosition;
 
-            ixvatixInternalADAndNoticeWindows = ff.GetComponent<IxvatixInternalADAndNoticeWindows>();
+            ixvatixInternalADAndNoticeWindows = windowsObject.GetComponent<IxvatixInternalADAndNoticeWindows>();
             ixvatixInternalADAndNoticeWindows.SetADTexture(_texture2D_AD);
             ixvatixInternalADAndNoticeWindows.SetMessageTexture(_texture2D_Notice);
             ixvatixInternalADAndNoticeWindows.SetADUrl(_adUrl);
