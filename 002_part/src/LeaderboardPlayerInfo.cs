@@ -7,26 +7,26 @@ public class LeaderboardPlayerInfo : MonoBehaviour
     [SerializeField] private UILabel count_UILabel;
     [SerializeField] private UILabel label_UILabel;
     [SerializeField] private UISprite bg;
-    public void Initialize(string num, string count, bool isMine)
+    public void Initialize(string rank, string count, bool isMine)
     {
-        if(num == "1")
+        if(rank == "1")
         {
             num_UISprite.spriteName = "GoldMedal";
             num_UISprite.gameObject.SetActive(true);
         }
-        else if(num == "2")
+        else if(rank == "2")
         {
             num_UISprite.spriteName = "SilverMedal";
             num_UISprite.gameObject.SetActive(true);
         }
-        else if(num == "3")
+        else if(rank == "3")
         {
             num_UISprite.spriteName = "CopperMedal";
             num_UISprite.gameObject.SetActive(true);
         }
         else
         {
-            num_UILabel.text = num.ToString();
+            num_UILabel.text = rank.ToString();
             num_UILabel.gameObject.SetActive(true);
         }
         count_UILabel.text = count.ToString();
@@ -44,33 +44,33 @@ public class LeaderboardPlayerInfo : MonoBehaviour
         bg.gameObject.SetActive(true);
     }
     
-    public void Initialize_My(string num, string count, bool isMine)
+    public void Initialize_My(string rank, string count, bool isMine)
     {
         label_UILabel.GetComponent<UILocalize>().key = "You rank";
-        if(num == "1")
+        if(rank == "1")
         {
             num_UISprite.spriteName = "GoldMedal";
             num_UISprite.gameObject.SetActive(true);
         }
-        else if(num == "2")
+        else if(rank == "2")
         {
             num_UISprite.spriteName = "SilverMedal";
             num_UISprite.gameObject.SetActive(true);
         }
-        else if(num == "3")
+        else if(rank == "3")
         {
             num_UISprite.spriteName = "CopperMedal";
             num_UISprite.gameObject.SetActive(true);
         }
-        else if(num == "--")
+        else if(rank == "--")
         {
             label_UILabel.GetComponent<UILocalize>().key = "Unranked";
-            num_UILabel.text = num;
+            num_UILabel.text = rank;
             num_UILabel.gameObject.SetActive(true);
         }
         else
         {
-            num_UILabel.text = num;
+            num_UILabel.text = rank;
             num_UILabel.gameObject.SetActive(true);
         }
         label_UILabel.gameObject.SetActive(false);
