@@ -192,7 +192,7 @@ public class Map : MonoBehaviour
         isInstantiating = true;
         for (int i = 0; i < prefabInstantiaInfos.Length; i++)
         {
-            GameObject go = Instantiate(prefabInstantiaInfos[i].prefab) as GameObject;
+            GameObject go = Instantiate(prefabInstantiaInfos[i].prefab);
             go.transform.parent = prefabInstantiaInfos[i].parent.transform;
             go.transform.localPosition = prefabInstantiaInfos[i].localPosition;
 
@@ -297,7 +297,7 @@ public class Map : MonoBehaviour
         isInstantiating = true;
         for (int i = 0; i < prefabInstantiaInfos.Length; i++)
         {
-            GameObject go = Instantiate(prefabInstantiaInfos[i].prefab) as GameObject;
+            GameObject go = Instantiate(prefabInstantiaInfos[i].prefab);
             go.transform.parent = prefabInstantiaInfos[i].parent.transform;
             go.transform.localPosition = prefabInstantiaInfos[i].localPosition;
 
