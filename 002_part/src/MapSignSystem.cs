@@ -136,13 +136,13 @@ public class MapSignSystem : Photon.PunBehaviour
     {
         if(teamID == PlayerInformation.MyTeamID)
         {
-            int hasSame = HasSame(playerID);
-            if (hasSame != -1)//having same playerID
+            int signIndex = HasSame(playerID);
+            if (signIndex != -1)//having same playerID
             {
-                miniMap_Signs[hasSame].transform.position = position;
-                if (!miniMap_Signs[hasSame].gameObject.activeSelf)
+                miniMap_Signs[signIndex].transform.position = position;
+                if (!miniMap_Signs[signIndex].gameObject.activeSelf)
                 {
-                    miniMap_Signs[hasSame].gameObject.SetActive(true);
+                    miniMap_Signs[signIndex].gameObject.SetActive(true);
                 }
             }
             else//not having same playerID
