@@ -27,7 +27,7 @@ public class MiniMapSystem : MonoBehaviour
 
     public GameObject GetPlayerSign(Human human)
     {
-        GameObject result = Instantiate(miniMap_Sign_Player_Prefab) as GameObject;
+        GameObject result = Instantiate(miniMap_Sign_Player_Prefab);
         result.transform.parent = transform;
         result.GetComponent<MiniMap_Sign>().Initialized(human);
         return result;
@@ -35,7 +35,7 @@ public class MiniMapSystem : MonoBehaviour
 
     public GameObject GetTeammateSign(Human human)
     {
-        GameObject result = Instantiate(miniMap_Sign_Teammate_Prefab) as GameObject;
+        GameObject result = Instantiate(miniMap_Sign_Teammate_Prefab);
         result.transform.parent = transform;
         result.GetComponent<MiniMap_Sign>().Initialized(human);
         return result;
@@ -43,7 +43,7 @@ public class MiniMapSystem : MonoBehaviour
 
     public GameObject GetMyArmyGroupSign(Human human)
     {
-        GameObject result = Instantiate(miniMap_Sign_MyArmyGroup_Prefab) as GameObject;
+        GameObject result = Instantiate(miniMap_Sign_MyArmyGroup_Prefab);
         result.transform.parent = transform;
         result.GetComponent<MiniMap_Sign>().Initialized(human);
         return result;
