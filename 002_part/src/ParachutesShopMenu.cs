@@ -186,7 +186,7 @@ public class ParachutesShopMenu : MonoBehaviour {
             Destroy(oldCharacter);
         }
 
-        GameObject ggg = Instantiate(shopParachuteInfo.character_Prefab, shopCharactersInstantiatePoint) as GameObject;
+        GameObject ggg = Instantiate(shopParachuteInfo.character_Prefab, shopCharactersInstantiatePoint);
         ggg.transform.localPosition = Vector3.zero;
         ggg.transform.localEulerAngles = Vector3.zero;
 
