@@ -17,15 +17,15 @@ public class PetsManager : MonoBehaviour
         }
     }
 
-    public void InstantiatePet(int num, Transform parent)
+    public void InstantiatePet(int petIndex, Transform parent)
     {
         if(parent.childCount > 0)
             Destroy(parent.GetChild(0).gameObject);
-        if(num != -1)
+        if(petIndex != -1)
         {
-            GameObject ggg = Instantiate(pets[num], Vector3.zero, Quaternion.identity, parent) as GameObject;
+            GameObject ggg = Instantiate(pets[petIndex], Vector3.zero, Quaternion.identity, parent);
             ggg.transform.localPosition = Vector3.zero;
-            ggg.transform.localEulerAngles = pets[num].transform.localEulerAngles;
+            ggg.transform.localEulerAngles = pets[petIndex].transform.localEulerAngles;
         }
     }
 }
