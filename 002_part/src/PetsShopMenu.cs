@@ -282,7 +282,7 @@ public class PetsShopMenu : MonoBehaviour
 		}
 		
 		if (shopPetInfo.character_Prefab != null) {
-			GameObject go = Instantiate(shopPetInfo.character_Prefab, shopCharactersInstantiatePoint)as GameObject;
+			GameObject go = Instantiate(shopPetInfo.character_Prefab, shopCharactersInstantiatePoint);
 			go.transform.localPosition = Vector3.zero;
 			go.transform.localEulerAngles = Vector3.zero;
 		}
