@@ -50,13 +50,13 @@ public class PlantAndStoneCreater : MonoBehaviour
         {
             bool canInstantiate = true;
             bool succee = false;
-            Vector3 v3 = position;
+            Vector3 spawnPoint = position;
             // The integer overload excludes the maximum, so offsets range from -75 to 75.
-            v3.x += Random.Range(-75, 76);
-            v3.z += Random.Range(-75, 76);
+            spawnPoint.x += Random.Range(-75, 76);
+            spawnPoint.z += Random.Range(-75, 76);
             for (int i = 0; i < transforms.Count; i++)
             {
-                if((transforms[i].position - v3).sqrMagnitude < 400f)    //20*20
+                if((transforms[i].position - spawnPoint).sqrMagnitude < 400f)    //20*20
                 {
                     canInstantiate = false;
                     break;
@@ -67,8 +67,8 @@ public class PlantAndStoneCreater : MonoBehaviour
             {
                 // Cast starts at height 100 and reaches 110 down, so only ground between y = 100
                 // and y = -10 is found.
-                v3.y = 100f;
-                if (Physics.Raycast(v3, Vector3.down, out hit, 110, layer))
+                spawnPoint.y = 100f;
+                if (Physics.Raycast(spawnPoint, Vector3.down, out hit, 110, layer))
                 {
                     GameObject go;
                     int r = 0;
@@ -80,17 +80,17 @@ public class PlantAndStoneCreater : MonoBehaviour
                             r = Random.Range(1, 101);
                             if (r <= 10)
                             {
-                                go = Instantiate(stone_Prefabs[Random.Range(0, stone_Prefabs.Length)], hit.point, Quaternion.identity) as GameObject;
+                                go = Instantiate(stone_Prefabs[Random.Range(0, stone_Prefabs.Length)], hit.point, Quaternion.identity);
                                 RandomScale(1f, 1.4f, go);
                             }
                             else if (r > 10 && r <= 50)
                             {
-                                go = Instantiate(lawnBuilding_Prefabs[Random.Range(0, lawnBuilding_Prefabs.Length)], hit.point, Quaternion.identity) as GameObject;                               
+                                go = Instantiate(lawnBuilding_Prefabs[Random.Range(0, lawnBuilding_Prefabs.Length)], hit.point, Quaternion.identity);                               
                             }
 
                             else
                             {
-                                go = Instantiate(tree_Prefabs[Random.Range(0, tree_Prefabs.Length)], hit.point, Quaternion.identity) as GameObject;
+                                go = Instantiate(tree_Prefabs[Random.Range(0, tree_Prefabs.Length)], hit.point, Quaternion.identity);
                                 RandomScale(1f, 1.5f, go);
                             }
                             RandomAngle(go);
@@ -101,16 +101,16 @@ public class PlantAndStoneCreater : MonoBehaviour
                             r = Random.Range(1, 101);
                             if (r <= 10)
                             {
-                                go = Instantiate(stone_Prefabs[Random.Range(0, stone_Prefabs.Length)], hit.point, Quaternion.identity) as GameObject;
+                                go = Instantiate(stone_Prefabs[Random.Range(0, stone_Prefabs.Length)], hit.point, Quaternion.identity);
                                 RandomScale(1f, 1.4f, go);
                             }
                             else if (r > 10 && r <= 50)
                             {
-                                go = Instantiate(desertBuilding_Prefabs[Random.Range(0, desertBuilding_Prefabs.Length)], hit.point, Quaternion.identity) as GameObject;
+                                go = Instantiate(desertBuilding_Prefabs[Random.Range(0, desertBuilding_Prefabs.Length)], hit.point, Quaternion.identity);
                             }
                             else
                             {
-                                go = Instantiate(cactus_Prefabs[Random.Range(0, cactus_Prefabs.Length)], hit.point, Quaternion.identity) as GameObject;
+                                go = Instantiate(cactus_Prefabs[Random.Range(0, cactus_Prefabs.Length)], hit.point, Quaternion.identity);
                                 RandomScale(1f, 1.5f, go);
                             }
                             RandomAngle(go);
@@ -120,14 +120,14 @@ public class PlantAndStoneCreater : MonoBehaviour
                         // Mountain placement does not set succee, so each one also counts toward
                         // the 100-failure limit.
                         case "Mountain":
-                            go = Instantiate(tree_Prefabs[Random.Range(0, tree_Prefabs.Length)], hit.point, Quaternion.identity) as GameObject;
+                            go = Instantiate(tree_Prefabs[Random.Range(0, tree_Prefabs.Length)], hit.point, Quaternion.identity);
                             RandomAngle(go);
                             RandomScale(1f, 1.5f, go);
                             transforms.Add(go.transform);
                             break;
 
                         case "Sandbeach":
-                            go = Instantiate(sandbeach_Prefab[Random.Range(0, sandbeach_Prefab.Length)], hit.point, Quaternion.identity) as GameObject;
+                            go = Instantiate(sandbeach_Prefab[Random.Range(0, sandbeach_Prefab.Length)], hit.point, Quaternion.identity);
                             RandomScale(1f, 1.4f, go);
                             RandomAngle(go);
                             transforms.Add(go.transform);
@@ -187,7 +187,7 @@ public class PlantAndStoneCreater : MonoBehaviour
         {
             if(gameCamera.player != null && transforms.Count < 100)
             {
-                Vector3 v3 = MyRandom.BetweenTwoSpheresRandomPoint2D(75f, 100f)
+                Vector3 spawnPoint = MyRandom.BetweenTwoSpheresRandomPoint2D(75f, 100f)
                  + gameCamera.player.position;
                 bool canInstantiate = true;
 
@@ -195,7 +195,7 @@ public class PlantAndStoneCreater : MonoBehaviour
                 {
                     // Unlike the preset loop there is no break, so every object is checked even
                     // after a clash is found.
-                    if ((transforms[i].position - v3).sqrMagnitude < 400f)    //20*20
+                    if ((transforms[i].position - spawnPoint).sqrMagnitude < 400f)    //20*20
                     {
                         canInstantiate = false;                       
                     }
@@ -205,8 +205,8 @@ public class PlantAndStoneCreater : MonoBehaviour
                 {
                     // Same 100-high start and 110 cast as the preset so both paths find the same
                     // ground range.
-                    v3.y = 100f;
-                    if (Physics.Raycast(v3, Vector3.down, out hit, 110, layer))
+                    spawnPoint.y = 100f;
+                    if (Physics.Raycast(spawnPoint, Vector3.down, out hit, 110, layer))
                     {                    
                         GameObject go;
                         int r = 0;
@@ -218,16 +218,16 @@ public class PlantAndStoneCreater : MonoBehaviour
                                 r = Random.Range(1, 101);
                                 if (r <= 10)
                                 {
-                                    go = Instantiate(stone_Prefabs[Random.Range(0, stone_Prefabs.Length)], hit.point, Quaternion.identity) as GameObject;
+                                    go = Instantiate(stone_Prefabs[Random.Range(0, stone_Prefabs.Length)], hit.point, Quaternion.identity);
                                     RandomScale(1f, 1.4f, go);
                                 }
                                 else if (r > 10 && r <= 50)
                                 {
-                                    go = Instantiate(lawnBuilding_Prefabs[Random.Range(0, lawnBuilding_Prefabs.Length)], hit.point, Quaternion.identity) as GameObject;
+                                    go = Instantiate(lawnBuilding_Prefabs[Random.Range(0, lawnBuilding_Prefabs.Length)], hit.point, Quaternion.identity);
                                 }
                                 else
                                 {
-                                    go = Instantiate(tree_Prefabs[Random.Range(0, tree_Prefabs.Length)], hit.point, Quaternion.identity) as GameObject;
+                                    go = Instantiate(tree_Prefabs[Random.Range(0, tree_Prefabs.Length)], hit.point, Quaternion.identity);
                                     RandomScale(1f, 1.5f, go);
                                 }
                                 RandomAngle(go);
@@ -237,29 +237,29 @@ public class PlantAndStoneCreater : MonoBehaviour
                                 r = Random.Range(1, 101);
                                 if (r <= 10)
                                 {
-                                    go = Instantiate(stone_Prefabs[Random.Range(0, stone_Prefabs.Length)], hit.point, Quaternion.identity) as GameObject;
+                                    go = Instantiate(stone_Prefabs[Random.Range(0, stone_Prefabs.Length)], hit.point, Quaternion.identity);
                                     RandomScale(1f, 1.4f, go);
                                 }
                                 else if (r > 10 && r <= 50)
                                 {
-                                    go = Instantiate(desertBuilding_Prefabs[Random.Range(0, desertBuilding_Prefabs.Length)], hit.point, Quaternion.identity) as GameObject;
+                                    go = Instantiate(desertBuilding_Prefabs[Random.Range(0, desertBuilding_Prefabs.Length)], hit.point, Quaternion.identity);
                                 }
                                 else
                                 {
-                                    go = Instantiate(cactus_Prefabs[Random.Range(0, cactus_Prefabs.Length)], hit.point, Quaternion.identity) as GameObject;
+                                    go = Instantiate(cactus_Prefabs[Random.Range(0, cactus_Prefabs.Length)], hit.point, Quaternion.identity);
                                     RandomScale(1f, 1.5f, go);
                                 }
                                 RandomAngle(go);
                                 transforms.Add(go.transform);
                                 break;
                             case "Mountain":
-                                go = Instantiate(tree_Prefabs[Random.Range(0, tree_Prefabs.Length)], hit.point, Quaternion.identity) as GameObject;
+                                go = Instantiate(tree_Prefabs[Random.Range(0, tree_Prefabs.Length)], hit.point, Quaternion.identity);
                                 RandomAngle(go);
                                 RandomScale(1f, 1.5f, go);
                                 transforms.Add(go.transform);
                                 break;
                             case "Sandbeach":
-                                go = Instantiate(sandbeach_Prefab[Random.Range(0, sandbeach_Prefab.Length)], hit.point, Quaternion.identity) as GameObject;
+                                go = Instantiate(sandbeach_Prefab[Random.Range(0, sandbeach_Prefab.Length)], hit.point, Quaternion.identity);
                                 RandomScale(1f, 1.4f, go);
                                 RandomAngle(go);
                                 transforms.Add(go.transform);
