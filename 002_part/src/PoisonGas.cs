@@ -282,19 +282,19 @@ public class PoisonGas : MonoBehaviour
         }
         // Scans from the latest stage down, so the highest stage whose start time has passed wins.
         // A late joiner jumps straight to the current stage.
-        for (int num = startTimeOfStep.Length - 1; num >= 0; num--)
+        for (int stepIndex = startTimeOfStep.Length - 1; stepIndex >= 0; stepIndex--)
         {
-            if ((double)gameSyncTimer.totalPassTime + gameSyncTimer.extraPassTime >= startTimeOfStep[num])
+            if ((double)gameSyncTimer.totalPassTime + gameSyncTimer.extraPassTime >= startTimeOfStep[stepIndex])
             {
-                SetNowStep(num + 1);
+                SetNowStep(stepIndex + 1);
                 break;
             }
         }
-        for (int num2 = safeAreaStartTimeOfStep.Length - 1; num2 >= 0; num2--)
+        for (int safeAreaStepIndex = safeAreaStartTimeOfStep.Length - 1; safeAreaStepIndex >= 0; safeAreaStepIndex--)
         {
-            if ((double)gameSyncTimer.totalPassTime + gameSyncTimer.extraPassTime >= safeAreaStartTimeOfStep[num2])
+            if ((double)gameSyncTimer.totalPassTime + gameSyncTimer.extraPassTime >= safeAreaStartTimeOfStep[safeAreaStepIndex])
             {
-                SetNowStepSafeArea(num2 + 1);
+                SetNowStepSafeArea(safeAreaStepIndex + 1);
                 break;
             }
         }
@@ -467,10 +467,10 @@ public class PoisonGas : MonoBehaviour
             broadcastSystem.AddNewBroadcastMessage(message);
             return;
         }
-        GameObject gameObject = GameObject.FindWithTag("BroadcastSystem");
-        if ((bool)gameObject)
+        GameObject broadcastSystemObject = GameObject.FindWithTag("BroadcastSystem");
+        if ((bool)broadcastSystemObject)
         {
-            broadcastSystem = gameObject.GetComponent<BroadcastSystem>();
+            broadcastSystem = broadcastSystemObject.GetComponent<BroadcastSystem>();
             broadcastSystem.AddNewBroadcastMessage(message);
         }
     }
@@ -510,19 +510,19 @@ public class PoisonGas : MonoBehaviour
         {
             while (true)
             {
-                Vector3 vector = myTransform.position + MyRandom.SpheresSideRandomPoint2D((maxSize - sizeOfStep[0]) / (float)reduceSpeedPerSecond * (float)moveSpeed);
-                if (vector.x > 0f && vector.x < 4000f && vector.z > 0f && vector.z < 4000f)
+                Vector3 centerPoint = myTransform.position + MyRandom.SpheresSideRandomPoint2D((maxSize - sizeOfStep[0]) / (float)reduceSpeedPerSecond * (float)moveSpeed);
+                if (centerPoint.x > 0f && centerPoint.x < 4000f && centerPoint.z > 0f && centerPoint.z < 4000f)
                 {
-                    return vector;
+                    return centerPoint;
                 }
             }
         }
         while (true)
         {
-            Vector3 vector2 = targetPositionOfStep[_step - 1] + MyRandom.SpheresSideRandomPoint2D((sizeOfStep[_step - 1] - sizeOfStep[_step]) / (float)reduceSpeedPerSecond * (float)moveSpeed);
-            if (vector2.x > 0f && vector2.x < 4000f && vector2.z > 0f && vector2.z < 4000f)
+            Vector3 centerPoint = targetPositionOfStep[_step - 1] + MyRandom.SpheresSideRandomPoint2D((sizeOfStep[_step - 1] - sizeOfStep[_step]) / (float)reduceSpeedPerSecond * (float)moveSpeed);
+            if (centerPoint.x > 0f && centerPoint.x < 4000f && centerPoint.z > 0f && centerPoint.z < 4000f)
             {
-                return vector2;
+                return centerPoint;
             }
         }
     }
@@ -559,21 +559,21 @@ public class PoisonGas : MonoBehaviour
 
     private void Move()
     {
-        Vector3 normalized;
+        Vector3 direction;
         if (step == 1)
         {
-            normalized = (targetPositionOfStep[step - 1] - startPosition).normalized;
+            direction = (targetPositionOfStep[step - 1] - startPosition).normalized;
         }
         else
         {
-            normalized = (targetPositionOfStep[step - 1] - targetPositionOfStep[step - 2]).normalized;
+            direction = (targetPositionOfStep[step - 1] - targetPositionOfStep[step - 2]).normalized;
         }
-        normalized.y = 0f;
+        direction.y = 0f;
         // The distance travelled since the stage start, capped at the full segment length so the
         // zone stops on its target.
-        float num = (float)((double)gameSyncTimer.totalPassTime + gameSyncTimer.extraPassTime - startTimeOfStep[step - 1]) * (float)moveSpeed;
-        num = ((num > totalDistanceOfNowStep) ? totalDistanceOfNowStep : num);
-        myTransform.position = ((step != 1) ? (targetPositionOfStep[step - 2] + num * normalized) : (startPosition + num * normalized));
+        float distance = (float)((double)gameSyncTimer.totalPassTime + gameSyncTimer.extraPassTime - startTimeOfStep[step - 1]) * (float)moveSpeed;
+        distance = ((distance > totalDistanceOfNowStep) ? totalDistanceOfNowStep : distance);
+        myTransform.position = ((step != 1) ? (targetPositionOfStep[step - 2] + distance * direction) : (startPosition + distance * direction));
         // The height follows the camera plus 3.5 so the zone always renders above the view.
         myTransform.position = new Vector3(myTransform.position.x, gameCamera.transform.position.y + 3.5f, myTransform.position.z);
     }
