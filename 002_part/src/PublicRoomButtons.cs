@@ -56,18 +56,18 @@ public class PublicRoomButtons : MonoBehaviour
     {
         isPublic = true;
         uiButtonEffect.SetButtonState_On();
-        Hashtable hashtable = new Hashtable();
-        hashtable.Add("IsPublic", true);
+        Hashtable roomProperties = new Hashtable();
+        roomProperties.Add("IsPublic", true);
         // Sending only the changed key leaves the other room properties untouched.
-        PhotonNetwork.room.SetCustomProperties(hashtable);
+        PhotonNetwork.room.SetCustomProperties(roomProperties);
     }
 
     public void PrivateRoom()
     {
         isPublic = false;
         uiButtonEffect.SetButtonState_Off();
-        Hashtable hashtable = new Hashtable();
-        hashtable.Add("IsPublic", false);
-        PhotonNetwork.room.SetCustomProperties(hashtable);
+        Hashtable roomProperties = new Hashtable();
+        roomProperties.Add("IsPublic", false);
+        PhotonNetwork.room.SetCustomProperties(roomProperties);
     }
 }
