@@ -517,14 +517,14 @@ public class SycManager : Photon.PunBehaviour
                 break;
 
             case Car:
-                SycObj sycObj2 = FindSycObj_Car((int)inHash["viewID"]);
+                SycObj carSycObj = FindSycObj_Car((int)inHash["viewID"]);
 
-                if (sycObj2 != null)
+                if (carSycObj != null)
                 {
                     if (inHash["rotation"] is Quaternion && inHash["velocity"] is Vector3)
-                        sycObj2.Sync_Car((Vector3)inHash["position"], (Quaternion)inHash["rotation"], (Vector3)inHash["velocity"]);
+                        carSycObj.Sync_Car((Vector3)inHash["position"], (Quaternion)inHash["rotation"], (Vector3)inHash["velocity"]);
                     else
-                        sycObj2.Sync_Car((Vector3)inHash["position"]);
+                        carSycObj.Sync_Car((Vector3)inHash["position"]);
                 }
                 break;
 
