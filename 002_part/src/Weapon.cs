@@ -563,7 +563,7 @@ public class Weapon : MonoBehaviour
 		Bullet bullet = GamePool.bulletPool.Spawn(position, Quaternion.Euler(eulerAngles)).GetComponent<Bullet>();
 		// The last argument is 1 for character 6, 2 for character 15, and 0 otherwise. SpawnRPG
 		// and the grenades pass the same value.
-		bullet.Active((float)bulletSpeed, (float)bulletMaxDistance, human.id, human.teamID, human.armyGroupID, human.GetCarID(), deathCauses, (int)damage + extraDamage, (int)human.humanProperty.weaponAtkPercent, (int)human.humanProperty.critPercent, (int)human.humanProperty.critDamagePercent, human.humanProperty.GetSkillTypeValue(SkillType.Poison), human.humanProperty.GetSkillTypeValue(SkillType.Ice), (human.usingCharacter == 6) ? 1 : ((human.usingCharacter == 15) ? 2 : 0));
+		bullet.Active(bulletSpeed, bulletMaxDistance, human.id, human.teamID, human.armyGroupID, human.GetCarID(), deathCauses, (int)damage + extraDamage, (int)human.humanProperty.weaponAtkPercent, (int)human.humanProperty.critPercent, (int)human.humanProperty.critDamagePercent, human.humanProperty.GetSkillTypeValue(SkillType.Poison), human.humanProperty.GetSkillTypeValue(SkillType.Ice), (human.usingCharacter == 6) ? 1 : ((human.usingCharacter == 15) ? 2 : 0));
 		// Sets the flag once, only during play, only for the owner, and only when the ice skill is
 		// 60 or more.
 		if (GameManager.gameState == GameState.Playing && human.isMine && human.humanProperty.GetSkillTypeValue(SkillType.Ice) >= 60 && PlayerActiveValueInformation.ReducesEnemyMovementSpeedBy60Percent_ActiveValue == 0)
@@ -575,7 +575,7 @@ public class Weapon : MonoBehaviour
 	public void SpawnRPG(Vector3 position, Vector3 eulerAngles)
 	{
 		Rocket rocket = GamePool.rocketPool.Spawn(position, Quaternion.Euler(eulerAngles)).GetComponent<Rocket>();
-		rocket.Active((float)bulletSpeed, (float)bulletMaxDistance, human.id, human.teamID, human.armyGroupID, human.GetCarID(), (int)damage, (int)human.humanProperty.weaponAtkPercent, (int)human.humanProperty.critPercent, (int)human.humanProperty.critDamagePercent, human.humanProperty.GetSkillTypeValue(SkillType.Poison), human.humanProperty.GetSkillTypeValue(SkillType.Ice), (human.usingCharacter == 6) ? 1 : ((human.usingCharacter == 15) ? 2 : 0));
+		rocket.Active(bulletSpeed, bulletMaxDistance, human.id, human.teamID, human.armyGroupID, human.GetCarID(), (int)damage, (int)human.humanProperty.weaponAtkPercent, (int)human.humanProperty.critPercent, (int)human.humanProperty.critDamagePercent, human.humanProperty.GetSkillTypeValue(SkillType.Poison), human.humanProperty.GetSkillTypeValue(SkillType.Ice), (human.usingCharacter == 6) ? 1 : ((human.usingCharacter == 15) ? 2 : 0));
 	}
 
 	private void ThrowGrenade(Vector3 force)
