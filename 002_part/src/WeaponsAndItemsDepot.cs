@@ -119,8 +119,7 @@ public class WeaponsAndItemsDepot : Photon.PunBehaviour
         {
             if (virtualGameItems[i].gameItemName == gameBackpackItem)
             {
-                var tmp = virtualGameItems[i].GetComponent<Equipment>();
-                return tmp;
+                return virtualGameItems[i].GetComponent<Equipment>();
             }
         }
         return null;
@@ -194,8 +193,7 @@ public class WeaponsAndItemsDepot : Photon.PunBehaviour
         //食物
         if (equipmetChance < 20)
         {
-            GameObject theGameObject = Instantiate(virtualGameItems[UnityEngine.Random.Range(0, 3)].gameObject, position, rotation);
-            return theGameObject;
+            return Instantiate(virtualGameItems[UnityEngine.Random.Range(0, 3)].gameObject, position, rotation);
         }
         //裝備
         else if (equipmetChance >= 20 && equipmetChance < 80)
@@ -205,21 +203,18 @@ public class WeaponsAndItemsDepot : Photon.PunBehaviour
             var checkOpenRPG = UnityEngine.Random.Range(0, 100);
             if (checkOpenRPG < 99)
             {
-                GameObject theGameObject = Instantiate(virtualGameItems[UnityEngine.Random.Range(3, 11)].gameObject, position, rotation);
-                return theGameObject;
+                return Instantiate(virtualGameItems[UnityEngine.Random.Range(3, 11)].gameObject, position, rotation);
             }
             else
             {
-                GameObject theGameObject = Instantiate(virtualGameItems[11].gameObject, position, rotation);
-                return theGameObject;
+                return Instantiate(virtualGameItems[11].gameObject, position, rotation);
             }
         }
         //物資
         else if (equipmetChance >= 80 && equipmetChance < 100)
         {
             //隨機低優先度物資
-            GameObject theGameObject = Instantiate(virtualGameItems[UnityEngine.Random.Range(12, 29)].gameObject, position, rotation);
-            return theGameObject;
+            return Instantiate(virtualGameItems[UnityEngine.Random.Range(12, 29)].gameObject, position, rotation);
         }
         return null;
     }
@@ -238,12 +233,10 @@ public class WeaponsAndItemsDepot : Photon.PunBehaviour
         //裝備
         if (equipmetChance < 60)
         {
-            GameObject theGameObject = Instantiate(virtualGameItems[UnityEngine.Random.Range(3, 11)].gameObject, position, rotation);
-            return theGameObject;
+            return Instantiate(virtualGameItems[UnityEngine.Random.Range(3, 11)].gameObject, position, rotation);
         }
 
-        GameObject objGameItem = Instantiate(virtualGameItems[11].gameObject, position, rotation);
-        return objGameItem;
+        return Instantiate(virtualGameItems[11].gameObject, position, rotation);
     }
 
     public GameObject GetRandomWeaponVirtualItems_BattlefieldMode(Vector3 position, Quaternion rotation)
@@ -252,8 +245,7 @@ public class WeaponsAndItemsDepot : Photon.PunBehaviour
         int equipmetChance = UnityEngine.Random.Range(0, 100);
 
         // Uniform over 3-11 with no reroll, so 7 and 8 can appear here.
-        GameObject objGameItem = Instantiate(virtualGameItems[UnityEngine.Random.Range(3, 12)].gameObject, position, rotation);
-        return objGameItem;
+        return Instantiate(virtualGameItems[UnityEngine.Random.Range(3, 12)].gameObject, position, rotation);
     }
 
 
@@ -263,8 +255,7 @@ public class WeaponsAndItemsDepot : Photon.PunBehaviour
     public GameObject GetRandomMedicalVirtualItems(Vector3 position, Quaternion rotation)
     {
         //隨機食物
-        GameObject theGameObject = Instantiate(virtualGameItems[UnityEngine.Random.Range(0, 3)].gameObject, position, rotation);
-        return theGameObject;
+        return Instantiate(virtualGameItems[UnityEngine.Random.Range(0, 3)].gameObject, position, rotation);
     }
 
     /// <summary>
@@ -273,8 +264,7 @@ public class WeaponsAndItemsDepot : Photon.PunBehaviour
     public GameObject GetRandomEquipmentVirtualItems(Vector3 position, Quaternion rotation)
     {
         //隨機低優先度物資
-        GameObject theGameObject = Instantiate(virtualGameItems[UnityEngine.Random.Range(12, 29)].gameObject, position, rotation);
-        return theGameObject;
+        return Instantiate(virtualGameItems[UnityEngine.Random.Range(12, 29)].gameObject, position, rotation);
     }
 
     /// <summary>
@@ -283,7 +273,6 @@ public class WeaponsAndItemsDepot : Photon.PunBehaviour
     public GameObject GetRandomAirDropEquipmentVirtualItems(Vector3 position, Quaternion rotation)
     {
         //隨機低優先度物資
-        GameObject theGameObject = Instantiate(virtualGameItems[UnityEngine.Random.Range(18, 29)].gameObject, position, rotation);
-        return theGameObject;
+        return Instantiate(virtualGameItems[UnityEngine.Random.Range(18, 29)].gameObject, position, rotation);
     }
 }
