@@ -252,8 +252,6 @@ public class GameMainMenu : Photon.PunBehaviour
                                         {
                                             string[] roomInfos = errorRoomsList[iiii].Split('/');
 
-                                            bool errorOK = false;
-
                                             // A room whose name matches an ErrorRooms entry is
                                             // kept in the list and skipped as a candidate,
                                             // whatever its age.
@@ -264,7 +262,7 @@ public class GameMainMenu : Photon.PunBehaviour
                                                 {
                                                     newErrorRoom += "|";
                                                 }
-                                                errorOK = true;
+                                                isErrorRoom = true;
                                             }
                                             else
                                             {
@@ -279,13 +277,6 @@ public class GameMainMenu : Photon.PunBehaviour
                                                         newErrorRoom += "|";
                                                     }
                                                 }
-                                            }
-
-                                            // An entry that names the room marks it so it is
-                                            // not added as a candidate.
-                                            if (errorOK)
-                                            {
-                                                isErrorRoom = true;
                                             }
                                         }
 

@@ -750,10 +750,6 @@ public class HumanFireControlSystem : Photon.PunBehaviour
                 enemyList.RemoveAt(i);
                 i--;
             }
-            else
-            {
-                continue;
-            }
         }
     }
 

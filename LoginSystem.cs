@@ -170,12 +170,12 @@ public class LoginSystem : MonoBehaviour
 
     private void GetPlayerAllDataCompleted(string text)
     {
-        if(!isGetPlayerAllData && text != string.Empty)
+        if(!isGetPlayerAllData)
         {
-            isGetPlayerAllData = true;
-            CancelInvoke("GetPlayerAllData");
             if(text != string.Empty)
             {
+                isGetPlayerAllData = true;
+                CancelInvoke("GetPlayerAllData");
                 text = text.Trim();
                 string[] Message = text.Split(new char[] { '}' });
                 PlayerInformation.PhoneNumber = Message[0];

@@ -391,11 +391,11 @@ public class OccupyPoint : Photon.PunBehaviour
                     {
                         blueOccupyValue = 10;
 
-                        if (PhotonNetwork.isMasterClient) owner = owner_Blue;
                         occupyState = OccupyState.Pause;
 
                         if (PhotonNetwork.isMasterClient)
                         {
+                            owner = owner_Blue;
                             photonView.RPC("RPCPause", PhotonTargets.Others, owner, blueOccupyValue, redOccupyValue);
 
                             //for myself
@@ -453,11 +453,11 @@ public class OccupyPoint : Photon.PunBehaviour
                     {
                         redOccupyValue = 10;
 
-                        if (PhotonNetwork.isMasterClient) owner = owner_Red;
                         occupyState = OccupyState.Pause;
 
                         if (PhotonNetwork.isMasterClient)
                         {
+                            owner = owner_Red;
                             photonView.RPC("RPCPause", PhotonTargets.Others, owner, blueOccupyValue, redOccupyValue);
 
 
