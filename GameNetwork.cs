@@ -115,7 +115,7 @@ public class GameNetwork : MonoBehaviour
     {
         if(PlayerInformation.GetPlayerNetworkID() == string.Empty)
         {
-            yield return StartCoroutine("GetNewID");
+            yield return StartCoroutine(GetNewID(id => PlayerInformation.SetPlayerNetworkID(id.Trim())));
             leaderboard.GetPlayerInfoFromNetworkFailed();
         }
         else
@@ -144,7 +144,7 @@ public class GameNetwork : MonoBehaviour
     {
         if(PlayerInformation.GetPlayerNetworkID() == string.Empty)
         {
-            yield return StartCoroutine("GetNewID");
+            yield return StartCoroutine(GetNewID(id => PlayerInformation.SetPlayerNetworkID(id.Trim())));
             leaderboard.GetPlayerInfoFromNetworkFailed();
         }
         else

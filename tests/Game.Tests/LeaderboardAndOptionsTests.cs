@@ -109,6 +109,18 @@ namespace GameTests
         }
 
         [Fact]
+        public void LeaderboardOpenedBeforeThePlayerHasAnIDStoresANewID()
+        {
+            GameHost.Start();
+            GameHost.LoadScene("MainMenu");
+            GameHost.Press("Leaderboard", "Open");
+            GameHost.Wait(1f);
+
+            Assert.NotEqual(string.Empty, PlayerInformation.GetPlayerNetworkID());
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
         public void LeaderboardRefreshesAtMostEveryThirtySeconds()
         {
             MainMenuStart.WithFriends();
