@@ -52,9 +52,9 @@ public class MainMenuSceneInitialied : MonoBehaviour
 
     private void CheckGameTimeIsInitialized()
     {
-        CancelInvoke("CheckGameTimeIsInitialized");
         if(GameTime.Instance.isSyncNetworkTime)
         {
+            CancelInvoke("CheckGameTimeIsInitialized");
             gameBoxesMenu.CheckBox();
         }
     }

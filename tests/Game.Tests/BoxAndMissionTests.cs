@@ -88,6 +88,24 @@ namespace GameTests
         }
 
         [Fact]
+        public void MainMenuChecksTheBoxesOnceItsClockSyncsLate()
+        {
+            MainMenuStart.ByRegistering();
+            BoxesSystem.SetBoxedData("2|" + GameTime.Instance.NowTime().AddHours(-4).ToString("yyyy-M-d HH:mm:ss") + "/0|/0|");
+            Func<DateTime> clock = GameHost.Server.Clock;
+            // The server fails its first answer of the time, so the clock syncs on the retry 3 s later.
+            GameHost.Server.Clock = () => { throw new TimeoutException(); };
+            GameHost.LoadScene("MainMenu");
+            GameHost.Wait(2f);
+            GameHost.Server.Clock = clock;
+            GameHost.Wait(4f);
+
+            Transform menu = ((MainMenuSceneInitialied)GameHost.Find("MainMenuSceneInitialied")).gameBoxesMenu.transform;
+            Assert.Equal("Open", menu.Find("boxes0/time_UILabels0").GetComponent<UILabel>().text);
+            Assert.True(menu.Find("redPoint").gameObject.activeSelf);
+        }
+
+        [Fact]
         public void ActivityChestIsClaimedOnceAtItsPoints()
         {
             MainMenuStart.ByRegistering();
