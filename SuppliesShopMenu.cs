@@ -232,6 +232,7 @@ public class SuppliesShopMenu : MonoBehaviour {
 		case GameItemName.Molotov:
 			return 10;
 
+		case GameItemName.RPG:
 		case GameItemName.SniperRifle2:
 			return 10;
 

@@ -265,6 +265,23 @@ namespace GameTests
         }
 
         [Fact]
+        public void AnRPGSoldFromTheBackpackPaysSixTenthsOfItsPrice()
+        {
+            StartInMainMenu();
+            Human human = JoinCaptureMatch();
+            // Put in the backpack as a pick-up of an RPG from the ground puts it.
+            Assert.Equal(0, human.backpack.GetItem(new GameBackpackItemInfo { gameItemName = GameItemName.RPG, itemCountOrAmmo = 1 }));
+            int honour = PlayerInformation.Honor;
+
+            GameHost.Press("SuppliesShopMenu", "OpenMenu");
+            GameHost.Press("SuppliesBackpackUI@suppliesBackpackWeaponUIs1", "Sell");
+
+            Assert.Equal(honour + 6, PlayerInformation.Honor);
+            Assert.DoesNotContain(GameHost.Screen(), line => line.StartsWith("suppliesBackpackWeaponUIs1/"));
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
         public void ADroppedEquipmentLeavesTheEquipmentBackpack()
         {
             EarnHonourInCapture();
