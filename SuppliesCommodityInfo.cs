@@ -25,6 +25,7 @@ public class SuppliesCommodityInfo : MonoBehaviour {
 				//生成载具
 				Debug.Log("购买成功");
 				suppliesShopMenu.GetNewCar(carNum);
+				PlayerInformation.Honor = PlayerInformation.Honor - suppliesShopMenu.GetPurchasePrice(carType);
 			}else{
 				Debug.Log("荣誉值不足");
 			}

@@ -282,6 +282,21 @@ namespace GameTests
         }
 
         [Fact]
+        public void ACarFromTheHonourShopComesBesideThePlayerForItsPrice()
+        {
+            EarnHonourInCapture();
+            int honour = PlayerInformation.Honor;
+            GameHost.Press("SuppliesShopMenu", "OpenMenu");
+            GameHost.Press("SuppliesShopMenu", "OpenVehicleMenu");
+            GameHost.Press("SuppliesCommodityInfo@Supplies_Small4x4", "Buy");
+            GameHost.Wait(1f);
+
+            Assert.Equal(honour - 30, PlayerInformation.Honor);
+            Assert.Contains(GameHost.Screen(), line => line.StartsWith("seen car Small4x4 at "));
+            Assert.Null(Engine.LastException);
+        }
+
+        [Fact]
         public void ADroppedEquipmentLeavesTheEquipmentBackpack()
         {
             EarnHonourInCapture();
